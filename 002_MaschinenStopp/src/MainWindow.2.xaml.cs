@@ -1,0 +1,951 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Diagnostics;
+using System.Security.Cryptography;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Security.Principal;
+using System.IO;
+using System.Media;
+using System.Windows.Media;
+using System.Windows.Media.Effects;
+
+
+namespace MaschinenStopp
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    /// 
+
+
+    public partial class MainWindow : Window
+    {
+        private void optionen_speichern_F()
+        {
+            // Belegung der Funktionstasten in die Optionsdatei zurückschreiben
+            string zeile = "";
+            string[] tasten = { "F1:", "F2:", "F3:", "F4:", "F5:", "F6:", "F7:", "F8:", "F9:", "F10:", "F11:", "F12:",
+                                "ShiftF1:", "ShiftF2:", "ShiftF3:", "ShiftF4:", "ShiftF5:", "ShiftF6:", "ShiftF7:", "ShiftF8:", "ShiftF9:", "ShiftF10:", "ShiftF11:", "ShiftF12:" };
+            // The entries must stay at the same index as their key in tasten, because the match
+            // index selects the replacement line.
+            string[] neuezeilen = { "F1:" + f1action, "F2:" + f2action, "F3:" + f3action, "F4:" + f4action, "F5:" + f5action, "F6:" + f6action,
+                                    "F7:" + f7action, "F8:" + f8action, "F9:" + f9action, "F10:" + f10action, "F11:" + f11action, "F12:" + f12action,
+                                    "ShiftF1:" + shiftf1action, "ShiftF2:" + shiftf2action, "ShiftF3:" + shiftf3action, "ShiftF4:" + shiftf4action,
+                                    "ShiftF5:" + shiftf5action, "ShiftF6:" + shiftf6action, "ShiftF7:" + shiftf7action, "ShiftF8:" + shiftf8action,
+                                    "ShiftF9:" + shiftf9action, "ShiftF10:" + shiftf10action, "ShiftF11:" + shiftf11action, "ShiftF12:" + shiftf12action };
+            StreamReader optionsfile = new StreamReader(useroptionspath + "\\Options.cfg", System.Text.Encoding.Default);
+            StreamWriter tempfile = new StreamWriter(useroptionspath + "\\Options.tmp", false, System.Text.Encoding.Default);
+            // The whole options file is rewritten line by line. Function-key lines are replaced
+            // and every other line is copied unchanged. Keys that have no line in the file are not
+            // added.
+            while (optionsfile.Peek() != -1)
+            {
+                zeile = optionsfile.ReadLine();
+                // The "F1:" prefix cannot match "F10:" through "F12:", because the colon is
+                // included. "ShiftF" lines never start with "F", so the order of the array does
+                // not matter here.
+                for (int i = 0; i < tasten.Length; i++)
+                {
+                    if (zeile.StartsWith(tasten[i], StringComparison.Ordinal))
+                    {
+                        zeile = neuezeilen[i];
+                        break;
+                    }
+                }
+                tempfile.WriteLine(zeile);
+            }
+            optionsfile.Close();
+            tempfile.Close();
+            // Both streams must be closed before delete and move, or the files stay locked. If the
+            // process stops between Delete and Move, only Options.tmp remains.
+            File.Delete(useroptionspath + "\\Options.cfg");
+            File.Move(useroptionspath + "\\Options.tmp", useroptionspath + "\\Options.cfg");
+        }
+
+        private void VariablenSetzen()
+        {
+            // The position in this list becomes the index into variable_original and
+            // variable_alias. Aliases start empty, and variable_counter marks how many slots are
+            // used.
+            string[] variablen = { "%ARDIR%", "%ARSHARE%", "%LOGDIR%", "%LOGSHARE%", "%ARFILE%", "%HOSTNAME%", "%MACADDRESS%",
+                                   "%COMMENT1%", "%COMMENT1WORD1%", "%COMMENT2%", "%COMMENT2WORD1%", "%COMMENT3%", "%COMMENT3WORD1%",
+                                   "%COMMENT4%", "%COMMENT4WORD1%", "%TYPE%", "%BROADCASTADDRESS%", "%TIMEPLUS05%" };
+            int nummer = 0;
+            foreach (string variable in variablen)
+            {
+                variable_original[nummer] = variable;
+                variable_alias[nummer] = "";
+                nummer++;
+            }
+            variable_counter = nummer;
+        }
+
+        private void ImageImport_Click(object sender, MouseButtonEventArgs e)
+        {
+            pcs_importieren();
+
+        }
+
+        private void ImageExport_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void ImageLoeschen_Click(object sender, RoutedEventArgs e)
+        {
+
+            if (this.ListViewAktionen.Items.Count > 0)
+            {
+                SelectedPcCollection.Clear();
+                LabelAnzahlObjekteAktualisieren();
+                verlauf_snapshot("Eingabe");
+                this.ComboBoxGruppen.SelectedIndex = 0;
+
+            }
+            EnableDisableAnwendenButton();
+            this.ListViewAktionen.Focus();
+        }
+
+        private void AlleAktionenLoeschen_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+        private void SpaltenErstellen_AlleObjekte()
+        {
+            var bc = new BrushConverter();
+            int alleSpaltenCount = GridViewControlAlleObjekte.Columns.Count;
+            // The count is captured first and column 0 is removed each time, because the
+            // collection shrinks while the loop runs.
+            for (int j = 0; j < alleSpaltenCount; j++)
+            {
+                GridViewControlAlleObjekte.Columns.RemoveAt(0);
+            }
+            for (int i = 0; i < spalten1counter; i++)
+            {
+                if (myspalte1[i].Eingeblendet)
+                {
+                    GridViewColumn gvc = new GridViewColumn();
+                    GridViewColumnHeader gvch = new GridViewColumnHeader();
+                    gvch.Background = (Brush)bc.ConvertFrom("#FFF9F9F9");
+                    gvch.Click += new RoutedEventHandler(SortClickListViewAlleObjekte);
+                    gvch.Content = myspalte1[i].Alias;
+                    gvch.FontSize = 11;
+                    // The Tag carries the bound property name so that the sort handler knows which
+                    // field to sort by, while Content shows only the alias.
+                    gvch.Tag = myspalte1[i].Name;
+                    gvc.Header = gvch;
+                    gvc.DisplayMemberBinding = (new Binding(myspalte1[i].Name));
+                    GridViewControlAlleObjekte.Columns.Add(gvc);
+                }
+            }
+        }
+        private void SpaltenErstellen_SelectedObjekte()
+        {
+            var bc = new BrushConverter();
+            
+            int alleSpaltenCount = GridViewControlSelectedObjekte.Columns.Count;
+            for (int k = 0; k < alleSpaltenCount; k++)
+            {
+                GridViewControlSelectedObjekte.Columns.RemoveAt(0);
+            }
+            for (int i = 0; i < spalten2counter; i++)
+            {
+                if (myspalte2[i].Eingeblendet)
+                {
+                    GridViewColumn gvc = new GridViewColumn();
+                    GridViewColumnHeader gvch = new GridViewColumnHeader();
+                    gvch.Background = (Brush)bc.ConvertFrom("#FFF9F9F9");
+                    gvch.Click += new RoutedEventHandler(SortClickListViewAktionen);
+                    gvch.Content = myspalte2[i].Alias;
+                    gvch.FontSize = 11;
+                    gvch.Tag = myspalte2[i].Name;
+                    gvc.Header = gvch;
+                    gvc.DisplayMemberBinding = (new Binding(myspalte2[i].Name));
+                    GridViewControlSelectedObjekte.Columns.Add(gvc);
+
+                }
+            }
+
+        }
+        private void ListViewAlleObjekte_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            LabelAnzahlAlleObjekteAktualisieren();
+            EnableDisableHinzufuegenButton();
+        }
+
+        private void ListViewAktionen_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            string hostname = "";
+            // When several items are selected, the last one in SelectedItems wins. With none
+            // selected, hostname stays "".
+            foreach (PcData pc in ListViewAktionen.SelectedItems)
+            {
+                hostname = pc.Hostname;
+
+            }
+                // Double-clicks on scrollbar parts, column headers or empty scroll area end here,
+                // so that resizing or sorting does not open the properties dialog.
+                string strSender = e.MouseDevice.DirectlyOver.GetType().ToString();
+                // Bei Sortierung wird auch die List.ViewDetails.Header angeklickt
+                if (strSender == "System.Windows.Controls.Primitives.Thumb")
+                {
+                    return;
+                }
+                if (strSender == "System.Windows.Controls.Primitives.RepeatButton")
+                {
+                    return;
+                }
+                if (strSender == "System.Windows.Controls.GridViewColumnHeader")
+                {
+                    return;
+                }
+                if (strSender == "System.Windows.Controls.ScrollViewer")
+                {
+                    return;
+                }
+                // Prüfung, ob Klick auf ListViewItem oder nebendran
+                if (e.OriginalSource is ListViewItem)
+                {
+
+                    msg(hostname);
+                }
+                objekteigenschaften_anzeigen(hostname, "SelectedObjekte");
+            
+        }
+
+
+        private void ObjekteAktualisieren_Click()
+        {
+            PcCollection.Clear();
+            mypc_counter = 0;
+            objekte_einlesen(global_objects_file);
+            objekte_einlesen(local_objects_file);
+
+        }
+
+
+        private class umgebung
+        {
+            public string Name { get; set; }
+            public string Wert { get; set; }
+        }
+        private void ContextMenuLogfileFensterAufbauen()
+        {
+            System.Windows.Controls.ContextMenu contextmenu = new System.Windows.Controls.ContextMenu();
+            contextmenu.StaysOpen = true;
+            this.ListBoxLog.ContextMenu = contextmenu;
+            System.Windows.Controls.MenuItem menuItem1 = new System.Windows.Controls.MenuItem();
+            menuItem1.Header = "Befehl erneut ausführen";
+            menuItem1.Name = "ErneutAusfuehrenIVD";
+            menuItem1.Click += new RoutedEventHandler(LogfileContextMenuItem_Click);
+            contextmenu.Items.Add(menuItem1);
+            System.Windows.Controls.MenuItem menuItem2 = new System.Windows.Controls.MenuItem();
+            menuItem2.Header = "Befehl in Zwischenablage kopieren";
+            menuItem2.Name = "BefehlInZwischenablageIVD";
+            menuItem2.Click += new RoutedEventHandler(LogfileContextMenuItem_Click);
+            contextmenu.Items.Add(menuItem2);
+            contextmenu.Items.Add(new System.Windows.Controls.Separator());
+            System.Windows.Controls.MenuItem menuItem3 = new System.Windows.Controls.MenuItem();
+            menuItem3.Header = "Logfile mit Editor öffnen";
+            menuItem3.Name = "LogfileMitEditorIVD";
+            menuItem3.Click += new RoutedEventHandler(LogfileContextMenuItem_Click);
+            contextmenu.Items.Add(menuItem3);
+            System.Windows.Controls.MenuItem menuItem4 = new System.Windows.Controls.MenuItem();
+            menuItem4.Header = "Logfile löschen";
+            menuItem4.Name = "LogfileLoeschenIVD";
+            menuItem4.Click += new RoutedEventHandler(LogfileContextMenuItem_Click);
+            contextmenu.Items.Add(menuItem4);
+        }
+
+        private void LogfileContextMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            System.Windows.Controls.MenuItem menuItem = e.Source as System.Windows.Controls.MenuItem;
+            
+            // Prüfungen, ob ein Befehl ausgeführt werden kann
+            if (ListBoxLog.SelectedItems.Count > 0)
+            {
+                string zeile = ListBoxLog.SelectedItems[0].ToString();
+                // Each log line is taken to begin with a 20-character timestamp prefix; a line
+                // shorter than 20 characters makes Substring throw, and nothing here catches that.
+                string befehl = zeile.Substring(20).TrimStart();
+                // Einmal oder einmalig ausführen
+                if (menuItem.Name == "ErneutAusfuehrenIVD")
+                {
+                    if (befehl.StartsWith("Einmal ausführen: ", StringComparison.Ordinal))
+                    {
+                        befehl = befehl.Substring(18).Trim();
+                        // The first space-separated word is taken as the program and the rest as
+                        // its arguments, so a path containing spaces is split at the wrong place.
+                        string[] befehle = befehl.Split(' ');
+                        string datei = befehle[0].Trim();
+                        string argument = befehl.Substring(datei.Length).Trim();
+                        logg("Einmal ausführen: " + befehl);
+                        
+                        // jetzt kann der Befehl ausgeführt werden
+                        try
+                        {
+                            Process.Start(datei, argument);
+                        }
+                        catch (Exception ex)
+                        {
+                            System.Windows.MessageBox.Show(ex.Message + " (" + datei + ")");
+                        }
+                        return;
+                    }
+                    // muss eine ausführbare Aktion sein, IP-Adresse muss ermittelt werden
+                    int ip_positions = befehl.IndexOf("-->");
+                    string aktionsname_bislang = "";
+                    string pcname_bislang = "";
+                    string ipadresse_bislang = "";
+                    
+                    if (ip_positions > -1)
+                    {
+                        aktionsname_bislang = befehl.Substring(0, ip_positions).Trim();
+                        ipadresse_bislang = befehl.Substring(ip_positions + 3).Trim();
+                        int doppelpunkt = ipadresse_bislang.IndexOf(":");
+                        if (doppelpunkt > -1)
+                        {
+                            pcname_bislang = ipadresse_bislang.Substring(0, doppelpunkt).Trim();
+                        }
+                    }
+                    else
+                    {
+                        return;
+                    }
+
+                    // erst Aktion ermitteln
+                    aktuelle_aktion = new aktion();
+                    // No break is used, so if names repeat, the last case-insensitive match is the
+                    // one kept. Without a match, an empty new aktion is used.
+                    for (int i = 0; i < myaktion_counter; i++)
+                    {
+                        if (myaktion[i].Name.ToLower().Trim() == aktionsname_bislang.ToLower().Trim())
+                        {
+                            aktuelle_aktion = myaktion[i];
+                            
+                        }
+                    }
+                    // nach PC-Namen suchen, damit Aktion nochmal ausgeführt werden kann
+                    int pcnummer = PcNummerErmitteln(pcname_bislang);
+                    if (pcnummer > -1)
+                    {
+                        // Exactly one computer is loaded as the active and selected set before the
+                        // action is applied again.
+                        mypc_aktiv[0] = mypc[pcnummer];
+                        mypc_selected_counter = 1;
+                        mypc_aktiv_counter = 1;
+                        AktionAnwenden(0, pcname_bislang, "");
+                    }
+                    logfile_speichern();
+                }
+                if (menuItem.Name == "BefehlInZwischenablageIVD")
+                {
+                    if (befehl.Contains("Einmal ausführen: ") || befehl.Contains(" --> "))
+                    {
+                        // The text after the first colon is copied. For "Einmal ausführen: cmd"
+                        // that is the command. For an action line, the first colon may be the one
+                        // after the host name.
+                        int doppelpunkt = befehl.IndexOf(":");
+                        if (doppelpunkt > -1)
+                        {
+                            put_in_clipboard(befehl.Substring(doppelpunkt + 1).Trim());
+                        }
+                    }
+
+                }
+            }
+            if (menuItem.Name == "LogfileMitEditorIVD")
+            {
+                try
+                {
+                    Process.Start("notepad.exe", userlogpath + "\\logfile.txt");
+                }
+                catch (Exception ex)
+                {
+                    System.Windows.MessageBox.Show(ex.Message);
+                }
+            }
+            if (menuItem.Name == "LogfileLoeschenIVD")
+            {
+                MessageBoxResult result = System.Windows.MessageBox.Show("Logfile wirklich löschen?", "Löschen bestätigen", MessageBoxButton.YesNo);
+                if (result == System.Windows.MessageBoxResult.Yes)
+                {
+                    this.ListBoxLog.Items.Clear();
+                    logfile_speichern();
+                }
+            }
+        }
+        
+        private void ListBoxLog_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+
+        }
+        private void put_in_clipboard(string text)
+        {
+            // The clipboard can be held briefly by another process, so up to ten tries are made,
+            // 10 ms apart. If all fail, nothing is copied and no error is shown.
+            for (int anz = 0; anz < (10); anz++)
+            {
+                try
+                {
+                    System.Windows.Clipboard.SetData(System.Windows.DataFormats.Text, text);
+                    break;
+                }
+
+                catch
+                {
+                }
+                System.Threading.Thread.Sleep(10);
+
+            }
+
+        }
+
+        private string GetByte(string ip_address, int byte_nr)
+        {
+            // ip_address: 192.168.0.12
+            // byte_nr: Nummer des gesuchten Bytes 1...4
+            if (byte_nr < 1 || byte_nr > 4)
+            {
+                return "";
+            }
+            int punkte = 0;
+            foreach (char j in ip_address)
+            {
+                if (j == Convert.ToChar("."))
+                {
+                    punkte++;
+                }
+            }
+            // Only exactly four dot-separated parts are accepted; otherwise the result is "", and
+            // callers that parse it will fail.
+            if (punkte != 3)
+            {
+                return "";
+            }
+            string[] bytes = ip_address.Split(Convert.ToChar("."));
+            string ip_byte = bytes[byte_nr - 1];
+            return (ip_byte);
+
+        }
+        private string Broadcastadresse(string ip_address, string subnet_mask)
+        {
+
+            try
+            {
+
+                string byte1 = GetByte(subnet_mask, 1);
+                string byte2 = GetByte(subnet_mask, 2);
+                string byte3 = GetByte(subnet_mask, 3);
+                string byte4 = GetByte(subnet_mask, 4);
+                int subnet1 = int.Parse(byte1);
+                int subnet2 = int.Parse(byte2);
+                int subnet3 = int.Parse(byte3);
+                int subnet4 = int.Parse(byte4);
+                int anteil1 = subnet1 ^ 255;
+                int anteil2 = subnet2 ^ 255;
+                int anteil3 = subnet3 ^ 255;
+                int anteil4 = subnet4 ^ 255;
+                int zahl = 0;
+                zahl = int.Parse(GetByte(ip_address, 1));
+                int broad1 = zahl | anteil1;
+                zahl = int.Parse(GetByte(ip_address, 2));
+                int broad2 = zahl | anteil2;
+                zahl = int.Parse(GetByte(ip_address, 3));
+                int broad3 = zahl | anteil3;
+                zahl = int.Parse(GetByte(ip_address, 4));
+                int broad4 = zahl | anteil4;
+                string ausgabe = broad1.ToString() + "." + broad2.ToString() + "." + broad3.ToString() + "." + broad4.ToString();
+                return (ausgabe);
+            }
+            catch (Exception)
+            { return ("0.0.0.0"); }
+
+
+        }
+        private string timeplus(int minuten)
+        {
+            // %timeplus05%
+            DateTime timenow = DateTime.Now;
+            // The minutes are added to the full date and time, so they may roll over midnight.
+            // Only hour and minute are returned, for example 23:58 plus 05 gives "00:03:00".
+            // Seconds are always "00". The day, month and year computed below never reach the
+            // result.
+            DateTime timenowplus = timenow.AddMinutes(minuten);
+            string tag;
+            string monat;
+            string jahr;
+            string stunde;
+            string minute;
+            int int_tag = timenowplus.Day;
+            tag = int_tag.ToString();
+            if (tag.Length == 1)
+            {
+                tag = "0" + tag;
+            }
+            int int_monat = timenowplus.Month;
+            monat = int_monat.ToString();
+            if (monat.Length == 1)
+            {
+                monat = "0" + monat;
+            }
+            int int_jahr = timenowplus.Year;
+            jahr = int_jahr.ToString();
+            int int_stunde = timenowplus.Hour;
+            stunde = int_stunde.ToString();
+            if (stunde.Length == 1)
+            {
+                stunde = "0" + stunde;
+            }
+            int int_minute = timenowplus.Minute;
+            minute = int_minute.ToString();
+            if (minute.Length == 1)
+            {
+                minute = "0" + minute;
+            }
+            string dateAndTime = stunde + ":" + minute + ":" + "00";
+
+            return dateAndTime;
+        }
+        private string timeplus_ersetzen(string aktionsstring)
+        {
+            bool zuendeGelaufen = false;
+            int trefferpositionI = 0;
+            
+            // The search runs on a lowercased copy, while the returned string keeps the caller's
+            // original casing.
+            string rueckgabe = aktionsstring.ToLower();
+            string variablenname = "";
+            do
+            {
+                if (rueckgabe.ToLower().Contains("%timeplus"))
+                {
+                    // schneide die Variable aus
+                    trefferpositionI = rueckgabe.IndexOf("%timeplus");
+                    // The cut keeps the text after "%timeplus" (9 characters). The loop terminates
+                    // because every pass drops the first match, whether or not it could be
+                    // replaced. Only the remainder is searched again, so a second placeholder is
+                    // found further on in the text.
+                    rueckgabe = rueckgabe.Substring(trefferpositionI + 9); 
+                    if (rueckgabe.Length > 2)
+                    {
+                        // The offset must be exactly two characters followed by "%", as in
+                        // %TIMEPLUS05%. Forms such as %TIMEPLUS5% or %TIMEPLUS120% are left
+                        // unreplaced.
+                        if (rueckgabe.Substring(2, 1) == "%")
+                        {
+                            variablenname = rueckgabe.Substring(0, 2);
+                            if (isNumeric(variablenname, System.Globalization.NumberStyles.Integer))
+                            {
+                                string zeit = timeplus(int.Parse(variablenname));
+                                // The replacement works on the original string and ignores case,
+                                // so every occurrence of the same offset is replaced at once, in
+                                // whatever case it was written. The lowercased copy serves only to
+                                // search.
+                                aktionsstring = System.Text.RegularExpressions.Regex.Replace(aktionsstring, "%timeplus" + variablenname + "%", zeit, RegexOptions.IgnoreCase);
+                            }
+                            
+                        }
+                    }
+                }
+                else
+                {
+                    zuendeGelaufen = true;
+                }
+            } while (zuendeGelaufen == false); 
+            return aktionsstring;
+        }
+
+        private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            int tasks = 0;
+            foreach (string my_file in System.IO.Directory.GetFiles(usertaskpath, "*.task"))
+            {
+                tasks++;
+            }
+            if (tasks > 0)
+            {
+                MessageBoxResult result1 = System.Windows.MessageBox.Show("In der Taskliste befinden sich noch nicht erledigte Tasks (offen: " + tasks.ToString() + "). Dieser Rechner muss eingeschaltet bleiben, um die Tasks zum geplanten Zeitpunkt auszuführen. AdminsRobot muss dazu nicht gestartet sein.", "Offene Tasks", MessageBoxButton.OKCancel, MessageBoxImage.Asterisk);
+                if (result1 == System.Windows.MessageBoxResult.Cancel)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+            }
+            AdminsRobotBeenden();
+            
+        }
+        private void AdminsRobotBeenden()
+        {
+
+            // Breite der Spalten speichern
+
+            string spaltenbreite;
+            spaltenbreite = "";
+            StreamWriter columnsfile;
+            try
+            {
+                columnsfile = new StreamWriter(usertemppath + "\\columns.txt", false, System.Text.Encoding.Default);
+
+                int anzspalten1;
+
+                anzspalten1 = GridViewControlAlleObjekte.Columns.Count;
+                spaltenbreite = "";
+                // ActualWidth is truncated to an integer. The first line holds the widths of the
+                // all-objects columns and the second line those of the selected-objects columns.
+                for (int i = 0; i < anzspalten1; i++)
+                {
+                    int w;
+                    w = (int)GridViewControlAlleObjekte.Columns[i].ActualWidth;
+                    spaltenbreite = spaltenbreite + w.ToString() + ",";
+                }
+                columnsfile.WriteLine(spaltenbreite.TrimEnd(','));
+
+                int anzspalten2;
+                anzspalten2 = GridViewControlSelectedObjekte.Columns.Count;
+                spaltenbreite = "";
+                for (int k = 0; k < anzspalten2; k++)
+                {
+                    int j;
+                    j = (int)GridViewControlSelectedObjekte.Columns[k].ActualWidth;
+                    spaltenbreite = spaltenbreite + j.ToString() + ",";
+                }
+                columnsfile.WriteLine(spaltenbreite.TrimEnd(','));
+                columnsfile.Close();
+            }
+            catch (Exception ex)
+            {
+                string fehler = ex.Message;
+            }
+            StreamWriter currentfavorite;
+            // This write is outside any try, so a missing "recent" folder throws here, before the
+            // process exits.
+            currentfavorite= new StreamWriter(usertemppath + "\\recent\\currentfavorite.txt", false, System.Text.Encoding.Default);
+            currentfavorite.WriteLine(this.ComboBoxAktionenFavoriten.Text);
+            currentfavorite.Close();
+            Process currentprocess = Process.GetCurrentProcess();
+            // Shared cleanup and the close script run only when this is the last running instance
+            // with this process name.
+            if (Process.GetProcessesByName(currentprocess.ProcessName).Length == 1)
+            {
+                string argument = "";
+                try
+                {
+                    File.Delete(usertemppath + "\\DomainUsers.txt");
+                }
+                catch (Exception)
+                {
+                }
+            
+                if (gl_runscripts_whenarshare)
+                {
+                    Process processchkcloseskriptsbeim = new Process();
+                    ProcessStartInfo processinfocloseskriptsbeim = new ProcessStartInfo();
+                    processchkcloseskriptsbeim.StartInfo = processinfocloseskriptsbeim;
+                    processinfocloseskriptsbeim.CreateNoWindow = true;
+                    processinfocloseskriptsbeim.UseShellExecute = false;
+                    processinfocloseskriptsbeim.FileName = "cmd.exe";
+                    processinfocloseskriptsbeim.WindowStyle = ProcessWindowStyle.Normal;
+                    argument = "/c \"" + userpath + "\\CloseScript.cmd\"";
+                    processinfocloseskriptsbeim.Arguments = argument;
+                    processchkcloseskriptsbeim.Start();
+                    processchkcloseskriptsbeim.Close();
+
+                }
+            }
+            // The process ends here, even though closing was triggered from Window_Closing.
+            Environment.Exit(0);
+        }
+
+
+        private void spaltenbreiten_einstellen()
+        {
+            if (!File.Exists(usertemppath + "\\columns.txt"))
+            {
+                return;
+            }
+            int i = 0;
+            string datenzeile = "";
+            try
+            {
+                StreamReader columnswidthread = new StreamReader(usertemppath + "\\columns.txt", System.Text.Encoding.Default);
+                // Lines are read in pairs, matching the two lines written on exit. Extra width
+                // values or changed column counts throw, and the remaining widths are then skipped
+                // without notice.
+                while (columnswidthread.Peek() != -1)
+                {
+                    datenzeile = columnswidthread.ReadLine();
+                    string[] spalten;
+                    spalten = datenzeile.Split(',');
+                    i = 0;
+                    foreach (string s in spalten)
+                    {
+                        GridViewControlAlleObjekte.Columns[i].Width = int.Parse(s);
+                        i++;
+                    }
+                    datenzeile = columnswidthread.ReadLine();
+                    {
+                        string[] spalten2;
+                        spalten2 = datenzeile.Split(',');
+                        i = 0;
+                        foreach (string t in spalten2)
+                        {
+                            GridViewControlSelectedObjekte.Columns[i].Width = int.Parse(t);
+                            i++;
+
+                        }
+                    }
+                }
+                columnswidthread.Close();
+            }
+            catch (Exception ex)
+            {
+                string exs = ex.Message;
+            }
+           
+        }
+
+        private void ButtonAusfuehrungAbbrechen_Click(object sender, RoutedEventArgs e)
+        {
+            ausfuehrung_abbrechen = true;
+        }
+
+        private void ImageAlleMarkieren_Click(object sender, MouseButtonEventArgs e)
+        {
+            ListViewAktionen.SelectAll();
+            EnableDisableAnwendenButton();
+            ListViewAktionen.Focus();
+        }
+
+        private void ImageZurueck_Click(object sender, MouseButtonEventArgs e)
+        {
+            AktionZurueck();
+            ListViewAktionen.Focus();
+        }
+
+        private void ImageVorwaerts_Click(object sender, MouseButtonEventArgs e)
+        {
+            AktionVor();
+            ListViewAktionen.Focus();
+        }
+
+
+
+        private void ListViewAktionen_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Delete)
+            {
+                ObjekteAusAuswahlEntfernen();
+            }
+            EnableDisableAnwendenButton();
+        }
+
+        private void ListViewAlleAktionen_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Delete)
+            {
+                aktion_loeschen();
+            }
+        }
+
+        private void Button_Click_2(object sender, RoutedEventArgs e)
+        {
+            string ardir;
+            ardir = System.Environment.GetEnvironmentVariable("AdminsRobotDir");
+            Process.Start("hh.exe", "mk:@MSITStore:" + ardir + "AdminsRobot.chm::/SucheVerwenden.htm");
+        }
+
+        private void MenuItemHilfeAnzeigen_Click(object sender, RoutedEventArgs e)
+        {
+            string ardir;
+            ardir = System.Environment.GetEnvironmentVariable("AdminsRobotDir");
+            Process.Start("hh.exe", "mk:@MSITStore:" + ardir + "AdminsRobot.chm::/AktionDurchfuehren.htm");
+        }
+
+        private void MenuItemUeber_Click(object sender, RoutedEventArgs e)
+        {
+            AboutDlgBox aboutbox = new AboutDlgBox();
+            aboutbox.LabelAdminsRobot.Content = "AdminsRobot " + version.ToString();
+            if (Player_Version)
+            {
+                aboutbox.LabelAdminsRobot.Content = "AdminsRobot Player " + version;
+            }
+            if (lizenzcheck_durchfuehren == false)
+            {
+                aboutbox.LabelCopyright.Content = "von Erik Muster 01/2017";
+                aboutbox.LabelThankYou.Text = "Vielen Dank an Paul Kranz, Lena Vogt, Sven Ulrich, Tina Roth, Karl Weber, Nora Lindt und Olaf Brandt für die Tipps bei der Weiterentwicklung. :-)";
+            }
+            else
+            {
+                aboutbox.LabelThankYou.Text = "Vielen Dank an Paul, Lena, Sven, Tina, Karl, Nora und Olaf für die Tipps bei der Weiterentwicklung. :-)";
+            }
+            aboutbox.ShowDialog();
+        }
+        private void ObjekteAktualisieren_Click(object sender, MouseButtonEventArgs e)
+        {
+            ObjekteAktualisieren("click");
+            this.TextBoxSuchen.Focus(); 
+        }
+
+        private void ObjekteAktualisieren(string quelle)
+        {
+            PcCollection.Clear();
+            mypc_counter = 0;
+            objekte_einlesen(global_objects_file);
+            objekte_einlesen(local_objects_file);
+            
+            if (quelle == "suche") {
+                logg("Aktualisiere Objekt-Liste für Suche...");
+                return;
+            }
+            logg("Aktualisiere Objekt-Liste...");
+        }
+
+        private void AlleUmgebungsvariablenHolen()
+        {
+            // die normalen Umgebungsvariablen holen
+            int varcounter = 0;
+            foreach (System.Collections.DictionaryEntry var in System.Environment.GetEnvironmentVariables())
+            {
+                myumgebung[varcounter] = new umgebung();
+                myumgebung[varcounter].Name = var.Key.ToString();
+                myumgebung[varcounter].Wert = var.Value.ToString();
+                // The counter stops at 998, so any further variables overwrite the last slot
+                // instead of running past the array.
+                if (varcounter < 998) varcounter++;
+            }
+            myumgebung_counter = varcounter;
+
+        }
+
+                private void Player_Version_Anpassungen ()
+        { 
+            // alle Elemente zum Ändern von Aktionen ausblenden
+            this.ImageNeueAktion.Visibility = Visibility.Hidden;
+            
+            // die Fonktionstastenkombobox weiter nach links verschieben
+            this.ComboBoxF_Tasten.Margin = new Thickness(0, 3, 20, 0);
+            this.ImageAktionBearbeitenInaktiv.Margin = new Thickness(-2, 0, 0, 2);
+            this.ImageAktionBearbeiten.Margin = new Thickness(-2, 0, 0, 2);
+            this.ImageFilter.Margin = new Thickness(22, 1, 44, 2);
+            this.ImagePointsAktionen.Margin = new Thickness(44, 1,-1, 0);
+
+        }
+        private void backup_durchfuehren()
+        {
+            try
+            {
+                string filename = "";
+                // Kopieren AktionenFavoriten
+                long sourcefilesize = 0;
+
+                foreach (string sourcefile in System.IO.Directory.GetFiles(useractionpath, "*.ar"))
+                {
+                    FileInfo sourcefileinfo = new FileInfo(sourcefile);
+                    sourcefilesize = sourcefileinfo.Length;
+                    filename = pfad_und_endung_entfernen(sourcefile, "");
+                    als_neue_version_speichern(useractionpath, usertemppath + "\\BackupActions", filename, sourcefilesize);
+                }
+                // Laufwerke kopieren
+
+                filename = "";
+                sourcefilesize = 0;
+
+                foreach (string sourcefile in System.IO.Directory.GetFiles(ardir + "\\ArShare\\Files", "*.*"))
+                {
+                    FileInfo sourcefileinfo = new FileInfo(sourcefile);
+                    sourcefilesize = sourcefileinfo.Length;
+                    filename = pfad_und_endung_entfernen(sourcefile, "");
+                    als_neue_version_speichern(ardir + "\\ArShare\\Files", usertemppath + "\\BackupFilesFolder", filename, sourcefilesize);
+                }
+            }
+            catch (Exception ex) { }
+        }
+
+        private void als_neue_version_speichern(string quellpfad, string zielpfad, string datei, long sourcefilesize)
+        {
+            DateTime JetztHIER = DateTime.Now;
+            string datum = JetztHIER.ToShortDateString();
+            string zeit = JetztHIER.ToLongTimeString();
+            zeit = zeit.Replace(":", "");
+            long destinationfilesize = 0;
+            string destinationfile = zielpfad + "\\" + datei;
+            string sourcefile = quellpfad + "\\" + datei;
+            try
+            {
+                if (File.Exists(destinationfile))
+                {
+                    FileInfo destinationfileinfo = new FileInfo(destinationfile);
+                    destinationfilesize = destinationfileinfo.Length;
+                                                                      
+                    // Change is detected only by file size. An edit that keeps the same size is
+                    // not backed up.
+                    if (destinationfilesize == sourcefilesize)
+                    {
+                        return;
+                    }
+                    // The old copy is renamed with the date and the time without colons. The date
+                    // comes from the short date format of the current culture, so its separators
+                    // come from that culture.
+                    File.Move(destinationfile, destinationfile + "." + datum + "-" + zeit);
+                    File.Copy(sourcefile, destinationfile);
+                }
+                else
+                {
+                    File.Copy(sourcefile, destinationfile);
+                }
+            }
+            catch (Exception ex)
+            {
+
+            }
+        }
+
+        private void run_lgconvert()
+        {
+            string argument = "";
+            try
+            {
+                File.Copy(ardir + "\\bin\\adminsrobot.key", usertemppath + "\\adminsrobot.key", true);
+            }
+            catch (Exception)
+            {
+            }
+            try
+            {
+                Process processconvert = new Process();
+                ProcessStartInfo processconvertinfo = new ProcessStartInfo();
+                processconvert.StartInfo = processconvertinfo;
+                processconvertinfo.CreateNoWindow = true;
+                processconvertinfo.UseShellExecute = false;
+                processconvertinfo.FileName = ardir + "\\bin\\lgconvert.exe";
+                processconvertinfo.WindowStyle = ProcessWindowStyle.Normal;
+                argument = usertemppath + "\\adminsrobot.key";
+                processconvertinfo.Arguments = argument;
+                processconvert.Start();
+                // The key copy is removed only after the converter has finished with it.
+                processconvert.WaitForExit();
+                processconvert.Close();
+            }
+            catch (Exception xy)
+            {
+                System.Windows.MessageBox.Show(xy.Message + ": lgconvert.exe");
+            }
+            try
+            {
+                File.Delete(usertemppath + "\\adminsrobot.key");
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}

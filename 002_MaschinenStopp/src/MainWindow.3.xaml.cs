@@ -1,0 +1,1037 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+
+namespace MaschinenStopp
+{
+    /// <summary>
+    /// Interaktionslogik für MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        /// <summary>
+        /// Only the first line of filter.txt is read; any further lines are ignored.
+        /// </summary>
+        private void filter_txt_einlesen()
+        {
+            if (File.Exists(usertemppath + "\\filter.txt"))
+            {
+                String s1 = "";
+                try
+                {
+                    // Encoding.Default is the system ANSI code page, so the file must be written
+                    // in the same encoding to round-trip umlauts.
+                    StreamReader reader = new StreamReader(usertemppath + "\\filter.txt", Encoding.Default);
+                    s1 = reader.ReadLine();
+                    reader.Close();
+                }
+                catch (Exception ex)
+                {
+                    String s = ex.Message; 
+                }
+                // This runs whenever the file exists. If reading throws, the remembered word
+                // becomes an empty string. If the file is empty, ReadLine returns null, so the
+                // remembered word becomes null.
+                gemerktes_filterwort = s1;
+
+            }
+        }
+
+        /// <summary>
+        /// This blocks the calling thread, usually the UI thread, until the started program exits.
+        /// A failure to start is shown in a message box and is not rethrown.
+        /// </summary>
+        private void ProzessStarten_WaitForExit(string befehl, string argumente)
+        {
+            try
+            {
+                // und jetzt das Programm starten
+                Process myProcess = new Process();
+                ProcessStartInfo myProcessStartInfo = new ProcessStartInfo();
+                myProcess.StartInfo = myProcessStartInfo;
+                myProcessStartInfo.CreateNoWindow = true;
+                // CreateNoWindow only takes effect when UseShellExecute is false, and FileName
+                // must then be an executable, not a document.
+                myProcessStartInfo.UseShellExecute = false;
+                myProcessStartInfo.FileName = befehl;
+                myProcessStartInfo.WindowStyle = ProcessWindowStyle.Normal;
+                myProcessStartInfo.Arguments = argumente;
+                myProcess.Start();
+                // auf Fertigstellung warten, wenn benoetigt
+                myProcess.WaitForExit();
+                // den Process schließen und Ressourcen frei geben
+                myProcess.Close();
+            }
+            catch (Exception ex)
+            {
+                // Jetzt kommen wir zur Fehlerbehandlung
+                // in einem Fehler-Kasten melden wir die Ausnahme
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Close only releases this process handle. The started program keeps running on its own,
+        /// and its exit code is never seen.
+        /// </summary>
+        private void ProzessStarten_NoWaitForExit(string befehl, string argumente)
+        {
+            try
+            {
+                // und jetzt das Programm starten
+                Process myProcess = new Process();
+                ProcessStartInfo myProcessStartInfo = new ProcessStartInfo();
+                myProcess.StartInfo = myProcessStartInfo;
+                myProcessStartInfo.CreateNoWindow = true;
+                myProcessStartInfo.UseShellExecute = false;
+                myProcessStartInfo.FileName = befehl;
+                myProcessStartInfo.WindowStyle = ProcessWindowStyle.Normal;
+                myProcessStartInfo.Arguments = argumente;
+                myProcess.Start();
+                // den Process schließen und Ressourcen frei geben
+                myProcess.Close();
+            }
+            catch (Exception ex)
+            {
+                // Jetzt kommen wir zur Fehlerbehandlung
+                // in einem Fehler-Kasten melden wir die Ausnahme
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        private void MenuItemNeuesObjekt_Click(object sender, RoutedEventArgs e)
+        {
+            Geraet_Hinzufuegen();
+        }
+
+        private void MenuItemNeueAktion_Click(object sender, RoutedEventArgs e)
+        {
+            AktionHinzufuegen();
+        }
+
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            Discovery();
+        }
+
+        private void MenuItemObjekteDiscovern_Click(object sender, RoutedEventArgs e)
+        {
+            Discovery();
+        }
+
+        private void MenuItemObjektlisteNeuLaden_Click(object sender, RoutedEventArgs e)
+        {
+            ObjekteAktualisieren("click");
+            TextBoxSuchen.Focus();
+        }
+
+        /// <summary>
+        /// The selected rows of the discovery dialog become new objects. Empty hostnames and
+        /// hostnames already in the list are skipped, and the dialog's start IP and count are
+        /// remembered for the next call.
+        /// </summary>
+        private void Discovery()
+        {
+            InitializeComponent();
+            DiscoverDlgBox dlg = new DiscoverDlgBox();
+            dlg.ComboBoxAktionen.Items.Add("Domain aus Hostnamen entfernen");
+            dlg.ComboBoxAktionen.Items.Add("Typ für markierte Objekte neu setzen");
+            dlg.ComboBoxAktionen.Items.Add("Benutzernamen zufällig vergeben");
+            dlg.ComboBoxAktionen.Items.Add("Abbrechen");
+            // An empty remembered value leaves the dialog's default text in place.
+            if (sich_discover_start_ip_address != "")
+            {
+                dlg.TextBoxStartip.Text = sich_discover_start_ip_address;
+            }
+            if (sich_discover_anzahl != "")
+            {
+                dlg.TextboxAnzahl.Text = sich_discover_anzahl;
+            }
+
+            dlg.ShowDialog();
+
+            if (dlg.DialogResult == true)
+            {
+                int cnt = 0;
+                string s2 = "";
+                if (dlg.DataGridDiscover.SelectedItems.Count > 0)
+                {
+                    foreach (var row in dlg.DataGridDiscover.SelectedItems)
+                    {
+                        DiscoverData row2 = row as MaschinenStopp.DiscoverData;
+                        if (row2 != null)
+                        {
+                            if (row2.Hostname.Trim().Length > 0)
+                            {
+                                // The duplicate check is case-insensitive, so "PC01" and "pc01"
+                                // count as the same host.
+                                if (CheckForDoublettes(row2.Hostname) == false)
+                                {
+                                    // mypc and mypc_counter must stay in step. The new entry is
+                                    // written at index mypc_counter, and the counter is raised
+                                    // only after the entry and the list row exist.
+                                    mypc[mypc_counter] = new maschine();
+                                    mypc[mypc_counter].Name = row2.Hostname;
+                                    mypc[mypc_counter].Mac[0] = "";
+                                    mypc[mypc_counter].Mac[1] = "";
+                                    mypc[mypc_counter].Mac[2] = "";
+                                    mypc[mypc_counter].Comment1 = "";
+                                    mypc[mypc_counter].Comment2 = row2.Benutzer;
+                                    // Null user and IP values become empty strings in mypc. The
+                                    // PcData row below takes row2's values as they are.
+                                    if (row2.Benutzer == null)
+                                    {
+                                        mypc[mypc_counter].Comment2 = "";
+                                    }
+
+                                    mypc[mypc_counter].Comment3 = row2.IP;
+                                    if (row2.IP == null)
+                                    {
+                                        mypc[mypc_counter].Comment3 = "";
+                                    }
+
+                                    mypc[mypc_counter].Comment4 = "";
+                                    mypc[mypc_counter].Type = row2.Typ;
+                                    _PcCollection.Add(new PcData() { Hostname = mypc[mypc_counter].Name, Mac1 = "", Mac2 = "", Mac3 = "", Comment1 = "", Comment2 = row2.Benutzer, Comment3 = row2.IP, Comment4 = "", Type = row2.Typ });
+                                    mypc_counter++;
+                                    local_objects_counter++;
+                                    // The list is saved after each added host, so hosts added
+                                    // before a later failure are already stored.
+                                    LocalObjectsSpeichern();
+                                    LabelAnzahlAlleObjekteAktualisieren();
+                                    logg(row2.Hostname.Trim() + " wurde den zu den Objekten hinzugefügt");
+                                    cnt++;
+                                    // Only the last host added is selected and scrolled to after
+                                    // the dialog closes.
+                                    s2 = row2.Hostname;
+                                }
+                                else
+                                {
+                                    logg(row2.Hostname.Trim() + " wurde nicht hinzugefügt, da bereits vorhanden");
+                                }
+                            }
+                        }
+                    }
+                    logg(cnt.ToString() + " Objekt(e) wurde(n) den Persönlichen Objekten hinzugefügt");
+                }
+                // These are remembered even when no row was selected, as long as the dialog was
+                // confirmed.
+                sich_discover_start_ip_address = dlg.TextBoxStartip.Text;
+                sich_discover_anzahl = dlg.TextboxAnzahl.Text;
+
+                foreach (PcData row3 in ListViewAlleObjekte.Items)
+                {
+                    if (row3.Hostname == s2)
+                    {
+                        ListViewAlleObjekte.SelectedItem = row3;
+                        ListViewAlleObjekte.ScrollIntoView(row3);
+                        break;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The result is true if any of the first mypc_counter names matches case-insensitively.
+        /// The loop keeps scanning after a match.
+        /// </summary>
+        private bool CheckForDoublettes(String hostname)
+        {
+            bool bFound = false;
+            for (int z = 0; z < mypc_counter; z++)
+            {
+                if (String.Compare(hostname, mypc[z].Name, true) == 0)
+                {
+                    bFound = true;
+                }
+            }
+            if (bFound == false)
+            {
+                return false;
+            }
+            return true;
+        }
+        private void ListViewAlleObjekte_KeyUp(object sender, KeyEventArgs e)
+        {
+            // Delete removes the selected objects, and the apply button is re-evaluated after
+            // every key release, not only Delete.
+            if (e.Key == Key.Delete)
+            {
+                MarkierteObjekteAusAlleObjekteEntfernen();
+            }
+            EnableDisableAnwendenButton();
+        }
+
+        private void ButtonDiscovery_Click(object sender, MouseButtonEventArgs e)
+        {
+            Discovery();
+        }
+
+        private void LabelAnzahlAlleObjekteAktualisieren()
+        {
+            int nr_selected_items = ListViewAlleObjekte.SelectedItems.Count;
+            int nr_items_total = ListViewAlleObjekte.Items.Count;
+            // With nothing selected the label shows the total, for example "12 Objekt(e)".
+            // Otherwise it shows, for example, "3 markiert (von 12)".
+            if (nr_selected_items == 0)
+            {
+                LabelAnzahlAlleObjekte.Content = nr_items_total.ToString() + " Objekt(e)";
+            }
+            else
+            {
+                LabelAnzahlAlleObjekte.Content = nr_selected_items.ToString() + " markiert (von " + nr_items_total.ToString() + ")";
+            }
+
+            int i3 = LabelAnzahlAlleObjekte.Content.ToString().Length;
+            // The refresh icon is kept just right of the label text at 5 units per character plus
+            // 40. For example, "12 Objekt(e)" has 12 characters, which gives a left margin of 100.
+            ImageAktualisieren.Margin = new Thickness(5 * i3 + 40, 3, 20, 0);
+
+        }
+
+        private void LabelAnzahlAlleObjekte_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            ListViewAlleObjekte.SelectedItem = null;
+            EnableDisableAnwendenButton();
+        }
+
+        private void TextBoxFilter_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            FilterwoerterEinblenden();
+        }
+
+        private void FilterwoerterEinblenden()
+        {
+            if (ComboBoxFilter.IsDropDownOpen == false)
+            {
+                ComboBoxFilter.Visibility = Visibility.Visible;
+            }
+            ComboBoxFilter.Visibility = Visibility.Visible;
+        }
+
+        /// <summary>
+        /// This shows the warning before an action runs or is scheduled. It returns true only when
+        /// the dialog reports OK, so closing the window counts as no.
+        /// </summary>
+        private bool WarnungMehrereObjekte(string aktuelle_aktion_Name, string aktuelle_aktion_Risiko, int anz_anzuwendende_pcs, string art)
+        {
+            WarningManyMachinesDlgBox dlg = new WarningManyMachinesDlgBox();
+            string risiko = "Niedrig";
+            String mycolor2 = "#FF38B824";
+            // This counter is reset to -1 every time the warning is shown.
+            freigabe_muss_geschlossen_werden_counter = -1;
+            dlg.ImagePC2.Visibility = System.Windows.Visibility.Hidden;
+            // Counts 2 to 10 each show a matching picture, and the count label moves 8 units per
+            // machine. For example, 5 machines gives 186 + 40 = 226. Counts below 2 show no
+            // picture.
+            switch (anz_anzuwendende_pcs)
+            {
+                case 2:
+                    {
+                        dlg.ImagePC2.Visibility = System.Windows.Visibility.Visible;
+                        dlg.LabelAnzahl.Margin = new Thickness(186 + anz_anzuwendende_pcs * 8, 94, 0, 0);
+                    }
+                    break;
+                case 3:
+                    {
+                        dlg.ImagePC3.Visibility = System.Windows.Visibility.Visible;
+                        dlg.LabelAnzahl.Margin = new Thickness(186 + anz_anzuwendende_pcs * 8, 94, 0, 0);
+                    }
+                    break;
+
+                case 4:
+                    {
+                        dlg.ImagePC4.Visibility = System.Windows.Visibility.Visible;
+                        dlg.LabelAnzahl.Margin = new Thickness(186 + anz_anzuwendende_pcs * 8, 94, 0, 0);
+                    }
+                    break;
+
+                case 5:
+                    {
+                        dlg.ImagePC5.Visibility = System.Windows.Visibility.Visible;
+                        dlg.LabelAnzahl.Margin = new Thickness(186 + anz_anzuwendende_pcs * 8, 94, 0, 0);
+                    }
+                    break;
+
+                case 6:
+                    {
+                        dlg.ImagePC6.Visibility = System.Windows.Visibility.Visible;
+                        dlg.LabelAnzahl.Margin = new Thickness(186 + anz_anzuwendende_pcs * 8, 94, 0, 0);
+                    }
+                    break;
+
+                case 7:
+                    {
+                        dlg.ImagePC7.Visibility = System.Windows.Visibility.Visible;
+                        dlg.LabelAnzahl.Margin = new Thickness(186 + anz_anzuwendende_pcs * 8, 94, 0, 0);
+                    }
+                    break;
+
+                case 8:
+                    {
+                        dlg.ImagePC8.Visibility = System.Windows.Visibility.Visible;
+                        dlg.LabelAnzahl.Margin = new Thickness(186 + anz_anzuwendende_pcs * 8, 94, 0, 0);
+                    }
+                    break;
+
+                case 9:
+                    {
+                        dlg.ImagePC9.Visibility = System.Windows.Visibility.Visible;
+                        dlg.LabelAnzahl.Margin = new Thickness(186 + anz_anzuwendende_pcs * 8, 94, 0, 0);
+                    }
+                    break;
+
+                case 10:
+                    {
+                        dlg.ImagePC10.Visibility = System.Windows.Visibility.Visible;
+                        dlg.LabelAnzahl.Margin = new Thickness(186 + anz_anzuwendende_pcs * 8, 94, 0, 0);
+                    }
+                    break;
+            }
+
+            // Larger counts use one picture per range: 11 to 19, 20 to 49, 50 to 99, 100 to 199,
+            // and 200 or more. From 100 upward the label keeps its default margin.
+            if (anz_anzuwendende_pcs > 10 && anz_anzuwendende_pcs < 20)
+            {
+                dlg.ImagePCMoreThan10.Visibility = System.Windows.Visibility.Visible;
+                dlg.LabelAnzahl.Margin = new Thickness(272, 94, 0, 0);
+            }
+            if (anz_anzuwendende_pcs > 19 && anz_anzuwendende_pcs < 50)
+            {
+                dlg.ImagePCMoreThan19.Visibility = System.Windows.Visibility.Visible;
+                dlg.LabelAnzahl.Margin = new Thickness(304, 94, 0, 0);
+            }
+            if (anz_anzuwendende_pcs > 49 && anz_anzuwendende_pcs < 100)
+            {
+                dlg.ImagePCMoreThan49.Visibility = System.Windows.Visibility.Visible;
+                dlg.LabelAnzahl.Margin = new Thickness(314, 94, 0, 0);
+            }
+            if (anz_anzuwendende_pcs > 99 && anz_anzuwendende_pcs < 200)
+            {
+                dlg.ImagePCMoreThan99.Visibility = System.Windows.Visibility.Visible;
+            }
+            if (anz_anzuwendende_pcs > 199)
+            {
+                dlg.ImagePCMoreThan199.Visibility = System.Windows.Visibility.Visible;
+            }
+
+            // The risk is read from the field aktuelle_aktion, not from the parameters. "2" is
+            // medium and orange, "3" is high and red, and any other value stays low and green.
+            if (aktuelle_aktion.Risiko == "2")
+            {
+                mycolor2 = "#FFF98007";
+                risiko = "Mittel";
+            }
+            if (aktuelle_aktion.Risiko == "3")
+            {
+                mycolor2 = "#FFF1433B";
+                risiko = "Hoch";
+            }
+            dlg.LabelAktion.Content = aktuelle_aktion.Name;
+            dlg.LabelRisiko.Content = risiko;
+            BrushConverter bc = new BrushConverter();
+            dlg.LabelRisiko.Foreground = (Brush)bc.ConvertFrom(mycolor2);
+            dlg.RectangleRisiko.Fill = (Brush)bc.ConvertFrom(mycolor2);
+            dlg.LabelAnzahl.Content = anz_anzuwendende_pcs.ToString();
+            // Only the exact value "ausfuehren" asks about running the action. Every other value
+            // of art asks about scheduling it.
+            if (art == "ausfuehren")
+            {
+                dlg.LabelFrage.Content = "Soll diese Aktion auf " + anz_anzuwendende_pcs.ToString() + " Objekte angewendet werden?";
+            }
+            else
+            {
+                dlg.LabelFrage.Content = "Soll diese Aktion für " + anz_anzuwendende_pcs.ToString() + " Objekte geplant werden?";
+            }
+            dlg.ShowDialog();
+            if (dlg.DialogResult == true)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Unlike the ProzessStarten variants, this has no try/catch, so a failure to start reaches
+        /// the caller.
+        /// </summary>
+        public void StartProcess(string befehl, string argumente, bool wait)
+        {
+            Process myProcess = new Process();
+            ProcessStartInfo myProcessStartInfo = new ProcessStartInfo();
+            myProcess.StartInfo = myProcessStartInfo;
+            myProcessStartInfo.CreateNoWindow = true;
+            myProcessStartInfo.UseShellExecute = false;
+            myProcessStartInfo.FileName = befehl;
+            myProcessStartInfo.WindowStyle = ProcessWindowStyle.Normal;
+            myProcessStartInfo.Arguments = argumente;
+            myProcess.Start();
+            if (wait == true)
+            {
+                myProcess.WaitForExit();
+            }
+            myProcess.Close();
+        }
+        private void schtaskstxt_erzeugen()
+        {
+            // cmd.exe /c is needed because the pipe to find and the > redirection are shell
+            // features. find /I matches "AdminsRobot" case-insensitively. The output path is
+            // quoted so a temp path with spaces still works.
+            String args = "/c schtasks.exe /query | find /I " + '"' + "AdminsRobot" + '"' + " >" + '"' + usertemppath + "\\schtasks.txt" + '"';
+            String application = "cmd.exe";
+            // It waits so that schtasks.txt is fully written before anyone reads it.
+            StartProcess(application, args, true);
+        }
+
+        private int anzahl_files_in_folder(String dir)
+        {
+            DirectoryInfo d = new DirectoryInfo(dir);
+
+            // Only files directly in dir are counted, not subfolders. A missing folder throws.
+            FileInfo[] Files = d.GetFiles();
+            return Files.Length;
+        }
+        private void TextBoxLogFilter_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            logfile_einlesen(TextBoxLogFilter.Text);
+        }
+
+        private void RectangleAuswahl_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            PingAufAuswahl();
+        }
+
+        private void Label_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            PingAufAuswahl();
+        }
+
+        private void RectangleAuswahl_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+        }
+
+        private void RectangleAuswahl_MouseLeave(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+        }
+
+        private void Label_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+        }
+
+        private void Label_MouseLeave(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+        }
+
+        private void ButtonAnwendenLokal_Click(object sender, RoutedEventArgs e)
+        {
+            aktionsquelle = "anwenden lokal ueber v";
+            anwenden_auf_markierte();
+        }
+
+        private void ButtonAnwendenAufMarkierte_Click(object sender, MouseButtonEventArgs e)
+        {
+            aktionsquelle = "anwenden auf markierte";
+            anwenden_auf_markierte();
+        }
+
+        private void ImageLokalAnwenden_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            // Local apply always targets exactly one machine, this computer's own hostname, with
+            // an empty type.
+            int pcs_zaehler = 1;
+            String type = "";
+            aktionsquelle = "lokal anwenden";
+            akuelle_aktion_ermitteln();
+            aktions_pcs_ermitteln(own_hostname);
+            AktionAnwenden(pcs_zaehler, own_hostname, type);
+        }
+
+        private void ObjekteHinzufuegen_Click(object sender, MouseButtonEventArgs e)
+        {
+            ObjektHinzufuegen();
+            EnableDisableAnwendenButton();
+        }
+
+        private void ObjektAusSelectionEntfernen_Click(object sender, MouseButtonEventArgs e)
+        {
+            ObjekteAusAuswahlEntfernen();
+            EnableDisableAnwendenButton();
+
+        }
+
+        private void ImageObjektBearbeiten_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+        }
+
+        private void ImageAnwenden_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+            RectangleRight1.Fill = System.Windows.Media.Brushes.DarkGray; 
+            RectangleRight2.Fill = System.Windows.Media.Brushes.DarkGray; 
+
+        }
+
+        private void ImageAnwenden_MouseLeave(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+            RectangleRight1.Fill = System.Windows.Media.Brushes.LightGray;
+            RectangleRight2.Fill = System.Windows.Media.Brushes.LightGray; 
+        }
+
+        private void ImageLokalAnwenden_MouseEnter(object sender, MouseEventArgs e)
+        {
+            RectangleRight2.Fill = System.Windows.Media.Brushes.DarkGray;
+            RectangleRight3.Fill = System.Windows.Media.Brushes.DarkGray;
+            this.Cursor = Cursors.Hand;
+        }
+
+        private void ImageLokalAnwenden_MouseLeave(object sender, MouseEventArgs e)
+        {
+            RectangleRight2.Fill = System.Windows.Media.Brushes.LightGray;
+            RectangleRight3.Fill = System.Windows.Media.Brushes.LightGray;
+            this.Cursor = Cursors.Arrow;
+        }
+
+        private void ImagePointsAuswahl_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            // A left click opens the image's own context menu. PlacementTarget makes the menu
+            // appear at the image and not at the mouse or window origin.
+            if (e.ChangedButton == MouseButton.Left)
+            {
+                Image mysender = sender as Image;
+                ContextMenu cm = mysender.ContextMenu;
+                cm.PlacementTarget = mysender;
+                cm.IsOpen = true;
+            }
+        }
+
+        private void Import_Click(object sender, RoutedEventArgs e)
+        {
+            pcs_importieren();
+        }
+
+        /// <summary>
+        /// This writes the rows of ListViewAktionen as tab-separated lines in the column order of
+        /// the grid, then opens the file in Notepad.
+        /// </summary>
+        private void Export_Click(object sender, RoutedEventArgs e)
+        {
+            string sHeader = "";
+            string sSpalte1 = "";
+            // Both arrays hold 20 slots, so the grid may have at most 20 columns.
+            string[] mySpalte1 = new string[20];
+            string[] mySpalte2 = new string[20];
+            int stop1 = GridViewControlSelectedObjekte.Columns.Count;
+            for (int i = 0; i < stop1; i++)
+            {
+                // The alias is the header text after its last colon. A header without a colon
+                // keeps the alias of the previous column.
+                int position = GridViewControlSelectedObjekte.Columns[i].Header.ToString().LastIndexOf(":");
+                if (position > -1)
+                {
+                    sHeader = GridViewControlSelectedObjekte.Columns[i].Header.ToString().Substring(position + 1).Trim();
+                }
+                mySpalte1[i] = sHeader;
+                for (int z = 0; z < spalten2counter; z++)
+                {
+                    // The alias is mapped back to its property name. Columns with no matching
+                    // alias leave a null entry and add nothing to the line.
+                    if (myspalte2[z].Alias == sHeader)
+                    {
+                        mySpalte2[i] = myspalte2[z].Name;
+                    }
+                }
+            }
+            // The file name comes from datum_uhrzeit(), so each export gets a new file in the user
+            // temp folder.
+            String filepath = usertemppath + "\\\\" + datum_uhrzeit() + ".txt"; ;
+            // false means an existing file of the same name is overwritten, not appended to.
+            StreamWriter zeile = new StreamWriter(filepath, false, Encoding.Default);
+            foreach (PcData pcD in ListViewAktionen.Items)
+            {
+                sSpalte1 = "";
+                for (int z = 0; z < stop1; z++)
+                {
+                    if (mySpalte2[z] == "Hostname")
+                    {
+                        sSpalte1 = sSpalte1 + '\t' + pcD.Hostname;
+                    }
+                    if (mySpalte2[z] == "Comment1")
+                    {
+                        sSpalte1 = sSpalte1 + '\t' + pcD.Comment1;
+                    }
+                    if (mySpalte2[z] == "Comment2")
+                    {
+                        sSpalte1 = sSpalte1 + '\t' + pcD.Comment2;
+                    }
+                    if (mySpalte2[z] == "Comment3")
+                    {
+                        sSpalte1 = sSpalte1 + '\t' + pcD.Comment3;
+                    }
+                    if (mySpalte2[z] == "Comment4")
+                    {
+                        sSpalte1 = sSpalte1 + '\t' + pcD.Comment4;
+                    }
+                    if (mySpalte2[z] == "Mac1")
+                    {
+                        sSpalte1 = sSpalte1 + '\t' + pcD.Mac1;
+                    }
+                    if (mySpalte2[z] == "Mac2")
+                    {
+                        sSpalte1 = sSpalte1 + '\t' + pcD.Mac2;
+                    }
+                    if (mySpalte2[z] == "Mac3")
+                    {
+                        sSpalte1 = sSpalte1 + '\t' + pcD.Mac3;
+                    }
+                    if (mySpalte2[z] == "Type")
+                    {
+                        sSpalte1 = sSpalte1 + '\t' + pcD.Type;
+                    }
+                    // Trimming tabs drops the leading separator. It also drops empty values at the
+                    // start or end of a line, which can shift columns in that row.
+                    sSpalte1=sSpalte1.Trim(new char[] {'\t'});
+                }
+                zeile.WriteLine(sSpalte1);
+
+            }
+            zeile.Close();
+
+            try
+            {
+                System.Diagnostics.Process.Start("notepad.exe", filepath);
+            }
+            catch (Exception ex)
+            {
+                // Jetzt kommen wir zur Fehlerbehandlung
+                // in einem Fehler-Kasten melden wir die Ausnahme
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        private void ImageMinusAuswahl_Click(object sender, MouseButtonEventArgs e)
+        {
+            ObjekteAusAuswahlEntfernen();
+            EnableDisableAnwendenButton();
+        }
+
+        private void ImageRechts_MouseEnter(object sender, MouseEventArgs e)
+        {
+            RectangleLeft1.Fill = System.Windows.Media.Brushes.DarkGray;
+            RectangleLeft2.Fill = System.Windows.Media.Brushes.DarkGray;
+            this.Cursor = Cursors.Hand;
+
+        }
+
+        private void ImageRechts_MouseLeave(object sender, MouseEventArgs e)
+        {
+            RectangleLeft1.Fill = System.Windows.Media.Brushes.LightGray;
+            RectangleLeft2.Fill = System.Windows.Media.Brushes.LightGray;
+            this.Cursor = Cursors.Arrow;
+        }
+
+        private void ImageObjektBearbeiten_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            ObjektEigenschaften();
+        }
+
+        private void ImageAktionBearbeiten_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            // Properties can only be shown when exactly one action is selected.
+            if (ListViewAlleAktionen.SelectedItems.Count != 1) return;
+            aktion_eigenschaften_anzeigen();
+        }
+
+        private void GruppenBearbeiten_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void EditGroups_Click(object sender, RoutedEventArgs e)
+        {
+            Gruppen_Bearbeiten();
+        }
+
+        private void ImagePointsAktionen_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            if (e.ChangedButton == MouseButton.Left)
+            {
+                Image mysender = sender as Image;
+                ContextMenu cm = mysender.ContextMenu;
+                cm.PlacementTarget = mysender;
+                cm.IsOpen = true;
+            }
+        }
+
+        private void EditFavorites_Click(object sender, RoutedEventArgs e)
+        {
+            // The licence message is only informative here, and favoriten_bearbeiten runs either
+            // way.
+            if (lizenz_ok == false)
+            {
+                msg(lizenz_logtext);
+            }
+            favoriten_bearbeiten();
+        }
+
+        private void ImageUserSearch_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            SearchUser();
+        }
+
+        private void ImageSearch_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            in_objekten_suchen();
+        }
+
+        private void RectangleAktionen_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+
+        }
+
+        private void RectangleAktionen_MouseLeave(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+        }
+
+        private void RectangleAktionen_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            SucheNachAktionen();
+        }
+
+        private void ImageDown_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            FilterwoerterEinblenden();
+        }
+
+        private void TextBoxSuchen_GotFocus(object sender, MouseButtonEventArgs e)
+        {
+        }
+
+        private void RectangleObjekte_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            TextBoxSuchen.SelectAll();
+            TextBoxSuchen.Focus();
+        }
+
+        private void RectangleObjekte_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+
+        }
+
+        private void RectangleObjekte_MouseLeave(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+        }
+
+        private void ImageNeuesGeraet_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+        }
+
+        private void ImageNeuesGeraet_MouseLeave(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+        }
+        private void ImageObjektBearbeiten_MouseLeave(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+        }
+
+        private void ComboBoxFilter_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // SelectedItem becomes null when Items is cleared on opening, and this check stops
+            // that from blanking the filter text.
+            if (ComboBoxFilter.SelectedItem != null)
+            {
+                TextBoxFilter.Text = ComboBoxFilter.SelectedItem.ToString();
+            }
+        }
+
+        private void ComboBoxFilter_ContextMenuOpening(object sender, ContextMenuEventArgs e)
+        {
+        }
+
+        private void ComboBoxFilter_DropDownOpened(object sender, EventArgs e)
+        {
+            // The drop-down is rebuilt on every opening from the 16 filter word slots, and empty
+            // slots are left out.
+            ComboBoxFilter.Items.Clear();
+            for (int i = 0; i < 16; i++)
+            {
+                if (filterworte_array[i].Length > 0)
+                {
+                    ComboBoxFilter.Items.Add(filterworte_array[i]);
+                }
+            }
+
+        }
+
+        private void FontSmaller_Click(object sender, RoutedEventArgs e)
+        {
+            // The font shrinks by 1 and never goes below 6.
+            if (ListViewAktionen.FontSize > 6)
+            {
+
+                ListViewAktionen.FontSize = ListViewAktionen.FontSize - 1;
+            }
+        }
+
+        private void FontBigger_Click(object sender, RoutedEventArgs e)
+        {
+            // Growth speeds up with size: +1 up to 14, +2 once past 14, and +3 once past 20. For
+            // example, 14 becomes 16, and 20 becomes 23. The result can exceed 80 by up to 2.
+            if (ListViewAktionen.FontSize < 80)
+            {
+                ListViewAktionen.FontSize = ListViewAktionen.FontSize + 1;
+                if (ListViewAktionen.FontSize > 14)
+                {
+                    ListViewAktionen.FontSize = ListViewAktionen.FontSize + 1;
+                }
+                if (ListViewAktionen.FontSize > 20)
+                {
+                    ListViewAktionen.FontSize = ListViewAktionen.FontSize + 1;
+                }
+
+            }
+        }
+
+        private void FontNormal_Click(object sender, RoutedEventArgs e)
+        {
+            ListViewAktionen.FontSize = 12;
+        }
+
+        private void FontSmall_Click(object sender, RoutedEventArgs e)
+        {
+            ListViewAktionen.FontSize = 9;
+        }
+
+        private void FontBig_Click(object sender, RoutedEventArgs e)
+        {
+            ListViewAktionen.FontSize = 16;
+        }
+
+        private void ComboBoxFilter_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Delete)
+            {
+                msg(ComboBoxFilterHighlighted);
+                for (int z = 0; z < ComboBoxFilter.Items.Count; z++)
+                {
+                }
+            }
+        }
+
+        private void OnMouseMove(object sender, MouseEventArgs e)
+        {
+            // This handler expects to be attached only to ComboBoxItem elements, because the cast
+            // result is used without a check.
+            ComboBoxItem myComboBoxItem = sender as ComboBoxItem;
+            ComboBoxFilterHighlighted = myComboBoxItem.ToString();
+        }
+
+        private void ImageAktualisieren_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+        }
+
+        private void ImageAktualisieren_MouseLeave(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+
+        }
+
+        private void Discover_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+        }
+
+        private void Discover_MouseLeave(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+        }
+
+        private void ImageUserSearch_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+        }
+
+        private void ImageUserSearch_MouseLeave(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+        }
+
+        private void ImageSearch_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+        }
+
+        private void ImageSearch_MouseLeave(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+        }
+
+        private void ImageMinusAuswahl_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+        }
+
+        private void ImageMinusAuswahl_MouseLeave(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+        }
+
+        private void ImageLoeschen_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+        }
+
+        private void ImageLoeschen_MouseLeave(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+        }
+
+        private void ImageAlleMarkieren_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+        }
+
+        private void ImageAlleMarkieren_MouseLeave(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+        }
+
+        private void ImageZurueck_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+        }
+
+        private void ImageZurueck_MouseLeave(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Arrow;
+        }
+
+        private void ImageVorwaerts_MouseEnter(object sender, MouseEventArgs e)
+        {
+            this.Cursor = Cursors.Hand;
+        }
+
+
+
+    }
+} 

@@ -1,0 +1,1050 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using System.IO;
+using System.Net.Sockets;
+using System.IO.Compression;
+using System.Windows.Controls;
+using System.Text.RegularExpressions;
+using System.Windows.Input;
+using System.Windows.Media;
+using Microsoft.Win32;
+using System.Windows.Threading;
+
+
+namespace MaschinenStopp
+{
+    public partial class MainWindow : Window
+    {
+        void dispatcherTimer_Tick(object sender, EventArgs e)
+        {
+            durchgefuehrte_tasks_einlesen();
+            uptime=uptime+3;
+
+            if (lizenzcheck_durchfuehren == true)
+            {
+              if (uptime == 3)
+              {
+                check_license();
+              }
+              // uptime grows by 3 on every tick and is compared with ==, so each threshold here
+              // and below must be a multiple of 3 or it never fires. 3600, 7200, 14400, 28800 and
+              // 57600 all are, and each one fires exactly once per run.
+              if (uptime == 3600 || uptime == 7200 || uptime == 14400 || uptime == 28800 || uptime == 57600)
+              {
+                check_license();
+              }
+            }
+
+            if (PingWurdeDurchgefuehrt > 0)
+            {
+                PingErgebnisseUeberpruefen();
+                // Ping results keep being polled until they are all green or all red.
+                if (Ping_AllesGruenOderRot == 1) { PingWurdeDurchgefuehrt = 0; }
+                EnableDisableAnwendenButton();
+            }
+            if (uptime == 600 || uptime == 10800 || uptime == 28800) //nach 10 Minuten, 3 Stunden, 8 Stunden
+            {
+              backup_durchfuehren();
+            }
+
+            // The counter toggles between 0 and 1, so a gold log background is reset to white on
+            // every other tick.
+            if (yellowcounter_notonservers > 0)
+            {
+              if (ListBoxLog.Background == System.Windows.Media.Brushes.Gold)
+              {
+                ListBoxLog.Background = System.Windows.Media.Brushes.White;
+              }
+              yellowcounter_notonservers = 0;
+            }
+            else
+            {
+              yellowcounter_notonservers++;
+            }
+
+            if (TextBoxFilter.Visibility == System.Windows.Visibility.Visible)
+            {
+              nur_jeden_dritten_timer++;
+              if (nur_jeden_dritten_timer > 0)
+              {
+                nur_jeden_dritten_timer = 0;
+                // The word is stored in the history only when it is unchanged since the previous
+                // tick. Words typed only briefly therefore never reach the history.
+                if (FilterWortTimeCounter_save == filterwort)
+                {
+                    FilterworteSpeichern(filterwort);
+                }
+                FilterWortTimeCounter_save = filterwort;
+                gemerktes_filterwort=filterwort;
+              }
+            }
+
+            // Makes WPF re-evaluate CanExecute for commands, because the timer changes state that
+            // the bindings do not observe.
+            CommandManager.InvalidateRequerySuggested();
+        }
+
+        void dispatcherTimerSekunde_Tick(object sender, EventArgs e)
+        {
+            // The counter only counts down while it is positive.
+            if (freigabe_muss_geschlossen_werden_counter > 0)
+            {
+                freigabe_muss_geschlossen_werden_counter--;
+            }
+            // -1 means that no share is pending. The share is removed once when the countdown
+            // reaches 0, and the counter then goes back to -1 so this block does not run again.
+            if (freigabe_muss_geschlossen_werden_counter == 0 )
+            {
+                if (gl_runscripts_whenarshare==true)
+                {
+                    FreigabeLoeschen();
+                }
+                freigabe_muss_geschlossen_werden_counter = -1;
+            }
+            CommandManager.InvalidateRequerySuggested();
+        }
+
+        void dispatcherTimerNeu_Tick(object sender, EventArgs e)
+        {
+            // The focus is moved after a countdown of ticks rather than immediately. The value 0
+            // means that no focus is pending.
+            if (TextBoxSuchenNeedsFocus > 0)
+            {
+                TextBoxSuchenNeedsFocus--;
+                if (TextBoxSuchenNeedsFocus == 0)
+                {
+                    TextBoxSuchen.Focus();
+                }
+            }
+            nur1xprosekunde++;
+            // This runs on every fifth tick and stores the search word only if the filter text has
+            // changed since the last check.
+            if (nur1xprosekunde == 5)
+            {
+                if (TextBoxFilter.Visibility == System.Windows.Visibility.Visible)
+                {
+                    if (filterwort_alt != TextBoxFilter.Text)
+                    {
+                        suchwort_speichern();
+                    }
+                    filterwort_alt = TextBoxFilter.Text;
+                }
+                nur1xprosekunde = 0;
+            }
+        }
+
+        private void FilterworteSpeichern(string wort)
+        {
+            //filters Liste in filter_history.txt schreiben
+            string line;
+            if (wort.Trim().ToLower() == "") { return; }
+            // Comparison is trimmed and case-insensitive, but the word is stored exactly as typed.
+            // A word that is already in first place returns early, so the file is not rewritten.
+            if (wort.Trim().ToLower() == filterworte_array[0].Trim().ToLower()) { return; }
+            // Removes any earlier copy of the word by shifting the later entries one slot left and
+            // blanking the last slot. This keeps the history free of duplicates.
+            for (int i = 0; i < filterworte_array.Length; i++)
+            {
+                if (wort.Trim().ToLower() == filterworte_array[i].Trim().ToLower())
+                {
+                    for (int j = i; j < filterworte_array.Length - 1; j++)
+                    {
+                        filterworte_array[j] = filterworte_array[j + 1];       
+                    }
+                    filterworte_array[filterworte_array.Length - 1] = "";
+                }
+            }
+            // Shifts the non-empty entries one slot right, which drops the last entry, and then
+            // puts the new word at index 0. For example, saving "b" into [a,b,c,""] gives
+            // [a,c,"",""] after removal, then [b,a,c,""].
+            for (int i = filterworte_array.Length-2; i >= 0; i--)
+            {
+                if (filterworte_array[i] != "")
+                {
+                    filterworte_array[i + 1] = filterworte_array[i];
+                }
+            }
+            filterworte_array[0] = wort;
+            try
+            {
+                // The history file is rewritten in full from the array on every save. Any write
+                // error is caught and dropped, so the in-memory list can end up ahead of the file.
+                StreamWriter sw = new StreamWriter(usertemppath + "\\filter_history.txt", false, Encoding.Default);
+                for (int i = 0; i < filterworte_array.Length; i++)
+                {
+                    sw.WriteLine(filterworte_array[i]);
+                }
+                sw.Close();
+            }
+            catch (Exception e9)
+            {
+                line = e9.Message;
+            }
+            current_filterworteindex = 0;
+        }
+
+        private void FilterworteEinlesen()
+        {
+            //filters Liste aus filter_history.txt einlesen
+            string line = "";
+            int i = 0;
+            try
+            {
+                StreamReader sr = new StreamReader(usertemppath + "\\filter_history.txt", System.Text.Encoding.Default);
+                while (sr.Peek() != -1)
+                {
+                    line = sr.ReadLine();
+                    filterworte_array[i] = line;
+                    i++;
+                    // At most 16 lines are read, indices 0 to 15. A missing or unreadable file
+                    // leaves the array as it was.
+                    if (i > 15) { break; }
+                }
+                sr.Close();
+            }
+            catch (Exception e8)
+            {
+                line = e8.Message;
+            }
+        }
+
+        private void AktionenAnzeigen(string favorit)
+        {
+            int i = 0;
+            bool selection_based = false;
+            bool found;
+            bool foundfavorit;
+
+            // Nothing is shown until favourites have been loaded into slot 0.
+            if (myaktionsfavoriten[0] == null) return;
+
+            ContextMenu cmtopc = new ContextMenu();
+            cmtopc.StaysOpen = true;
+
+            ListViewAktionen.ContextMenu = cmtopc;
+
+            // Any active filter text forces the "Alle" favourite, so a search always covers every
+            // action rather than only the selected favourite.
+            if ((favorit == "FilternVonAktionen") || (filterwort != ""))
+            {
+              favorit = "Alle";
+              selection_based = true;
+            }
+
+            foundfavorit = false;
+            for (int cnt=0;cnt<(favcounter+1);cnt++)
+            {
+                if (myaktionsfavoriten[cnt].Name == favorit)
+                {
+                  foundfavorit = true;
+                }
+            }
+            // An unknown favourite name falls back to "Standard". This assumes a favourite with
+            // that name exists.
+            if (foundfavorit == false)
+            {
+              favorit = "Standard";
+            }
+            ComboBoxAktionenFavoriten.SelectedItem = favorit;
+
+            for (int x = 0; x < (favcounter + 1); x++)
+            {
+                if (myaktionsfavoriten[x].Name == favorit)
+                {
+                    ListViewAlleAktionen.Items.Clear();
+                    for (i = 0; i < MAX_AKTIONENPROFAVORIT; i++)
+                    {
+		      // A null entry ends the list of a favourite. Entries after the first null are never
+		      // shown.
+		      if (myaktionsfavoriten[x].Aktionen[i] == null)
+		      {
+		  	break;
+		      }
+		      else
+		      {
+                        if (selection_based == true)
+                        {
+                          found = Filtern_CheckForMatch(myaktionsfavoriten[x].Aktionen[i], filterwort);
+                        }
+                        else {found = true;}
+
+                        if (found == true)
+                        {
+                          ListViewAlleAktionen.Items.Add(myaktionsfavoriten[x].Aktionen[i]);
+                          MenuItem mntoaleaktionen = new MenuItem();
+                          mntoaleaktionen.Header = myaktionsfavoriten[x].Aktionen[i];
+                          mntoaleaktionen.Name = "ContextMenuPunkt" + i.ToString();
+                          // Indexed by the position within the favourite, not by the position in
+                          // the list. When filtering, the slots of hidden actions keep their old
+                          // values.
+                          contextmenue_array[i] = myaktionsfavoriten[x].Aktionen[i];
+                          mntoaleaktionen.Click += AktionenContextMenuItem_Click;
+                          cmtopc.Items.Add(mntoaleaktionen);
+                        }
+		      }
+                    }
+                }
+            }
+            LabelAnzahlAlleAktionenAktualisieren();
+        }
+
+        private bool Filtern_CheckForMatch(string aktionsname, string suchtext)
+        {
+          suchtext = suchtext.Replace("$", "\\$");
+          bool matched_on_name=false;
+          bool matched_on_command=false;
+
+          // The search text is used as a regular expression, and only "$" is escaped. Other
+          // metacharacters stay active, so "." matches any character. A match is detected by
+          // Replace changing the string rather than by IsMatch.
+          string result = System.Text.RegularExpressions.Regex.Replace(aktionsname, suchtext, "-IstVorhanden-",
+          System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+          if (result == aktionsname)
+          {
+            matched_on_name=false;
+          }
+          else
+          {
+            matched_on_name=true;
+          }
+
+          // Also matches against the command of the action with this name, so a filter word found
+          // only inside a script still lists the action.
+          for (int i_local = 0; i_local < myaktion_counter-0;i_local++)
+          {
+            if (myaktion[i_local].Name == aktionsname)
+            {
+              string result2;
+              result2 = System.Text.RegularExpressions.Regex.Replace(myaktion[i_local].Befehl, suchtext, "-IstVorhanden-",
+              System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+              if (result2 == myaktion[i_local].Befehl)
+              {
+                matched_on_command=false;
+              }
+              else
+              {
+                matched_on_command=true;
+              }
+            }
+          }
+
+          if  ((matched_on_name==true) || (matched_on_command==true))
+          {
+            return true;
+          }
+
+          return false;
+        }
+
+        private void aktion_aus_favoriten_loeschen(string zuloeschen)
+        {
+            int tmp = 0;
+            for (int x = 0; x <= favcounter; x++)
+            {
+                string faveditem = myaktionsfavoriten[x].Name;
+                for (int i = 0; i < MAX_AKTIONENPROFAVORIT; i++)
+                {
+                    // Removal shifts the later entries left up to the first null. Slot 0, "Alle",
+                    // is included.
+                    string aktion = myaktionsfavoriten[x].Aktionen[i];
+                    if (aktion == null)
+                    {
+                        break;
+                    }
+                    if (aktion == zuloeschen)
+                    {
+                        for (tmp = i; tmp < MAX_AKTIONENPROFAVORIT; tmp++)
+                        {
+                            if (myaktionsfavoriten[x].Aktionen[tmp] == null)
+                            {
+                                break;
+                            }
+                            myaktionsfavoriten[x].Aktionen[tmp] = myaktionsfavoriten[x].Aktionen[tmp + 1];
+                        }
+                    }
+                }
+            }
+            // Writes the favourites back to file and redraws the lists.
+            ActionFavoritesAktualisieren("KEIN_RENAME", "KEIN_RENAME");
+        }
+
+        private void ActionFavoritesAktualisieren(string name_alt, string name_neu)
+        {
+            StreamWriter w1 = new StreamWriter(userpath + "\\ActionFavorites.cfg", false, Encoding.Default);
+            // Starts at 1 because index 0 is the generated "Alle" favourite. That one is never
+            // written and is rebuilt from the action list instead.
+            for (int x = 1; x <= favcounter; x++)
+            {
+                // A line starting with ":" opens a favourite. The following lines up to the next
+                // ":" line are its action names. ActionFavoritesEinlesen relies on this format.
+                w1.WriteLine(":" + myaktionsfavoriten[x].Name);
+                for (int i = 0; i < MAX_AKTIONENPROFAVORIT; i++)
+                {
+                    string aktion = myaktionsfavoriten[x].Aktionen[i];
+                    if (aktion == null)
+                    {
+                        break;
+                    }
+                    // Renames the action in the file and in memory in one pass. Callers pass
+                    // "KEIN_RENAME" for both names when nothing is to be renamed.
+                    if (aktion == name_alt)
+                    {
+                        aktion = name_neu;
+                    }
+                    w1.WriteLine(aktion);
+                    myaktionsfavoriten[x].Aktionen[i] = aktion;
+                }
+            }
+            w1.Close();
+            favorit_alle_fuellen();
+            AktionenAnzeigen(ComboBoxAktionenFavoriten.Text);
+            LabelAnzahlAlleAktionenAktualisieren();
+        }
+
+       private void OptionenHotkeysAktualisieren(string name_alt, string name_neu)
+       {
+          string line;
+          StreamReader r1 = new StreamReader(useroptionspath + "\\Options.cfg",Encoding.Default);
+          // Output goes to a temporary file that is then moved over Options.cfg, so the original
+          // is replaced only after the new content is complete.
+          StreamWriter w1 = new StreamWriter(useroptionspath + "\\Options.tmp",false,Encoding.Default);
+          while (r1.Peek() != -1)
+          {
+              line = r1.ReadLine();
+              if (line.Trim() == "")
+              {
+                w1.WriteLine(line);
+              }
+              else
+              {
+                // Only non-empty lines that start with "f" and contain ":" count as hotkey lines.
+                // The part after the first ":" is the action name and is compared
+                // case-insensitively.
+                if ((line.Substring(0,1).ToLower() == "f") && (line.Contains(":")))
+                {
+                  int pos = line.IndexOf(':');
+                  string outputdata = line.Substring(pos + 1);
+                  if (outputdata.ToLower() == name_alt.ToLower())
+                  {
+                    // Replace is case-sensitive on the whole line, so the name is substituted only
+                    // where its casing matches name_alt.
+                    line=line.Replace(name_alt,name_neu);
+                  }
+                }
+                w1.WriteLine(line);
+              }
+          }
+          r1.Close();
+          w1.Close();
+          file_move_tolerant(useroptionspath + "\\Options.tmp",useroptionspath + "\\Options.cfg");
+          optionen_einlesen();
+       }
+
+        private void favorit_alle_fuellen()
+        {
+            // Fills "Alle" in the order of myaktion. Entries beyond myaktion_counter are not
+            // cleared, so a shrinking action list can leave stale names behind them.
+            for (int i = 0; i < myaktion_counter; i++)
+            {
+                myaktionsfavoriten[0].Aktionen[i] = myaktion[i].Name;
+            }
+        }
+
+        private void ActionFavoritesEinlesen()
+        {
+            if (!System.IO.File.Exists(userpath + "\\ActionFavorites.cfg")) return;
+            favcounter = 0;
+            actioncounter = 0;
+
+            myaktionsfavoriten[0] = new aktionsfavoriten();
+            myaktionsfavoriten[0].Name = "Alle";
+            favorit_alle_fuellen();
+
+            string line;
+            string holdcombo;
+            // The combo text is saved before Items.Clear so the same favourite can be shown again
+            // after reloading.
+            holdcombo = ComboBoxAktionenFavoriten.Text;
+            ComboBoxAktionenFavoriten.Items.Clear();
+            ComboBoxAktionenFavoriten.Items.Add(myaktionsfavoriten[0].Name);
+            StreamReader r1 = new StreamReader(userpath + "\\ActionFavorites.cfg", Encoding.Default);
+            while (r1.Peek() != -1)
+            {
+                line = r1.ReadLine().Trim();
+                // Action lines that appear before the first ":" line are added to index 0, "Alle".
+                if (line.Length > 0 && line.Substring(0, 1) == ":")
+                {
+                    favcounter++;
+                    actioncounter = 0;
+                    myaktionsfavoriten[favcounter] = new aktionsfavoriten();
+                    myaktionsfavoriten[favcounter].Name = line.Substring(1);
+                    ComboBoxAktionenFavoriten.Items.Add(myaktionsfavoriten[favcounter].Name);
+                }
+                else
+                {
+                    if (line.Length > 0)
+                    {
+                        myaktionsfavoriten[favcounter].Aktionen[actioncounter] = line;
+                        actioncounter++;
+                    }
+                }
+            }
+            r1.Close();
+            AktionenAnzeigen(holdcombo);
+        }
+
+        private void alleaktionen_speichern()
+        {
+            int anz = ListViewAlleAktionen.Items.Count;
+            string aktionsname;
+            for (int i = 0; i < myaktion_counter; i++)
+            {
+                aktionsname = myaktion[i].Name;                   
+                System.IO.StreamWriter w1 = new System.IO.StreamWriter(useractionpath + "\\" + aktionsname + ".ar", false, Encoding.Default);
+                for (int i2 = 0; i2 < myaktion_counter; i2++)
+                {
+                    // Names are compared case-insensitively, so actions that differ only in case
+                    // are written into the same .ar file.
+                    if (String.Compare(myaktion[i2].Name, aktionsname, true) == 0)
+                    {
+                        // Field order is part of the file format. The reader takes the two lines
+                        // after "delay=" as command and description, so "delay" must stay the last
+                        // key and be followed directly by those two lines.
+                        w1.WriteLine(myaktion[i2].Name);
+                        w1.WriteLine("filetype=" + myaktion[i2].Dateityp);
+                        w1.WriteLine("risk=" + myaktion[i2].Risiko);
+                        w1.WriteLine("mediumrisklimit=" + myaktion[i2].Mittellimit);
+                        w1.WriteLine("neverapplychecked=" + myaktion[i2].NiemalsChecked);
+                        w1.WriteLine("neverapplylimit=" + myaktion[i2].Niemalslimit);
+                        w1.WriteLine("applyonlylocal=" + myaktion[i2].Nurlokal);
+                        w1.WriteLine("neverapplytoserver=" + myaktion[i2].NiemalsServer);
+                        w1.WriteLine("input=" + myaktion[i2].Input);
+                        w1.WriteLine("delay=" + myaktion[i2].Verzoegerung);
+                        w1.WriteLine(myaktion[i2].Befehl);
+                        w1.WriteLine(myaktion[i2].Beschreibung);
+                    }
+                }
+                w1.Close();
+            }
+        }
+
+        private void alleaktionenfenster_einlesen()
+        {
+            int anzahlime=0;
+            int pos=0;
+            string aktionszeile;
+            string value="";
+            string key="";
+            foreach (string file in System.IO.Directory.GetFiles(useractionpath, "*.ar"))
+            {
+                // Capacity is MAX_AKTIONENPROFAVORIT - 1 actions. Further files are skipped after
+                // a single message.
+                if (anzahlime >= MAX_AKTIONENPROFAVORIT-1)
+                {
+                    msg("Es können maximal "+(MAX_AKTIONENPROFAVORIT-1).ToString()+" Aktionen verwaltet werden. Bitte reduzieren Sie die Anzahl der Aktionen durch Löschen von .ar-Dateien aus " + useractionpath);
+                    break;
+                }
+                myaktion[anzahlime] = new aktion();
+                // The action name comes from the file name. The first line of the file holds the
+                // name too but is ignored here.
+                myaktion[anzahlime].Name = pfad_und_endung_entfernen(file, ".ar");
+                StreamReader r1 = new StreamReader(file, Encoding.Default);
+                while (r1.Peek() != -1)
+                {
+                    key = "";
+                    aktionszeile = r1.ReadLine();
+                    pos = aktionszeile.IndexOf("=");
+                    if (pos>-1)
+                    {
+                        key = aktionszeile.Substring(0, pos).ToLower().Trim();
+                        value = aktionszeile.Substring(pos + 1);
+                        if (key == "filetype")
+                        {
+                            myaktion[anzahlime].Dateityp = value;
+                        }
+                        if (key == "risk")
+                        {
+                            myaktion[anzahlime].Risiko = value;
+                        }
+                        if (key == "mediumrisklimit")
+                        {
+                            myaktion[anzahlime].Mittellimit = value;
+                        }
+                        if (key == "neverapplychecked")
+                        {
+                            myaktion[anzahlime].NiemalsChecked = value;
+                        }
+                        if (key == "neverapplylimit")
+                        {
+                            myaktion[anzahlime].Niemalslimit = value;
+                        }
+                        if (key == "applyonlylocal")
+                        {
+                            myaktion[anzahlime].Nurlokal = value;
+                        }
+                        if (key == "neverapplytoserver")
+                        {
+                            myaktion[anzahlime].NiemalsServer = value;
+                        }
+                        if (key == "input")
+                        {
+                            myaktion[anzahlime].Input = value;
+                        }
+                        if (key == "delay")
+                        {
+                            myaktion[anzahlime].Verzoegerung = value;
+                        }
+                    }
+                    // After "delay" the next two lines are taken raw as command and description,
+                    // so an "=" inside them is not read as a key.
+                    if (key == "delay")
+                    {
+                        aktionszeile = r1.ReadLine();
+                        myaktion[anzahlime].Befehl = aktionszeile;
+                        aktionszeile = r1.ReadLine();
+                        myaktion[anzahlime].Beschreibung = aktionszeile;
+                    }
+                }
+                anzahlime++;
+                r1.Close();
+            }
+            myaktion_counter = anzahlime;
+        }
+
+        private void aktionenfenster_anzeigen()
+        {
+            string line = "";
+            SelectedPcCollection.Clear();
+
+            try
+            {
+                StreamReader sr = new StreamReader(userverlaufpath + "\\current.txt", Encoding.Default);
+                while (sr.Peek() != -1)
+                {
+                    line = sr.ReadLine();
+                    // current.txt holds one host per line. A missing file leaves the selection
+                    // empty, and the snapshot is still taken.
+                    SelectedPcCollectionAddEasy(line, "");
+                }
+                sr.Close();
+            }
+            catch (Exception e99)
+            {
+                line = e99.Message;
+            }
+            verlauf_snapshot("Eingabe");
+        }
+
+        private void aktionenfenster_einlesen()
+        {
+          aktionenfenster_anzeigen();    
+        }
+
+        private void objekte_einlesen(string datei)
+        {
+            bool schonvorhanden = false;
+            string dataline;
+            string hostname;
+            string mac1;
+            string mac2;
+            string mac3;
+            string comment1;
+            string comment2;
+            string comment3;
+            string comment4;
+            string type;
+            int pos;
+            int arraycounter;
+            int doppelt;
+            try
+            {
+                // FileShare.ReadWrite lets the file be read while another process has it open for
+                // writing.
+                System.IO.FileStream station_file = new System.IO.FileStream(datei, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
+                StreamReader sr = new StreamReader(station_file, Encoding.Default);
+                while ((dataline = sr.ReadLine()) != null)
+                {
+                    dataline = dataline.Trim();
+                    // Lines shorter than 2 characters and lines starting with "#" are skipped. The
+                    // fields are comma-separated: hostname, three MACs, four comments, type.
+                    // Missing trailing fields become "".
+                    if (dataline.Length > 1)
+                    {
+                        if (dataline.Substring(0, 1) != "#")
+                        {
+                            string[] substring1 = dataline.Split(',');
+                            int arraysize2 = 0;
+                            foreach (string substring2 in substring1)
+                            {
+                                arraysize2++;
+                            }
+                            hostname = "";
+                            mac1 = "";
+                            mac2 = "";
+                            mac3 = "";
+                            comment1 = "";
+                            comment2 = "";
+                            comment3 = "";
+                            comment4 = "";
+                            type = "";
+                            if (arraysize2 > 0) { hostname = substring1[0]; }
+                            if (arraysize2 > 1) { mac1 = substring1[1]; }
+                            if (arraysize2 > 2) { mac2 = substring1[2]; }
+                            if (arraysize2 > 3) { mac3 = substring1[3]; }
+                            if (arraysize2 > 4) { comment1 = substring1[4]; }
+                            if (arraysize2 > 5) { comment2 = substring1[5]; }
+                            if (arraysize2 > 6) { comment3 = substring1[6]; }
+                            if (arraysize2 > 7) { comment4 = substring1[7]; }
+                            if (arraysize2 > 8) { type = substring1[8]; }
+
+                            schonvorhanden = false;
+                            for (pos = 0; pos < mypc_counter; pos++)
+                            {
+                                // Hostnames are matched case-insensitively. A repeated host is not
+                                // added again; only its first MAC is merged in.
+                                if (String.Compare(hostname, mypc[pos].Name, true) == 0)
+                                {
+                                    schonvorhanden = true;
+                                    break;
+                                }
+                            }
+                            if (schonvorhanden == false)
+                            {
+                                mypc[mypc_counter] = new maschine();
+                                mypc[mypc_counter].Name = hostname;
+                                mypc[mypc_counter].Mac[0] = mac1;
+                                mypc[mypc_counter].Mac[1] = mac2;
+                                mypc[mypc_counter].Mac[2] = mac3;
+                                mypc[mypc_counter].Comment1 = comment1;
+                                mypc[mypc_counter].Comment2 = comment2;
+                                mypc[mypc_counter].Comment3 = comment3;
+                                mypc[mypc_counter].Comment4 = comment4;
+                                mypc[mypc_counter].Type = type;
+                                _PcCollection.Add(new PcData { Hostname = mypc[mypc_counter].Name, Mac1 = mac1, Mac2 = mac2, Mac3 = mac3, Comment1 = comment1, Comment2 = comment2, Comment3 = comment3, Comment4 = comment4, Type = type});
+                                mypc_counter++;
+                            }
+                            else if (mac1.Length > 10)
+                            {
+                                for (arraycounter = 0; arraycounter < 3; arraycounter++)
+                                {
+                                    if (mypc[pos].Mac[arraycounter] == "")
+                                    {
+                                        doppelt = 0;
+                                        for (int co = 0; co < 3; co++)
+                                        {
+                                            if (String.Compare(mypc[pos].Mac[co], mac1, true) == 0)
+                                            {
+                                                doppelt = 1;
+                                            }
+                                        }
+                                        if (doppelt != 0)
+                                        {
+                                            break;
+                                        }
+                                        mypc[pos].Mac[arraycounter] = mac1;
+                                        break;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                hostname = ex.Message;
+            }
+
+            LabelAnzahlAlleObjekteAktualisieren();
+
+            // The global file has to be loaded before the local one. The local count is the total
+            // minus the global count, so the order of these loads decides the numbers.
+            if (datei == global_objects_file) { global_objects_counter = mypc_counter; }
+            if (datei == local_objects_file) { local_objects_counter = mypc_counter - global_objects_counter; }
+        }
+
+        private void Button_Click_1(object sender, RoutedEventArgs e)
+        {
+            alleaktionen_speichern();
+            // Saves all actions and then ends the process at once, without normal window shutdown.
+            System.Environment.Exit(0);
+        }
+
+        private void List_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+        }
+
+        private void akuelle_aktion_ermitteln()
+        {
+            // Requires at least one selected action. If no action has the name, aktuelle_aktion
+            // stays a new, empty action; if several do, the last one wins.
+            string aktionsname = (string)ListViewAlleAktionen.SelectedItems[0];
+            aktuelle_aktion = new aktion();
+            for (int i = 0; i < myaktion_counter; i++)
+            {
+                if (myaktion[i].Name == aktionsname)
+                {
+                    aktuelle_aktion=myaktion[i];
+                }
+            }
+        }
+
+        private void AlleAktionenContextMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            MenuItem cmtpcm = e.Source as MenuItem;
+            // Menu entries are dispatched by their Name, so these strings must match the names set
+            // on the menu items.
+            if (cmtpcm.Name == "AnwendenIVD")
+            {
+                aktionsquelle = "anwenden auf markierte";
+                anwenden_auf_markierte();
+            }
+            if (cmtpcm.Name == "AnwendenPlanenIVD")
+            {
+                aktionsquelle = "planen";
+                aktion_planen();
+            }
+            if (cmtpcm.Name == "EigenschaftenIVD")
+            {
+                aktion_eigenschaften_anzeigen();
+            }
+            if (cmtpcm.Name == "LokalAnwendenIVD")
+            {
+                int status = 1;
+                string arsonderuser = "";
+                aktionsquelle = "lokal anwenden";
+                akuelle_aktion_ermitteln();
+                aktions_pcs_ermitteln(own_hostname);
+                // Status 1 is passed for local and prompted runs and status 0 for runs on the
+                // selected machines.
+                AktionAnwenden(status, own_hostname, arsonderuser);
+            }
+            if (cmtpcm.Name == "ZielErfragenIVD")
+            {
+                aktionsquelle = "erfragen";
+                auf_erfragtem_pc_anwenden();
+            }
+            if (cmtpcm.Name == "LoeschenIVD")
+            {
+                aktion_loeschen();
+            }
+            if (cmtpcm.Name == "KopierenIVD")
+            {
+                aktion_kopieren();
+            }
+        }
+
+        private void anwenden_auf_markierte()
+        {
+            int status = 0;
+            string arsonderuser = "";
+
+            // The selection check applies only when started from the menu; other sources may call
+            // this with no selection.
+            if (aktionsquelle == "anwenden auf markierte" && ListViewAlleAktionen.SelectedItems.Count == 0) return;
+
+            akuelle_aktion_ermitteln();
+
+            aktions_pcs_ermitteln("");
+
+            if (aktionsquelle == "anwenden auf markierte")
+            {
+                AktionAnwenden(status, "", arsonderuser);
+            }
+            if (aktionsquelle == "anwenden lokal ueber v")
+            {
+                // "anwenden lokal ueber v" runs the action with status 1 on the PCs determined
+                // above.
+                AktionAnwenden(1, "", arsonderuser);
+            }
+        }
+
+        private void aktion_planen()
+        {
+            schtaskstxt_erzeugen();
+            PlanenDlgBox PlanenDlgBox = new PlanenDlgBox();
+            // The default time is five minutes ahead. Each part is zero-padded to two digits, for
+            // example 9:05 on 3 July gives "03", "07", "09", "05".
+            DateTime z = DateTime.Now;
+            z = z.AddMinutes(5);
+            string tag;
+            string monat;
+            string stunde;
+            string minute;
+            int tag_int = z.Day;
+            tag = tag_int.ToString();
+            if (tag.Length == 1) { tag = "0" + tag; }
+            PlanenDlgBox.TextBoxTag.Text = tag;
+            int monat_int = z.Month;
+            monat = monat_int.ToString();
+            if (monat.Length == 1) { monat = "0" + monat; }
+            PlanenDlgBox.TextBoxMonat.Text = monat;
+            int jahr_int = z.Year;
+            PlanenDlgBox.TextBoxJahr.Text = jahr_int.ToString();
+            int stunde_int = z.Hour;
+            stunde = stunde_int.ToString();
+            if (stunde.Length == 1) { stunde = "0" + stunde; }
+            PlanenDlgBox.TextBoxStunde.Text = stunde;
+            int minute_int = z.Minute;
+            minute = minute_int.ToString();
+            if (minute.Length == 1) { minute = "0" + minute; }
+            PlanenDlgBox.TextBoxMinute.Text = minute;
+            akuelle_aktion_ermitteln();
+            PlanenDlgBox.TextBoxAktion.Text = aktuelle_aktion.Name;
+            aktions_pcs_ermitteln("");
+            for (int i = 0; i < mypc_selected_counter; i++)
+            {
+                // Targets are comma-joined. The leading comma from the first append is trimmed
+                // afterwards.
+                PlanenDlgBox.TextBoxAuf.Text = PlanenDlgBox.TextBoxAuf.Text + "," + mypc_aktiv[i].Name;
+            }
+            PlanenDlgBox.TextBoxAuf.Text = PlanenDlgBox.TextBoxAuf.Text.Trim(',');
+            PlanenDlgBox.LabelAufFett.Content = mypc_selected_counter.ToString() + " Objekte:";
+            if (mypc_selected_counter == 1) { PlanenDlgBox.LabelAufFett.Content = "1 Objekt:"; }
+            PlanenDlgBox.ShowDialog();
+            if (PlanenDlgBox.DialogResult == true)
+            {
+                string content = "";
+                // The task is enabled first and schtasks.txt is then generated again, so the check
+                // below reads the state after enabling.
+                StartProcess("schtasks.exe", "/change /TN \"AdminsRobot\" /ENABLE", true);
+                schtaskstxt_erzeugen();
+                try
+                {
+                    StreamReader schtaskstxt = new StreamReader(usertemppath + "\\schtasks.txt", Encoding.Default);
+                    content = schtaskstxt.ReadToEnd();
+                    schtaskstxt.Close();
+                }
+                catch (Exception e7)
+                {
+                    MessageBox.Show(e7.Message);
+                }
+                // The schtasks output is localized, so both "Bereit" and "Ready" are accepted as
+                // the ready state.
+                if ((!content.ToLower().Contains("adminsrobot")) || ((!content.Contains("Bereit")) && (!content.Contains("Ready"))))
+                {
+                    msg("Der AdminsRobot-Task, der für die Taskplanung notwendig ist, ist nicht vorhanden oder nicht richtig konfiguriert. Bitte führen Sie die Aktion 'AdminsRobot-Task erstellen' aus und tragen Sie in der Aufgabenplanungsbibliothek einen Benutzer mit ausreichenden Berechtigungen ein. Planen Sie dann erneut eine Aktion.");
+                    return;
+                }
+                bool flag=check_for_task_user();
+                if (flag == false)
+                {
+                    msg("Der AdminsRobot-Task, der für die Taskplanung notwendig ist, ist nicht vorhanden oder noch nicht korrekt konfiguriert. Bitte tragen Sie hier den Benutzer und das Kennwort des Benutzers ein, unter dem Sie auch die AdminsRobot-Software starten.");
+                    return;
+                }
+                int status = 0;
+                // The schedule is passed as "dd.MM.yyyy HH:mm" text in the parameter that
+                // otherwise holds the special user.
+                string dt_string = PlanenDlgBox.TextBoxTag.Text + "." + PlanenDlgBox.TextBoxMonat.Text + "." + PlanenDlgBox.TextBoxJahr.Text + " " + PlanenDlgBox.TextBoxStunde.Text + ":" + PlanenDlgBox.TextBoxMinute.Text;
+                AktionAnwenden(status, "", dt_string);
+            }
+        }
+
+        private void auf_erfragtem_pc_anwenden()
+        {
+            string pcname;
+            int status = 1;
+            akuelle_aktion_ermitteln();
+            PCErfragenDlgBox PCErfragenDlgBox = new PCErfragenDlgBox();
+            PCErfragenDlgBox.LabelHostname.Content = "'" + aktuelle_aktion.Name + "' anwenden auf:";
+            PCErfragenDlgBox.ShowDialog();
+            string arsonderuser = "";
+            if (PCErfragenDlgBox.DialogResult == true)
+            {
+                pcname = PCErfragenDlgBox.TextBoxPC.Text;
+                AktionAnwenden(status, pcname, arsonderuser);
+            }
+        }
+
+        private void aktion_eigenschaften_anzeigen()
+        {
+            string aktionsname = (string)ListViewAlleAktionen.SelectedItems[0];
+            int selindex = 0;
+            selindex = ListViewAlleAktionen.SelectedIndex;
+            for (int i_local = 0; i_local < myaktion_counter; i_local++)
+            {
+                if (string.Compare(myaktion[i_local].Name, aktionsname, true) == 0)
+                { 
+                    InitializeComponent();
+                    // The script path is quoted for use on a command line. The quotes are trimmed
+                    // again before the file is deleted.
+                    arfile = '"' + arshare + "\\Files\\" + myaktion[i_local].Name + myaktion[i_local].Dateityp + '"';
+                    AktionDlgBox AktionDlgBox = new AktionDlgBox(myaktion[i_local].Name, myaktion[i_local].Befehl, myaktion[i_local].Dateityp, myaktion[i_local].Risiko, myaktion[i_local].Mittellimit, myaktion[i_local].NiemalsChecked, myaktion[i_local].Niemalslimit, myaktion[i_local].Nurlokal, myaktion[i_local].NiemalsServer, myaktion[i_local].Beschreibung, myaktion[i_local].Verzoegerung, arfile, arshare, userpath, ardir, myaktion[i_local].Name, "Eigenschaften der Aktion");
+                    AktionDlgBox.Title = "Eigenschaften der Aktion";
+                    for (int i = 0; i < variable_counter; i++)
+                    {
+                        if (variable_original[i] != "")
+                        {
+                            AktionDlgBox.ComboBoxVariablen.Items.Add(variable_original[i]);
+                        }
+                        if (variable_alias[i] != "")
+                        {
+                            AktionDlgBox.ComboBoxVariablen.Items.Add(variable_alias[i]);
+                        }
+                    }
+                    AktionDlgBox.ComboBoxVariablen.Items.Add("%INPUT1%");
+                    AktionDlgBox.ComboBoxVariablen.Items.Add("%INPUT2%");
+                    AktionDlgBox.ComboBoxVariablen.Items.Add("%INPUT3%");
+                    AktionDlgBox.ComboBoxVariablen.Items.Add("%DISPLAYTOOL%");
+                    AktionDlgBox.ComboBoxVariablen.Items.Add("%PORTCHECK%");
+                    AktionDlgBox.ComboBoxVariablen.Items.Add("Abbrechen");
+                    AktionDlgBox.ComboBoxRemote.Items.Add("Batch-Vorlage einfügen");
+                    AktionDlgBox.ComboBoxRemote.Items.Add("VBS-Vorlage einfügen");
+                    AktionDlgBox.ComboBoxRemote.Items.Add("PowerShell-Vorlage einfügen");
+                    AktionDlgBox.ComboBoxRemote.Items.Add("Remote-Befehl mit psexec einfügen");
+                    AktionDlgBox.ComboBoxRemote.Items.Add("Remote-Befehl mit WinRM einfügen");
+                    AktionDlgBox.ComboBoxRemote.Items.Add("Abbrechen");
+                    // In the player version the properties can be viewed but not saved.
+                    if (Player_Version == true)
+                    {
+                      AktionDlgBox.BtnOK.IsEnabled = false;
+                    }
+                    AktionDlgBox.TextBoxInput.Text = myaktion[i_local].Input;
+                    AktionDlgBox.ShowDialog();
+                    if (AktionDlgBox.DialogResult == true)
+                    {
+                        // "existiert schon" is a sentinel set by the dialog. The edits are then
+                        // not stored, but favourites and hotkeys are still refreshed with the
+                        // unchanged name.
+                        if (AktionDlgBox.TextBoxRueckgabe1.Text != "existiert schon")
+                        {
+                            myaktion[i_local].Name = (AktionDlgBox.TextboxAktion.Text);
+                            myaktion[i_local].Befehl = AktionDlgBox.TextboxBefehl.Text;
+                            myaktion[i_local].Dateityp = AktionDlgBox.ComboBoxDateityp.Text;
+                            myaktion[i_local].Risiko = AktionDlgBox.SliderRisiko.Value.ToString();
+                            myaktion[i_local].Mittellimit = AktionDlgBox.TextBoxWarnung.Text;
+                            myaktion[i_local].NiemalsChecked = AktionDlgBox.CheckBoxNiemals.IsChecked.ToString();
+                            myaktion[i_local].Niemalslimit = AktionDlgBox.TextBoxNiemals.Text;
+                            myaktion[i_local].Nurlokal = AktionDlgBox.CheckBoxNurlokal.IsChecked.ToString();
+                            myaktion[i_local].NiemalsServer = AktionDlgBox.CheckBoxNiemalsServer.IsChecked.ToString();
+                            myaktion[i_local].Beschreibung = AktionDlgBox.TextBoxBeschreibung.Text;
+                            myaktion[i_local].Verzoegerung = AktionDlgBox.TextBoxVerzoegerung.Text;
+                            myaktion[i_local].Input = AktionDlgBox.TextBoxInput.Text;
+                            AktionenAnzeigen(ComboBoxAktionenFavoriten.Text);
+                            alleaktionen_speichern();
+                            // On a rename the old .ar file and the old script file are deleted
+                            // only after the new .ar has been saved. Delete errors are ignored.
+                            if (String.Compare(aktionsname.ToLower(), myaktion[i_local].Name.ToLower()) != 0)
+                            {
+                                try
+                                {
+                                 File.Delete(useractionpath + "\\" + aktionsname + ".ar");  //alte .ar loeschen
+                                 File.Delete(arfile.Trim('"'));       //alte .vbs, .bat, .ps1, .reg loeschen
+                                }
+                                catch { }
+                            }
+                        }
+                        ActionFavoritesAktualisieren(aktionsname, myaktion[i_local].Name);
+                        OptionenHotkeysAktualisieren(aktionsname, myaktion[i_local].Name);
+                        F_Tasten_ComboBox_fuellen();
+                    }
+                    break;
+                }
+            }
+            // Restores the selection, since AktionenAnzeigen clears and refills the list.
+            ListViewAlleAktionen.SelectedIndex = selindex;
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace MaschinenStopp
+{
+    public partial class WartenDlgBox : Window
+    {
+        /// <summary>
+        /// anz is not used.
+        /// </summary>
+        public WartenDlgBox(int anz)
+        {
+            this.Owner = Application.Current.MainWindow;
+            InitializeComponent();
+            // Refresh is not a WPF Window member, so it must come from an extension method
+            // elsewhere in the program.
+            this.Refresh();
+            LabelText.Refresh();
+            System.Windows.Threading.DispatcherTimer dispatcherTimer = new System.Windows.Threading.DispatcherTimer();
+            dispatcherTimer.Tick += new EventHandler(dispatcherTimer_Tick);
+            dispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, 500);
+            dispatcherTimer.Start();
+        }
+
+
+
+        /// <summary>
+        /// Every 500 ms the label is hidden and then shown again in the same tick.
+        /// </summary>
+        private void dispatcherTimer_Tick(object sender, EventArgs e)
+        {
+            LabelText.Visibility = Visibility.Hidden;
+            LabelText.Visibility = Visibility.Visible;
+        }
+    }
+}
