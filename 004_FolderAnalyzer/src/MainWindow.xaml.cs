@@ -624,9 +624,8 @@ namespace FolderAnalyzer
                     datei_zeilenanzahl_wird_angezeigt = true;
                 }
 
-                // anzahl_zeilen+1 is compared, so a minimum of 5 passes a file with 4 lines. With
-                // the filter off the minimum is 0, which every file passes.
-                if ((anzahl_zeilen+1) >= anzahl_zeilen_maximal_ausgeben)
+                // With the filter off the minimum is 0, which every file passes.
+                if (anzahl_zeilen >= anzahl_zeilen_maximal_ausgeben)
                 {
                     datei_zeilenanzahl_wird_angezeigt = true;
                 }
@@ -862,8 +861,7 @@ namespace FolderAnalyzer
                             AdornedElement.RenderSize.Height - 5
                         ) / 2 - 6)
                         );
-                // Filled transparent with no pen, so the geometry draws nothing visible.
-                drawingContext.DrawGeometry(Brushes.Transparent, null,
+                drawingContext.DrawGeometry(Brushes.Blue, null,
                     this.Direction == ListSortDirection.Ascending ?
                         _AscGeometry : _DescGeometry);
                 drawingContext.Pop();
