@@ -582,7 +582,7 @@ namespace Netzwerkstatus_V9
                         farbe = "LIGHTGREEN";
 
                         Int32 beginIndex = rueckgabe.IndexOf("Zeit");
-                        Int32 endIndex = rueckgabe.IndexOf("ms");
+                        Int32 endIndex = rueckgabe.IndexOf("ms", beginIndex);
                         // Worked example: for a reply containing "Zeit=3ms", beginIndex points at
                         // "Z" and endIndex at "m" (6 places later). The substring starts 4
                         // characters in, at "=", and takes 6-0-2 = 4 characters, giving "=3ms".
@@ -1200,7 +1200,7 @@ namespace Netzwerkstatus_V9
                     p.WindowStyle = ProcessWindowStyle.Normal;
 
 
-                    p.Arguments = "/c tracert.exe " + kommandozeileObjekte[i] + " & pause";
+                    p.Arguments = kommandozeileObjekte[i];
                     // *** Start the process ***
                     pingprozessshell.Start();
 
@@ -1546,7 +1546,7 @@ namespace Netzwerkstatus_V9
                       AdornedElement.RenderSize.Width / 2,
                       (AdornedElement.RenderSize.Height - 5) / 2 - 6
                       ));
-                drawingContext.DrawGeometry(Brushes.Transparent, null, this.Direction == ListSortDirection.Ascending ? _AscGeometry : _DescGeometry);
+                drawingContext.DrawGeometry(Brushes.Blue, null, this.Direction == ListSortDirection.Ascending ? _AscGeometry : _DescGeometry);
                 drawingContext.Pop();
             }
             static readonly Geometry _AscGeometry = Geometry.Parse("M 0,0 L 6,0 L 3,3 Z");
