@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.IO;
-using AdminsRobot;
 using MaschinenStopp;
 using System.Diagnostics;
 

@@ -290,32 +290,6 @@ namespace MaschinenStopp
 
         private RoutedCommand cmndSettingsShiftF9 = new RoutedCommand();
 
-        internal Image ImageLokalAnwenden;
-
-        internal ListView ListViewAktionen;
-
-        internal ListView ListViewAlleAktionen;
-
-        internal Label LabelUser;
-
-        internal TextBox TextBoxSuchen;
-
-        internal Image Discover;
-
-        internal ComboBox ComboBoxGruppen;
-
-        internal ComboBox ComboBoxFilter;
-
-        internal TextBox TextBoxFilter;
-
-        internal Image ImageX;
-
-        internal Image ImageDown;
-
-        internal Button ButtonAusfuehrungAbbrechen;
-
-        internal TextBox TextBoxLogFilter;
-
         public MainWindow()
         {
             this.InitializeComponent();

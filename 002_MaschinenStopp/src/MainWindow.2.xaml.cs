@@ -232,11 +232,6 @@ namespace MaschinenStopp
         }
 
 
-        private class umgebung
-        {
-            public string Name { get; set; }
-            public string Wert { get; set; }
-        }
         private void ContextMenuLogfileFensterAufbauen()
         {
             System.Windows.Controls.ContextMenu contextmenu = new System.Windows.Controls.ContextMenu();

@@ -18,6 +18,7 @@ using MessageBox = System.Windows.MessageBox;
 using Application = System.Windows.Application;
 using Clipboard = System.Windows.Clipboard;
 using MouseEventArgs = System.Windows.Input.MouseEventArgs;
+using FolderAnalyzer;
 
 namespace MaschinenStopp
 {

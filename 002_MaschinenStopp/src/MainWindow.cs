@@ -19,15 +19,6 @@ namespace MaschinenStopp
         /// </summary>
         const string weiss = "White", rot = "Salmon", gruen = "LightGreen";
 
-        public bool Player_Version;
-        public string userpath;
-        public string useractionpath;
-        public string usergrouppath;
-        public string usertemppath;
-        public string usertaskpath;
-        public string useroptionspath;
-        public string userverlaufpath;
-        public string userlogpath;
         public string arshare;
         public string arfile;
         public int anzahl_geraete;
@@ -37,15 +28,11 @@ namespace MaschinenStopp
         private aktion aktuelle_aktion;
         public int myobjekt_aktiv_counter;
         public int myobjekt_passiv_counter;
-        public int mypc_counter;
         public int mypc_aktiv_counter;
         public int mypc_selected_counter;
         public int myaktion_counter;
         public int mygroup_counter;
         public int myumgebung_counter;
-        public string own_hostname;
-        public int anzahl_aktionen_im_aktionenfenster;
-        public int anzahl_aktionen_im_aktionenfenster_old;
         private int actioncounter;
         private int favcounter;
         private int global_objects_counter;
@@ -53,7 +40,6 @@ namespace MaschinenStopp
         private int verlauf_counter;
         private int navigations_zeiger;
         private int navigations_zeiger_hoechstwert;
-        private int AnzahlItemsInComboBoxGruppen;
         public int variable_counter;
         private int spalten1counter;
         private int spalten2counter;
@@ -64,7 +50,6 @@ namespace MaschinenStopp
         private int Ping_AllesGruenOderRot;
         private int yellowcounter_notonservers;
         private int TextBoxSuchenNeedsFocus;
-        private bool LoggedOnUserIsAdmin;
         private int nur1xprosekunde;
         private int FilterWortTimeCounter;
         private int nur_jeden_dritten_timer;
