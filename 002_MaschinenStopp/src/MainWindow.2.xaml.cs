@@ -70,6 +70,442 @@ namespace MaschinenStopp
             File.Move(useroptionspath + "\\Options.tmp", useroptionspath + "\\Options.cfg");
         }
 
+        private void optionen_einlesen()
+        {
+            // Optionen aus Options.cfg einlesen, je Zeile "Schlüssel:Wert" (geteilt am ersten ":", der
+            // Wert darf selbst ":" enthalten). Was die Datei nicht nennt, behält die Vorgabe. Fehlt die
+            // Datei, wird sie mit allen 24 Funktionstasten und den Vorgaben angelegt, denn
+            // optionen_speichern_F ersetzt nur vorhandene Zeilen. Kein Schlüssel darf mit "F" oder
+            // "ShiftF" beginnen, sonst hält OptionenHotkeysAktualisieren ihn für eine Funktionstaste.
+            string optionsdatei = useroptionspath + "\\Options.cfg";
+            for (int i = 1; i <= 12; i++)
+            {
+                F_Taste_belegen("F" + i.ToString(), "<frei>");
+                F_Taste_belegen("ShiftF" + i.ToString(), "<frei>");
+            }
+            global_objektepath = ardir;
+            subnetmask = "255.255.255.0";
+            clearlogfileonstartup = true;
+            gl_runscripts_whenarshare = false;
+            gl_logentry_whenarshare = false;
+            gl_windowvisible_whenarshare = false;
+            gl_scriptdelay_whenarshare = 60;
+            spalten1counter = 0;
+            spalten2counter = 0;
+
+            if (!File.Exists(optionsdatei))
+            {
+                try
+                {
+                    StreamWriter w1 = new StreamWriter(optionsdatei, false, Encoding.Default);
+                    for (int i = 1; i <= 12; i++)
+                    {
+                        w1.WriteLine("F" + i.ToString() + ":<frei>");
+                    }
+                    for (int i = 1; i <= 12; i++)
+                    {
+                        w1.WriteLine("ShiftF" + i.ToString() + ":<frei>");
+                    }
+                    w1.WriteLine("GlobaleObjekte:" + global_objektepath);
+                    w1.WriteLine("Subnetzmaske:" + subnetmask);
+                    w1.WriteLine("LogfileBeimStartLeeren:" + clearlogfileonstartup.ToString());
+                    w1.WriteLine("ArShareSkripteAusfuehren:" + gl_runscripts_whenarshare.ToString());
+                    w1.WriteLine("ArShareLogeintrag:" + gl_logentry_whenarshare.ToString());
+                    w1.WriteLine("ArShareFensterSichtbar:" + gl_windowvisible_whenarshare.ToString());
+                    w1.WriteLine("ArShareSkriptVerzoegerung:" + gl_scriptdelay_whenarshare.ToString());
+                    w1.Close();
+                }
+                catch (Exception)
+                {
+                }
+            }
+
+            try
+            {
+                StreamReader r1 = new StreamReader(optionsdatei, Encoding.Default);
+                while (r1.Peek() != -1)
+                {
+                    string zeile = r1.ReadLine();
+                    int pos = zeile.IndexOf(':');
+                    if (pos < 1)
+                    {
+                        continue;
+                    }
+                    string schluessel = zeile.Substring(0, pos).Trim().ToLower();
+                    string wert = zeile.Substring(pos + 1).Trim();
+                    bool janein;
+                    int zahl;
+                    switch (schluessel)
+                    {
+                        case "globaleobjekte":
+                            global_objektepath = wert;
+                            break;
+                        case "subnetzmaske":
+                            subnetmask = wert;
+                            break;
+                        case "logfilebeimstartleeren":
+                            if (bool.TryParse(wert, out janein)) { clearlogfileonstartup = janein; }
+                            break;
+                        case "arshareskripteausfuehren":
+                            if (bool.TryParse(wert, out janein)) { gl_runscripts_whenarshare = janein; }
+                            break;
+                        case "arsharelogeintrag":
+                            if (bool.TryParse(wert, out janein)) { gl_logentry_whenarshare = janein; }
+                            break;
+                        case "arsharefenstersichtbar":
+                            if (bool.TryParse(wert, out janein)) { gl_windowvisible_whenarshare = janein; }
+                            break;
+                        case "arshareskriptverzoegerung":
+                            if (int.TryParse(wert, out zahl)) { gl_scriptdelay_whenarshare = zahl; }
+                            break;
+                        case "spalteobjekte":
+                        case "spalteauswahl":
+                            // eine Spalte je Zeile: Eigenschaft,Überschrift,True|False (eingeblendet)
+                            string[] teile = wert.Split(',');
+                            spalte neuespalte = new spalte();
+                            neuespalte.Name = teile[0].Trim();
+                            neuespalte.Alias = neuespalte.Name;
+                            neuespalte.Eingeblendet = true;
+                            if (teile.Length > 1) { neuespalte.Alias = teile[1].Trim(); }
+                            if (teile.Length > 2 && bool.TryParse(teile[2].Trim(), out janein)) { neuespalte.Eingeblendet = janein; }
+                            if (schluessel == "spalteobjekte" && spalten1counter < myspalte1.Length)
+                            {
+                                myspalte1[spalten1counter] = neuespalte;
+                                spalten1counter++;
+                            }
+                            if (schluessel == "spalteauswahl" && spalten2counter < myspalte2.Length)
+                            {
+                                myspalte2[spalten2counter] = neuespalte;
+                                spalten2counter++;
+                            }
+                            break;
+                        default:
+                            // F1 bis F12 und ShiftF1 bis ShiftF12; andere Schlüssel ändern nichts
+                            F_Taste_belegen(schluessel, wert);
+                            break;
+                    }
+                }
+                r1.Close();
+            }
+            catch (Exception)
+            {
+            }
+
+            // Nennt die Datei keine Spalten, werden alle Eigenschaften der Objekte unter ihrem Namen gezeigt
+            string[] eigenschaften = { "Hostname", "Mac1", "Mac2", "Mac3", "Comment1", "Comment2", "Comment3", "Comment4", "Type" };
+            if (spalten1counter == 0)
+            {
+                foreach (string eigenschaft in eigenschaften)
+                {
+                    myspalte1[spalten1counter] = new spalte { Name = eigenschaft, Alias = eigenschaft, Eingeblendet = true };
+                    spalten1counter++;
+                }
+            }
+            if (spalten2counter == 0)
+            {
+                foreach (string eigenschaft in eigenschaften)
+                {
+                    myspalte2[spalten2counter] = new spalte { Name = eigenschaft, Alias = eigenschaft, Eingeblendet = true };
+                    spalten2counter++;
+                }
+            }
+        }
+
+        private void F_Taste_belegen(string taste, string aktionsname)
+        {
+            // taste wie in Options.cfg ("F1" bis "ShiftF12"), ohne Beachtung der Groß-/Kleinschreibung
+            switch (taste.ToLower())
+            {
+                case "f1": f1action = aktionsname; break;
+                case "f2": f2action = aktionsname; break;
+                case "f3": f3action = aktionsname; break;
+                case "f4": f4action = aktionsname; break;
+                case "f5": f5action = aktionsname; break;
+                case "f6": f6action = aktionsname; break;
+                case "f7": f7action = aktionsname; break;
+                case "f8": f8action = aktionsname; break;
+                case "f9": f9action = aktionsname; break;
+                case "f10": f10action = aktionsname; break;
+                case "f11": f11action = aktionsname; break;
+                case "f12": f12action = aktionsname; break;
+                case "shiftf1": shiftf1action = aktionsname; break;
+                case "shiftf2": shiftf2action = aktionsname; break;
+                case "shiftf3": shiftf3action = aktionsname; break;
+                case "shiftf4": shiftf4action = aktionsname; break;
+                case "shiftf5": shiftf5action = aktionsname; break;
+                case "shiftf6": shiftf6action = aktionsname; break;
+                case "shiftf7": shiftf7action = aktionsname; break;
+                case "shiftf8": shiftf8action = aktionsname; break;
+                case "shiftf9": shiftf9action = aktionsname; break;
+                case "shiftf10": shiftf10action = aktionsname; break;
+                case "shiftf11": shiftf11action = aktionsname; break;
+                case "shiftf12": shiftf12action = aktionsname; break;
+            }
+        }
+
+        private void F_Tasten_ComboBox_fuellen()
+        {
+            // zuerst der Platzhalter "Fx", dann die 24 Tasten mit ihrer Belegung, z.B. "F1: PingTool"
+            string[] belegungen = { f1action, f2action, f3action, f4action, f5action, f6action, f7action, f8action, f9action, f10action, f11action, f12action,
+                                    shiftf1action, shiftf2action, shiftf3action, shiftf4action, shiftf5action, shiftf6action,
+                                    shiftf7action, shiftf8action, shiftf9action, shiftf10action, shiftf11action, shiftf12action };
+            ComboBoxF_Tasten.Items.Clear();
+            ComboBoxF_Tasten.Items.Add(ComboBoxF_Tastenitem1);
+            for (int i = 0; i < 12; i++)
+            {
+                ComboBoxF_Tasten.Items.Add("F" + (i + 1).ToString() + ": " + belegungen[i]);
+            }
+            for (int i = 0; i < 12; i++)
+            {
+                ComboBoxF_Tasten.Items.Add("ShiftF" + (i + 1).ToString() + ": " + belegungen[i + 12]);
+            }
+            ComboBoxF_Tasten.SelectedItem = ComboBoxF_Tastenitem1;
+        }
+
+        private void ComboBoxF_Tasten_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // Wie bei der Ping-Combobox nur auf eine Auswahl des Benutzers reagieren, nicht auf das
+            // Füllen und Zurücksetzen der Liste.
+            IInputElement focusedControl = Keyboard.FocusedElement;
+            if (focusedControl != null)
+            {
+                if (focusedControl.GetType().ToString() != "System.Windows.Controls.ComboBoxItem")
+                {
+                    return;
+                }
+            }
+            if (ComboBoxF_Tasten.SelectedItem == null || ComboBoxF_Tasten.SelectedItem == ComboBoxF_Tastenitem1)
+            {
+                return;
+            }
+            // Die markierte Aktion wird auf die gewählte Taste gelegt; ohne markierte Aktion wird die
+            // Taste nach Rückfrage freigegeben.
+            string eintrag = ComboBoxF_Tasten.SelectedItem.ToString();
+            string taste = eintrag.Substring(0, eintrag.IndexOf(':'));
+            string aktionsname = "<frei>";
+            if (ListViewAlleAktionen.SelectedItems.Count > 0)
+            {
+                aktionsname = (string)ListViewAlleAktionen.SelectedItems[0];
+            }
+            else
+            {
+                MessageBoxResult result = System.Windows.MessageBox.Show("Es ist keine Aktion markiert. Soll die Belegung von " + taste + " entfernt werden?", "Taste freigeben", MessageBoxButton.YesNo);
+                if (result != MessageBoxResult.Yes)
+                {
+                    ComboBoxF_Tasten.SelectedItem = ComboBoxF_Tastenitem1;
+                    return;
+                }
+            }
+            F_Taste_belegen(taste, aktionsname);
+            optionen_speichern_F();
+            optionen_einlesen();
+            F_Tasten_ComboBox_fuellen();
+            logg(taste + " ist belegt mit: " + aktionsname);
+        }
+
+        private void F_Taste_ausfuehren(string aktionsname)
+        {
+            // eine nicht belegte Taste tut nichts
+            if (aktionsname == "" || aktionsname == "<frei>")
+            {
+                return;
+            }
+            // wie "PingTool auf markierte Objekte": Aktion suchen und auf die markierten Objekte anwenden
+            bool gefunden = false;
+            for (int zahl = 0; zahl < myaktion_counter; zahl++)
+            {
+                if (myaktion[zahl].Name.ToLower() == aktionsname.ToLower())
+                {
+                    aktuelle_aktion = myaktion[zahl];
+                    gefunden = true;
+                }
+            }
+            if (gefunden)
+            {
+                aktions_pcs_ermitteln("");
+                aktionsquelle = "funktionstaste";
+                AktionAnwenden(0, "", "");
+            }
+            else
+            {
+                msg("Aktion '" + aktionsname + "' nicht vorhanden.");
+            }
+        }
+
+        private void Shortcut_ClickF1(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(f1action);
+        }
+
+        private void Shortcut_ClickF2(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(f2action);
+        }
+
+        private void Shortcut_ClickF3(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(f3action);
+        }
+
+        private void Shortcut_ClickF4(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(f4action);
+        }
+
+        private void Shortcut_ClickF5(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(f5action);
+        }
+
+        private void Shortcut_ClickF6(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(f6action);
+        }
+
+        private void Shortcut_ClickF7(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(f7action);
+        }
+
+        private void Shortcut_ClickF8(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(f8action);
+        }
+
+        private void Shortcut_ClickF9(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(f9action);
+        }
+
+        private void Shortcut_ClickF10(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(f10action);
+        }
+
+        private void Shortcut_ClickF11(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(f11action);
+        }
+
+        private void Shortcut_ClickF12(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(f12action);
+        }
+
+        private void Shortcut_ClickShiftF1(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(shiftf1action);
+        }
+
+        private void Shortcut_ClickShiftF2(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(shiftf2action);
+        }
+
+        private void Shortcut_ClickShiftF3(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(shiftf3action);
+        }
+
+        private void Shortcut_ClickShiftF4(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(shiftf4action);
+        }
+
+        private void Shortcut_ClickShiftF5(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(shiftf5action);
+        }
+
+        private void Shortcut_ClickShiftF6(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(shiftf6action);
+        }
+
+        private void Shortcut_ClickShiftF7(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(shiftf7action);
+        }
+
+        private void Shortcut_ClickShiftF8(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(shiftf8action);
+        }
+
+        private void Shortcut_ClickShiftF9(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(shiftf9action);
+        }
+
+        private void Shortcut_ClickShiftF10(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(shiftf10action);
+        }
+
+        private void Shortcut_ClickShiftF11(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(shiftf11action);
+        }
+
+        private void Shortcut_ClickShiftF12(object sender, ExecutedRoutedEventArgs e)
+        {
+            F_Taste_ausfuehren(shiftf12action);
+        }
+
+        private void Shortcut_ClickCTRLF(object sender, ExecutedRoutedEventArgs e)
+        {
+            // Strg+F: Aktionen filtern
+            SucheNachAktionen();
+        }
+
+        private void Shortcut_ClickCTRLP(object sender, ExecutedRoutedEventArgs e)
+        {
+            // Strg+P: Ping auf die Auswahl
+            PingAufAuswahl();
+        }
+
+        private void Shortcut_ClickCTRLQ(object sender, ExecutedRoutedEventArgs e)
+        {
+            // Strg+Q: beenden wie Datei/Beenden, mit Window_Closing und AdminsRobotBeenden
+            this.Close();
+        }
+
+        private void Shortcut_ClickCTRLS(object sender, ExecutedRoutedEventArgs e)
+        {
+            // Strg+S: Benutzer suchen
+            SearchUser();
+        }
+
+        private void Shortcut_ClickESC(object sender, ExecutedRoutedEventArgs e)
+        {
+            // Esc: wirkt wie "Ausführung abbrechen", solange die Schaltfläche zu sehen ist, und schließt
+            // einen offenen Aktionsfilter
+            if (ButtonAusfuehrungAbbrechen.Visibility == Visibility.Visible)
+            {
+                ausfuehrung_abbrechen = true;
+            }
+            if (TextBoxFilter.Visibility == Visibility.Visible)
+            {
+                ImageX_geklickt();
+            }
+        }
+
+        private void MenuItemOptionen_Click(object sender, RoutedEventArgs e)
+        {
+            // Options.cfg im Editor bearbeiten; es wird gewartet, bis der Editor geschlossen ist, und die
+            // Datei dann neu eingelesen. Spalten und "Logfile beim Start leeren" wirken erst beim
+            // nächsten Start.
+            string global_objektepath_alt = global_objektepath;
+            ProzessStarten_WaitForExit("notepad.exe", "\"" + useroptionspath + "\\Options.cfg\"");
+            optionen_einlesen();
+            F_Tasten_ComboBox_fuellen();
+            if (global_objektepath != global_objektepath_alt)
+            {
+                global_objects_file = global_objektepath + "\\GlobalObjects.txt";
+                ObjekteAktualisieren("click");
+            }
+        }
+
         private void VariablenSetzen()
         {
             // The position in this list becomes the index into variable_original and
@@ -174,6 +610,32 @@ namespace MaschinenStopp
                 }
             }
 
+        }
+
+        private void SortClickListViewAktionen(object sender, RoutedEventArgs e)
+        {
+            // Sortiert die Auswahl nach der Eigenschaft im Tag des Spaltenkopfs; ein zweiter Klick auf
+            // denselben Kopf kehrt die Richtung um.
+            GridViewColumnHeader onClick_column_header = sender as GridViewColumnHeader;
+
+            string column_bezeichnung = onClick_column_header.Tag as string;
+
+            if (_CurSortCol != null)
+            {
+                AdornerLayer.GetAdornerLayer(_CurSortCol).Remove(_CurAdorner);
+                this.ListViewAktionen.Items.SortDescriptions.Clear();
+            }
+
+            System.ComponentModel.ListSortDirection newDir = System.ComponentModel.ListSortDirection.Ascending;
+            if (_CurSortCol == onClick_column_header && _CurAdorner.Direction == newDir)
+            {
+                newDir = System.ComponentModel.ListSortDirection.Descending;
+            }
+
+            _CurSortCol = onClick_column_header;
+            _CurAdorner = new SortAdorner(_CurSortCol, newDir);
+            AdornerLayer.GetAdornerLayer(_CurSortCol).Add(_CurAdorner);
+            this.ListViewAktionen.Items.SortDescriptions.Add(new System.ComponentModel.SortDescription(column_bezeichnung, newDir));
         }
         private void ListViewAlleObjekte_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
