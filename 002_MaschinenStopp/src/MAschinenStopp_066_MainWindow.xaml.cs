@@ -169,6 +169,126 @@ namespace MaschinenStopp
             }
         }
 
+        private void AktionHinzufuegen()
+        {
+            int help_aktion;
+            // wie aktion_kopieren, nur ohne Quellaktion
+            if (myaktion_counter >= (MAX_AKTIONENPROFAVORIT - 1))
+            {
+                help_aktion = MAX_AKTIONENPROFAVORIT - 1;
+                msg("Es können maximal " + help_aktion.ToString() + " Aktionen verwaltet werden.");
+                return;
+            }
+
+            // Leeres Risiko wird im Dialog zu "hoch"; arfile darf nicht null sein.
+            AktionDlgBox neueaktion = new AktionDlgBox("", "", ".cmd", "", "", "False", "", "False", "False", "", "0", "", arshare, userpath, ardir, "", "Neue Aktion");
+            neueaktion.Title = "Neue Aktion";
+            neueaktion.TextboxAktion.Focus();
+            //nachträglich eingefügte variablen den Auswahboxen des AktionsDlgBox anfügen
+            int i;
+            for (i = 0; i < variable_counter; i++)
+            {
+                if (variable_original[i] != "")
+                {
+                    neueaktion.ComboBoxVariablen.Items.Add(variable_original[i]);
+                }
+                if (variable_alias[i] != "")
+                {
+                    neueaktion.ComboBoxVariablen.Items.Add(variable_alias[i]);
+                }
+            }
+            neueaktion.ComboBoxVariablen.Items.Add("%INPUT1%");
+            neueaktion.ComboBoxVariablen.Items.Add("%INPUT2%");
+            neueaktion.ComboBoxVariablen.Items.Add("%INPUT3%");
+            neueaktion.ComboBoxVariablen.Items.Add("%DISPLAYTOOL%");
+            neueaktion.ComboBoxVariablen.Items.Add("%PORTCHECK%");
+            neueaktion.ComboBoxVariablen.Items.Add("Abbrechen");
+            neueaktion.ComboBoxRemote.Items.Add("Batch-Vorlage einfügen");
+            neueaktion.ComboBoxRemote.Items.Add("VBS-Vorlage einfügen");
+            neueaktion.ComboBoxRemote.Items.Add("PowerShell-Vorlage einfügen");
+            neueaktion.ComboBoxRemote.Items.Add("Remote-Befehl mit psexec einfügen");
+            neueaktion.ComboBoxRemote.Items.Add("Remote-Befehl mit WinRM einfügen");
+            neueaktion.ComboBoxRemote.Items.Add("Abbrechen");
+
+            // Input Feld befüllen
+            neueaktion.TextBoxInput.Text = "";
+
+            neueaktion.ShowDialog();
+            int k, l, help_counter;
+            if ((neueaktion.DialogResult) == true)
+            {
+                // "existiert schon": der Benutzer hat dem Überschreiben der gleichnamigen Aktion zugestimmt
+                if (neueaktion.TextBoxRueckgabe1.Text == "existiert schon")
+                {
+                    k = UeberschreibAktionErmitteln(neueaktion.TextboxAktion.Text);
+                    if (k != -1)
+                    {
+                        myaktion[k].Name = neueaktion.TextboxAktion.Text;
+                        myaktion[k].Befehl = neueaktion.TextboxBefehl.Text;
+                        myaktion[k].Dateityp = neueaktion.ComboBoxDateityp.Text;
+                        myaktion[k].Risiko = neueaktion.SliderRisiko.Value.ToString();
+                        myaktion[k].Mittellimit = neueaktion.TextBoxWarnung.Text;
+                        myaktion[k].NiemalsChecked = neueaktion.CheckBoxNiemals.IsChecked.ToString();
+                        myaktion[k].Niemalslimit = neueaktion.TextBoxNiemals.Text;
+                        myaktion[k].NiemalsServer = neueaktion.CheckBoxNiemalsServer.IsChecked.ToString();
+                        myaktion[k].Nurlokal = neueaktion.CheckBoxNurlokal.IsChecked.ToString();
+                        myaktion[k].Beschreibung = neueaktion.TextBoxBeschreibung.Text;
+                        myaktion[k].Verzoegerung = neueaktion.TextBoxVerzoegerung.Text;
+                        myaktion[k].Input = neueaktion.TextBoxInput.Text;
+                        alleaktionen_speichern();
+                    }
+                }
+                else
+                {
+                    // neue Aktion anlegen
+                    myaktion[myaktion_counter] = new aktion();
+                    myaktion[myaktion_counter].Name = neueaktion.TextboxAktion.Text;
+                    myaktion[myaktion_counter].Befehl = neueaktion.TextboxBefehl.Text;
+                    myaktion[myaktion_counter].Dateityp = neueaktion.ComboBoxDateityp.Text;
+                    myaktion[myaktion_counter].Risiko = neueaktion.SliderRisiko.Value.ToString();
+                    myaktion[myaktion_counter].Mittellimit = neueaktion.TextBoxWarnung.Text;
+                    myaktion[myaktion_counter].NiemalsChecked = neueaktion.CheckBoxNiemals.IsChecked.ToString();
+                    myaktion[myaktion_counter].Niemalslimit = neueaktion.TextBoxNiemals.Text;
+                    myaktion[myaktion_counter].NiemalsServer = neueaktion.CheckBoxNiemalsServer.IsChecked.ToString();
+                    myaktion[myaktion_counter].Nurlokal = neueaktion.CheckBoxNurlokal.IsChecked.ToString();
+                    myaktion[myaktion_counter].Beschreibung = neueaktion.TextBoxBeschreibung.Text;
+                    myaktion[myaktion_counter].Verzoegerung = neueaktion.TextBoxVerzoegerung.Text;
+                    myaktion[myaktion_counter].Input = neueaktion.TextBoxInput.Text;
+                    myaktion_counter++;
+
+                    AktionenAnzeigen(ComboBoxAktionenFavoriten.Text);
+
+                    alleaktionen_speichern();
+                    //passende Favoriten suchen und mit der neuen Aktion erweitern
+                    for (l = 1; l <= favcounter; l++)
+                    {
+                        if (myaktionsfavoriten[l].Name == ComboBoxAktionenFavoriten.Text)
+                        {
+                            //erste freie aktion_favorit suchen
+                            for (help_counter = 0; help_counter < MAX_AKTIONENPROFAVORIT; help_counter++)
+                            {
+                                if (myaktionsfavoriten[l].Aktionen[help_counter] == null)
+                                {
+                                    myaktionsfavoriten[l].Aktionen[help_counter] = (neueaktion.TextboxAktion.Text);
+                                    break;
+                                }
+                            }
+                        }
+                    }
+
+                    ActionFavoritesAktualisieren("KEIN_RENAME", "KEIN_RENAME");
+                }
+            }
+
+            AktionenAnzeigen(ComboBoxAktionenFavoriten.Text);
+            LabelAnzahlAlleAktionenAktualisieren();
+            if (neueaktion.DialogResult == true)
+            {
+                ListViewAlleAktionen.SelectedIndex = ListViewAlleAktionen.Items.Count - 1;
+                ListViewAlleAktionen.ScrollIntoView(ListViewAlleAktionen.SelectedItem);
+            }
+        }
+
         /// <summary>
         /// Returns the first index whose name equals aktionsname ignoring case, or -1 if there is
         /// none.

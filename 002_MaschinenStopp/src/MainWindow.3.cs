@@ -885,6 +885,19 @@ namespace MaschinenStopp
             EnableDisableAnwendenButton();
         }
 
+        private void ListViewAktionen_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            LabelAnzahlObjekteAktualisieren();
+            EnableDisableAnwendenButton();
+        }
+
+        private void ListViewAktionen_SourceUpdated(object sender, System.Windows.Data.DataTransferEventArgs e)
+        {
+            // geänderte Daten der Auswahl: Anzahl und Schaltflächen wie bei einer neuen Markierung
+            LabelAnzahlObjekteAktualisieren();
+            EnableDisableAnwendenButton();
+        }
+
         private void LabelAnzahlObjekte_MouseUp(object sender, MouseButtonEventArgs e)
         {
             ListViewAktionen.SelectedItem = null;
@@ -899,6 +912,81 @@ namespace MaschinenStopp
         private void ListViewAlleAktionen_MouseUp(object sender, MouseButtonEventArgs e)
         {
             EnableDisableAnwendenButton();
+        }
+
+        private void ListViewAlleAktionen_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            LabelAnzahlAlleAktionenAktualisieren();
+            EnableDisableAnwendenButton();
+        }
+
+        private void ListViewAlleAktionen_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            // Doppelklicks auf Bildlaufleiste, Spaltenkopf oder leere Fläche öffnen nichts
+            string strSender = e.MouseDevice.DirectlyOver.GetType().ToString();
+            if (strSender == "System.Windows.Controls.Primitives.Thumb")
+            {
+                return;
+            }
+            if (strSender == "System.Windows.Controls.Primitives.RepeatButton")
+            {
+                return;
+            }
+            if (strSender == "System.Windows.Controls.GridViewColumnHeader")
+            {
+                return;
+            }
+            if (strSender == "System.Windows.Controls.ScrollViewer")
+            {
+                return;
+            }
+            // wie ImageAktionBearbeiten: Eigenschaften der einen markierten Aktion
+            if (ListViewAlleAktionen.SelectedItems.Count != 1) return;
+            aktion_eigenschaften_anzeigen();
+        }
+
+        private void EnableDisableAnwendenButton()
+        {
+            int aktionen_markiert = ListViewAlleAktionen.SelectedItems.Count;
+            int objekte_markiert = ListViewAktionen.SelectedItems.Count;
+            // Anwenden braucht eine Aktion und markierte Objekte, lokal Anwenden nur eine Aktion,
+            // Bearbeiten genau eine Aktion, Entfernen aus der Auswahl markierte Objekte.
+            BildpaarSchalten(ImageAnwenden, ImageAnwendenInaktiv, aktionen_markiert > 0 && objekte_markiert > 0);
+            BildpaarSchalten(ImageLokalAnwenden, ImageLokalAnwendenInaktiv, aktionen_markiert > 0);
+            BildpaarSchalten(ImageAktionBearbeiten, ImageAktionBearbeitenInaktiv, aktionen_markiert == 1);
+            BildpaarSchalten(ImageMinusAuswahl, ImageMinusAuswahlInaktiv, objekte_markiert > 0);
+            // Das Kontextmenü der Aktionen (beim Start erst nach der ersten Anzeige gebaut) braucht eine
+            // markierte Aktion, sein erster Eintrag "Anwenden" zusätzlich markierte Objekte.
+            if (ListViewAlleAktionen.ContextMenu != null)
+            {
+                ListViewAlleAktionen.ContextMenu.IsEnabled = aktionen_markiert > 0;
+            }
+            AlleAktionenContextMenuItem1.IsEnabled = ImageAnwenden.IsEnabled;
+        }
+
+        private void EnableDisableHinzufuegenButton()
+        {
+            int objekte_markiert = ListViewAlleObjekte.SelectedItems.Count;
+            // Hinzufügen zur Auswahl braucht markierte Objekte, Bearbeiten genau ein Objekt
+            BildpaarSchalten(ImageRechts, ImageRechtsInaktiv, objekte_markiert > 0);
+            BildpaarSchalten(ImageObjektBearbeiten, ImageObjektBearbeitenInaktiv, objekte_markiert == 1);
+        }
+
+        private void BildpaarSchalten(Image aktiv, Image inaktiv, bool freigeben)
+        {
+            // Das Inaktiv-Bild liegt über dem aktiven und wird eingeblendet, solange die Funktion
+            // gesperrt ist. Es ist nur Anzeige und nimmt keine Klicks an (ImageLokalAnwendenInaktiv
+            // hat einen MouseUp-Handler, der ohne markierte Aktion scheitern würde).
+            aktiv.IsEnabled = freigeben;
+            inaktiv.IsEnabled = false;
+            if (freigeben)
+            {
+                inaktiv.Visibility = Visibility.Hidden;
+            }
+            else
+            {
+                inaktiv.Visibility = Visibility.Visible;
+            }
         }
         
         // prüft, ob die geplante Aufgabe AdminsRobot nicht unter dem Benutzer SYSTEM läuft

@@ -114,6 +114,11 @@ namespace MaschinenStopp
             AktionHinzufuegen();
         }
 
+        private void BtnAktionHinzufuegen_Click(object sender, MouseButtonEventArgs e)
+        {
+            AktionHinzufuegen();
+        }
+
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             Discovery();
@@ -298,6 +303,21 @@ namespace MaschinenStopp
         {
             ListViewAlleObjekte.SelectedItem = null;
             EnableDisableAnwendenButton();
+        }
+
+        private void LabelAnzahlAlleAktionenAktualisieren()
+        {
+            int nr_selected_items = ListViewAlleAktionen.SelectedItems.Count;
+            int nr_items_total = ListViewAlleAktionen.Items.Count;
+            // wie bei den Objekten: "12 Aktion(en)" oder "1 markiert (von 12)"
+            if (nr_selected_items == 0)
+            {
+                LabelAnzahlAlleAktionen.Content = nr_items_total.ToString() + " Aktion(en)";
+            }
+            else
+            {
+                LabelAnzahlAlleAktionen.Content = nr_selected_items.ToString() + " markiert (von " + nr_items_total.ToString() + ")";
+            }
         }
 
         private void TextBoxFilter_MouseDoubleClick(object sender, MouseButtonEventArgs e)
@@ -785,6 +805,28 @@ namespace MaschinenStopp
                 msg(lizenz_logtext);
             }
             favoriten_bearbeiten();
+        }
+
+        private void favoriten_bearbeiten()
+        {
+            // FavoritenDlgBox liest ActionFavorites.cfg ohne Prüfung ein; ohne Datei wird sie mit dem
+            // Favoriten "Standard" angelegt.
+            if (!File.Exists(userpath + "\\ActionFavorites.cfg"))
+            {
+                StreamWriter w1 = new StreamWriter(userpath + "\\ActionFavorites.cfg", false, Encoding.Default);
+                w1.WriteLine(":Standard");
+                w1.Close();
+            }
+            FavoritenDlgBox favdlg = new FavoritenDlgBox(ComboBoxAktionenFavoriten.Text);
+            // Die Liste aller Aktionen füllt nur der Aufrufer
+            for (int i = 0; i < myaktion_counter; i++)
+            {
+                favdlg.ListBoxAlleElemente.Items.Add(myaktion[i].Name);
+            }
+            favdlg.ShowDialog();
+            // Auch "Übernehmen" speichert, daher die Favoriten in jedem Fall neu einlesen
+            ActionFavoritesEinlesen();
+            EnableDisableAnwendenButton();
         }
 
         private void ImageUserSearch_MouseUp(object sender, MouseButtonEventArgs e)

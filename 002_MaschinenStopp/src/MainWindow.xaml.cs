@@ -495,6 +495,15 @@ namespace MaschinenStopp
             AktionenAnzeigen(holdcombo);
         }
 
+        private void ComboBoxAktionenFavoriten_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // Items.Clear in ActionFavoritesEinlesen löst das Ereignis ohne Auswahl aus. Text zeigt hier
+            // noch den vorigen Favoriten, daher gilt SelectedItem.
+            if (ComboBoxAktionenFavoriten.SelectedItem == null) return;
+            AktionenAnzeigen(ComboBoxAktionenFavoriten.SelectedItem.ToString());
+            EnableDisableAnwendenButton();
+        }
+
         private void alleaktionen_speichern()
         {
             int anz = ListViewAlleAktionen.Items.Count;
@@ -788,6 +797,34 @@ namespace MaschinenStopp
                 {
                     aktuelle_aktion=myaktion[i];
                 }
+            }
+        }
+
+        private void ContextMenuAlleAktionenFensterAufbauen()
+        {
+            // Die Namen der Einträge sind die, nach denen AlleAktionenContextMenuItem_Click verzweigt;
+            // ein leerer Name steht für einen Trennstrich.
+            string[] namen = { "AnwendenIVD", "LokalAnwendenIVD", "ZielErfragenIVD", "AnwendenPlanenIVD", "", "EigenschaftenIVD", "KopierenIVD", "", "LoeschenIVD" };
+            string[] texte = { "Anwenden auf markierte Objekte", "Lokal anwenden auf " + own_hostname, "Anwenden auf...", "Anwenden planen...", "", "Eigenschaften", "Kopieren", "", "Löschen" };
+            ContextMenu contextmenu = new ContextMenu();
+            contextmenu.StaysOpen = true;
+            ListViewAlleAktionen.ContextMenu = contextmenu;
+            for (int i = 0; i < namen.Length; i++)
+            {
+                if (namen[i] == "")
+                {
+                    contextmenu.Items.Add(new Separator());
+                    continue;
+                }
+                MenuItem menuItem = new MenuItem();
+                if (i == 0)
+                {
+                    menuItem = AlleAktionenContextMenuItem1;
+                }
+                menuItem.Header = texte[i];
+                menuItem.Name = namen[i];
+                menuItem.Click += new RoutedEventHandler(AlleAktionenContextMenuItem_Click);
+                contextmenu.Items.Add(menuItem);
             }
         }
 
