@@ -90,7 +90,7 @@ namespace AdminsRobotInterpreter {
         }
         private string pfad_und_endung_entfernen(string datei, string endung) {
             string filex;
-            //Es wird der Rest des Strings nach dem letzten \-Zeichen genommen.
+            //Es wird der Rest des Strings nach dem letzten \- oder /-Zeichen genommen.
             int pos_slash = datei.LastIndexOfAny(new char[] { '\\', '/' });
             filex = datei.Substring(pos_slash + 1);
             // zunächst muss die Gesamtlänge des Strings bestimmt werden
