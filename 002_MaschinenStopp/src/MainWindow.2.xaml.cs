@@ -379,6 +379,72 @@ namespace MaschinenStopp
             }
         }
         
+        public void logg(string text)
+        {
+            // Zeile mit Zeitstempel ins Log; die Liste ist das Original, die Logdatei wird daraus neu geschrieben
+            this.ListBoxLog.Items.Add(DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss") + "     " + text);
+            this.ListBoxLog.ScrollIntoView(this.ListBoxLog.Items[this.ListBoxLog.Items.Count - 1]);
+            logfile_speichern();
+        }
+
+        public void logg_error(string text)
+        {
+            // Startprotokoll: wird nur angehängt und erscheint nicht im Log-Fenster
+            try
+            {
+                StreamWriter sw = new StreamWriter(userlogpath + "\\logfile_start.txt", true, Encoding.Default);
+                sw.WriteLine(DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss") + "     " + text);
+                sw.Close();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private void logfile_einlesen(string filter)
+        {
+            // Logdatei ins Log-Fenster einlesen, mit Filter nur die Zeilen, die den Filter enthalten
+            this.ListBoxLog.Items.Clear();
+            try
+            {
+                StreamReader sr = new StreamReader(userlogpath + "\\logfile.txt", Encoding.Default);
+                while (sr.Peek() != -1)
+                {
+                    string zeile = sr.ReadLine();
+                    if (filter == "" || zeile.ToLower().Contains(filter.ToLower()))
+                    {
+                        this.ListBoxLog.Items.Add(zeile);
+                    }
+                }
+                sr.Close();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private void logfile_speichern()
+        {
+            // Log-Fenster komplett in die Logdatei schreiben
+            try
+            {
+                StreamWriter sw = new StreamWriter(userlogpath + "\\logfile.txt", false, Encoding.Default);
+                for (int i = 0; i < this.ListBoxLog.Items.Count; i++)
+                {
+                    sw.WriteLine(this.ListBoxLog.Items[i].ToString());
+                }
+                sw.Close();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public void msg(string text)
+        {
+            System.Windows.MessageBox.Show(text);
+        }
+
         private void ListBoxLog_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
 
@@ -557,6 +623,19 @@ namespace MaschinenStopp
                 }
             } while (zuendeGelaufen == false); 
             return aktionsstring;
+        }
+
+        public bool isNumeric(string val, System.Globalization.NumberStyles NumberStyle)
+        {
+            double result;
+            return double.TryParse(val, NumberStyle,
+                System.Globalization.CultureInfo.CurrentCulture, out result);
+        }
+
+        private string datum_uhrzeit()
+        {
+            // Datum und Uhrzeit als Teil eines Dateinamens (ohne : und /)
+            return DateTime.Now.ToString("dd.MM.yyyy HH-mm-ss");
         }
 
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
@@ -765,6 +844,12 @@ namespace MaschinenStopp
             Process.Start("hh.exe", "mk:@MSITStore:" + ardir + "AdminsRobot.chm::/AktionDurchfuehren.htm");
         }
 
+        private void MenuItemBeenden_Click(object sender, RoutedEventArgs e)
+        {
+            // Schließen statt Exit, damit Window_Closing und AdminsRobotBeenden laufen
+            this.Close();
+        }
+
         private void MenuItemUeber_Click(object sender, RoutedEventArgs e)
         {
             AboutDlgBox aboutbox = new AboutDlgBox();
@@ -863,6 +948,20 @@ namespace MaschinenStopp
                 }
             }
             catch (Exception ex) { }
+        }
+
+        private string pfad_und_endung_entfernen(string datei, string endung)
+        {
+            string ret;
+            //Pfadanteil entfernen
+            int posslash = datei.LastIndexOf('\\');
+            ret = datei.Substring(posslash + 1);
+            //Endung entfernen
+            if (ret.Substring(ret.Length - endung.Length) == endung)
+            {
+                ret = ret.Remove(ret.Length - endung.Length);
+            }
+            return ret;
         }
 
         private void als_neue_version_speichern(string quellpfad, string zielpfad, string datei, long sourcefilesize)

@@ -841,6 +841,58 @@ namespace MaschinenStopp
 
         }
 
+        private void TextBoxFilter_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            // Filterwort übernehmen und die gefilterten Aktionen anzeigen
+            filterwort = TextBoxFilter.Text;
+            try
+            {
+                AktionenAnzeigen("FilternVonAktionen");
+            }
+            catch (ArgumentException)
+            {
+                // Das Filterwort ist beim Tippen noch kein gültiger regulärer Ausdruck, z.B. "("
+            }
+        }
+
+        private void TextBoxSuchen_KeyUp(object sender, KeyEventArgs e)
+        {
+            // Enter im Suchfeld sucht in den Objekten, Pfeil nach unten im Filterfeld zeigt die letzten Filterwörter
+            if (sender == TextBoxSuchen && e.Key == Key.Enter)
+            {
+                in_objekten_suchen();
+            }
+            if (sender == TextBoxFilter && e.Key == Key.Down)
+            {
+                FilterwoerterEinblenden();
+            }
+        }
+
+        private void TextBoxSuchen_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            ((TextBox)sender).Focus();
+        }
+
+        /// <summary>
+        /// Beim Klick in das noch nicht fokussierte Feld wird der ganze Text markiert.
+        /// </summary>
+        private void TextBoxSuchen_SelectAll(object sender, MouseButtonEventArgs e)
+        {
+            var textBox = sender as TextBox;
+            if (textBox == null) return;
+            if (textBox.IsKeyboardFocusWithin == false)
+            {
+                textBox.SelectAll();
+                e.Handled = true;
+                textBox.Focus();
+            }
+        }
+
+        private void TextBoxFilter_SelectAll(object sender, MouseButtonEventArgs e)
+        {
+            TextBoxSuchen_SelectAll(sender, e);
+        }
+
         private void ImageFilter_Click(object sender, MouseButtonEventArgs e)
         {
             SucheNachAktionen();

@@ -185,6 +185,20 @@ namespace MaschinenStopp
             current_filterworteindex = 0;
         }
 
+        private void suchwort_speichern()
+        {
+            //Suchwort in filter.txt schreiben, filter_txt_einlesen holt es beim nächsten Start zurück
+            try
+            {
+                StreamWriter sw = new StreamWriter(usertemppath + "\\filter.txt", false, Encoding.Default);
+                sw.WriteLine(TextBoxFilter.Text);
+                sw.Close();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
         private void FilterworteEinlesen()
         {
             //filters Liste aus filter_history.txt einlesen
