@@ -313,6 +313,7 @@ namespace MaschinenStopp
                 return false;
             }
 
+            TextBoxRueckgabe1.Text = "existiert nicht";
             // The duplicate check runs only when the name changed, compared without case, or when
             // the action is being copied. Editing an action under its own name never conflicts
             // with itself.
@@ -321,8 +322,8 @@ namespace MaschinenStopp
                 if (System.IO.File.Exists(useractionpath_global + "\\" + filename + ".ar") == true)
                 {
                     // TextBoxRueckgabe1 is a hidden field that reports to the caller whether the
-                    // name already existed. It is reset to "existiert nicht" when the user
-                    // declines to overwrite.
+                    // name already existed. It is reset to "existiert nicht" on every OK, so it
+                    // describes the current OK only.
                     TextBoxRueckgabe1.Text = "existiert schon";
                     // In the properties and copy dialogs a name clash is a hard error. Only the
                     // new-action dialog offers to overwrite.
@@ -467,18 +468,16 @@ namespace MaschinenStopp
                 result = System.Windows.MessageBox.Show("Möchten Sie die an '" + TextboxAktion.Text + "' vorgenommenen Änderungen speichern?","AdminsRobot", MessageBoxButton.YesNoCancel);
                 if (result == MessageBoxResult.Yes)
                 {
-                    // Choosing "Yes" here does not save anything. Only the length check runs, and
-                    // after that the dialog stays open.
-                    if (TextboxAktion.Text.Length > 100)
+                    // Choosing "Yes" saves as OK does, and only where OK is enabled (not in the
+                    // player version). If that fails, the dialog stays open. IsCancel is cleared
+                    // so the cancel button does not close the dialog with a false DialogResult.
+                    // The timer turns Esc back on within a second.
+                    this.BtnAbbrechen.IsCancel = false;
+                    if (BtnOK.IsEnabled && OK_Routine())
                     {
-                        System.Windows.MessageBox.Show("Aktionsname darf max. 100 Zeichen lang sein.");
-                        // IsCancel is cleared so the dialog stays open. Otherwise the cancel
-                        // button would close it with a false DialogResult. The timer turns Esc
-                        // back on within a second.
-                        this.BtnAbbrechen.IsCancel = false;
-                        return;
+                        DialogResult = true;
                     }
-
+                    return;
                 }
 
                 if (result == MessageBoxResult.No)
@@ -1208,13 +1207,12 @@ namespace MaschinenStopp
                         }
                     }
                     programm = inhalt2;
-                    // The file is opened under the old action name. It has to be opened before
-                    // OK_Routine runs, because OK_Routine deletes and rewrites the files under the
-                    // current name. The dialog then closes as accepted even if OK_Routine fails
-                    // validation.
-                    System.Diagnostics.Process.Start(programm, pathtofiles_global + @"\" + aktionsname_alt_global + ComboBoxDateityp.Text);
-
+                    // The file is opened under the current action name after OK_Routine has
+                    // deleted and rewritten the files under that name. The dialog then closes as
+                    // accepted even if OK_Routine fails validation.
                     OK_Routine();
+                    System.Diagnostics.Process.Start(programm, pathtofiles_global + @"\" + TextboxAktion.Text + ComboBoxDateityp.Text);
+
                     DialogResult = true;
 
                 }

@@ -249,8 +249,8 @@ namespace MaschinenStopp
                         {
                             for (int k = 0; k < MAX_AKTIONENPROFAVORIT; k++)
                             {
-                                // Null entries are skipped but the index k is kept, so the copy
-                                // keeps the template's layout including its terminator.
+                                // The copy ends at the template's first null entry, its terminator.
+                                if (myaktionsfavoriten[j].Aktionen[k] == null) break;
                                 if (myaktionsfavoriten[j].Aktionen[k] != null)
                                 {
                                     myaktionsfavoriten[favcounter].Aktionen[k] = myaktionsfavoriten[j].Aktionen[k];

@@ -104,9 +104,9 @@ namespace MaschinenStopp
 
                     // This is a grace band of up to 5 objects over the licensed count. For
                     // example, with 10 licenses and 13 objects, 10 >= 8 holds, so lizenz_ok stays
-                    // true and the warning appears only when uptime is 5. With 16 objects, 10 <
+                    // true and the warning appears only when uptime is 3. With 16 objects, 10 <
                     // 11, so the next block marks the license as not OK.
-                    if (anzahl_lizenzen < mypc_counter && anzahl_lizenzen >= mypc_counter - 5 && uptime == 5)
+                    if (anzahl_lizenzen < mypc_counter && anzahl_lizenzen >= mypc_counter - 5 && uptime == 3)
                     {
                         lizenz_logtext = "In Ihrer Objektliste befinden sich " + mypc_counter.ToString() + " Objekte. Ihre Lizenz ermöglicht Ihnen, maximal " + anzahl_lizenzen.ToString() + " Objekte einzubinden. Bitte erweitern Sie Ihre Lizenz oder fordern Sie einen 30-Tage-Evaluierungsschlüssel unter www.vendor.example an.";
                         MessageBox.Show(lizenz_logtext + '\r' + '\r' + "AdminsRobot wird weiterhin funktionieren, allerdings immer wieder auf die Lizenzerweiterung hinweisen.", "Lizenz", MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -202,9 +202,9 @@ namespace MaschinenStopp
             PSI.UseShellExecute = false;
             PSI.FileName = "cmd.exe";
             PSI.WindowStyle = ProcessWindowStyle.Normal;
-            // This deletes everything in the temp subfolder quietly (/q) before the run.
+            // This deletes the old results in the ping subfolder quietly (/q) before the run.
             // WaitForExit makes sure the deletion has finished before any ping starts.
-            string mycmd = "/c del " + usertemppath + "\\temp\\*.* /q";
+            string mycmd = "/c del " + usertemppath + "\\ping\\*.* /q";
             PSI.Arguments = mycmd;
             PO.Start();
             PO.WaitForExit();
@@ -246,7 +246,7 @@ namespace MaschinenStopp
                 SelectedPcCollectionAddEasy(hostnames[i], "Gold");
             }
             
-            if (ListViewAktionen.Items.Count >= 50)
+            if (ListViewAktionen.Items.Count >= 100)
             {   
                 WartenBox.Close();
             }

@@ -701,10 +701,10 @@ namespace MaschinenStopp
                     {
                         sSpalte1 = sSpalte1 + '\t' + pcD.Type;
                     }
-                    // Trimming tabs drops the leading separator. It also drops empty values at the
-                    // start or end of a line, which can shift columns in that row.
-                    sSpalte1=sSpalte1.Trim(new char[] {'\t'});
                 }
+                // Trimming tabs drops the leading separator. It also drops empty values at the
+                // start or end of a line, which can shift columns in that row.
+                sSpalte1=sSpalte1.Trim(new char[] {'\t'});
                 zeile.WriteLine(sSpalte1);
 
             }

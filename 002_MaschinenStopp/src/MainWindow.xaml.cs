@@ -67,11 +67,11 @@ namespace MaschinenStopp
             if (TextBoxFilter.Visibility == System.Windows.Visibility.Visible)
             {
               nur_jeden_dritten_timer++;
-              if (nur_jeden_dritten_timer > 0)
+              if (nur_jeden_dritten_timer == 3)
               {
                 nur_jeden_dritten_timer = 0;
                 // The word is stored in the history only when it is unchanged since the previous
-                // tick. Words typed only briefly therefore never reach the history.
+                // check. Words typed only briefly therefore never reach the history.
                 if (FilterWortTimeCounter_save == filterwort)
                 {
                     FilterworteSpeichern(filterwort);
@@ -419,10 +419,10 @@ namespace MaschinenStopp
               }
               else
               {
-                // Only non-empty lines that start with "f" and contain ":" count as hotkey lines.
+                // Only non-empty lines that start with "f" or "shiftf" and contain ":" count as hotkey lines.
                 // The part after the first ":" is the action name and is compared
                 // case-insensitively.
-                if ((line.Substring(0,1).ToLower() == "f") && (line.Contains(":")))
+                if ((line.Substring(0,1).ToLower() == "f" || line.ToLower().StartsWith("shiftf")) && (line.Contains(":")))
                 {
                   int pos = line.IndexOf(':');
                   string outputdata = line.Substring(pos + 1);

@@ -196,8 +196,8 @@ namespace MaschinenStopp
 
         private void ButtonAbbrechen_Click(object sender, RoutedEventArgs e)
         {
-            // Cancel also returns true, so the caller cannot tell it apart from OK.
-            DialogResult = true;
+            // Cancel returns false, so the caller can tell it apart from OK.
+            DialogResult = false;
         }
 
         private void ButtonDateienAnzeigen_Click(object sender, RoutedEventArgs e)
