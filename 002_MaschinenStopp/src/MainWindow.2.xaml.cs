@@ -147,6 +147,33 @@ namespace MaschinenStopp
                 }
             }
         }
+
+        /// <summary>
+        /// Sortiert die Objektliste nach der Eigenschaft im Tag des Spaltenkopfs; ein zweiter Klick
+        /// auf denselben Kopf kehrt die Richtung um.
+        /// </summary>
+        private void SortClickListViewAlleObjekte(object sender, RoutedEventArgs e)
+        {
+            GridViewColumnHeader spaltenkopf = sender as GridViewColumnHeader;
+            string feld = spaltenkopf.Tag as string;
+
+            if (_CurSortCol != null)
+            {
+                AdornerLayer.GetAdornerLayer(_CurSortCol).Remove(_CurAdorner);
+                ListViewAlleObjekte.Items.SortDescriptions.Clear();
+            }
+
+            System.ComponentModel.ListSortDirection richtung = System.ComponentModel.ListSortDirection.Ascending;
+            if (_CurSortCol == spaltenkopf && _CurAdorner.Direction == richtung)
+            {
+                richtung = System.ComponentModel.ListSortDirection.Descending;
+            }
+
+            _CurSortCol = spaltenkopf;
+            _CurAdorner = new SortAdorner(_CurSortCol, richtung);
+            AdornerLayer.GetAdornerLayer(_CurSortCol).Add(_CurAdorner);
+            ListViewAlleObjekte.Items.SortDescriptions.Add(new System.ComponentModel.SortDescription(feld, richtung));
+        }
         private void SpaltenErstellen_SelectedObjekte()
         {
             var bc = new BrushConverter();
@@ -219,6 +246,23 @@ namespace MaschinenStopp
                 }
                 objekteigenschaften_anzeigen(hostname, "SelectedObjekte");
             
+        }
+
+        private void ListViewAlleObjekte_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            string hostname = "";
+            foreach (PcData pc in ListViewAlleObjekte.SelectedItems)
+            {
+                hostname = pc.Hostname;
+            }
+            // Doppelklicks auf Bildlaufleiste oder Spaltenkopf (Sortierung) öffnen nichts.
+            string strSender = e.MouseDevice.DirectlyOver.GetType().ToString();
+            if (strSender == "System.Windows.Controls.Primitives.Thumb" || strSender == "System.Windows.Controls.Primitives.RepeatButton" ||
+                strSender == "System.Windows.Controls.GridViewColumnHeader" || strSender == "System.Windows.Controls.ScrollViewer")
+            {
+                return;
+            }
+            objekteigenschaften_anzeigen(hostname, "AlleObjekte");
         }
 
 
@@ -377,6 +421,59 @@ namespace MaschinenStopp
                     logfile_speichern();
                 }
             }
+        }
+
+        private void ContextMenuAlleObjekteFensterAufbauen()
+        {
+            System.Windows.Controls.ContextMenu contextmenu = new System.Windows.Controls.ContextMenu();
+            contextmenu.StaysOpen = true;
+            this.ListViewAlleObjekte.ContextMenu = contextmenu;
+            // Ein leerer Eintrag ist ein Trennstrich. Die Namen müssen zu AlleObjekteContextMenuItem_Click passen.
+            string[] kopfzeilen = { "Zur Auswahl hinzufügen", "Eigenschaften", "", "Neues Objekt", "Löschen", "", "Objektliste neu laden", "Objekte discovern" };
+            string[] namen = { "ZurAuswahlHinzufuegenIVD", "EigenschaftenIVD", "", "NeuesObjektIVD", "LoeschenIVD", "", "ObjektlisteNeuLadenIVD", "DiscoverIVD" };
+            for (int i = 0; i < kopfzeilen.Length; i++)
+            {
+                if (kopfzeilen[i] == "")
+                {
+                    contextmenu.Items.Add(new System.Windows.Controls.Separator());
+                    continue;
+                }
+                System.Windows.Controls.MenuItem menuItem = new System.Windows.Controls.MenuItem();
+                menuItem.Header = kopfzeilen[i];
+                menuItem.Name = namen[i];
+                menuItem.Click += new RoutedEventHandler(AlleObjekteContextMenuItem_Click);
+                contextmenu.Items.Add(menuItem);
+            }
+        }
+
+        private void AlleObjekteContextMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            System.Windows.Controls.MenuItem menuItem = e.Source as System.Windows.Controls.MenuItem;
+            if (menuItem.Name == "ZurAuswahlHinzufuegenIVD")
+            {
+                ObjektHinzufuegen();
+            }
+            if (menuItem.Name == "EigenschaftenIVD")
+            {
+                ObjektEigenschaften();
+            }
+            if (menuItem.Name == "NeuesObjektIVD")
+            {
+                Geraet_Hinzufuegen();
+            }
+            if (menuItem.Name == "LoeschenIVD")
+            {
+                MarkierteObjekteAusAlleObjekteEntfernen();
+            }
+            if (menuItem.Name == "ObjektlisteNeuLadenIVD")
+            {
+                ObjekteAktualisieren("click");
+            }
+            if (menuItem.Name == "DiscoverIVD")
+            {
+                Discovery();
+            }
+            EnableDisableAnwendenButton();
         }
         
         private void ListBoxLog_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -730,6 +827,43 @@ namespace MaschinenStopp
         {
             AktionVor();
             ListViewAktionen.Focus();
+        }
+
+        /// <summary>
+        /// Zurück und Vor blättern durch die Schritte, die verlauf_snapshot("Eingabe") abgelegt hat.
+        /// </summary>
+        private void AktionZurueck()
+        {
+            if (navigations_zeiger < 1) { return; }
+            navigations_zeiger--;
+            verlauf_schritt_anzeigen();
+        }
+
+        private void AktionVor()
+        {
+            if (navigations_zeiger >= navigations_zeiger_hoechstwert) { return; }
+            navigations_zeiger++;
+            verlauf_schritt_anzeigen();
+        }
+
+        private void verlauf_schritt_anzeigen()
+        {
+            SelectedPcCollection.Clear();
+            try
+            {
+                foreach (string zeile in File.ReadAllLines(verlauf[navigations_zeiger], Encoding.Default))
+                {
+                    SelectedPcCollectionAddEasy(zeile, weiss);
+                }
+            }
+            catch (Exception ex)
+            {
+                logg(ex.Message + " (" + verlauf[navigations_zeiger] + ")");
+            }
+            LabelAnzahlObjekteAktualisieren();
+            // Nur current.txt schreiben, kein neuer Schritt im Verlauf.
+            verlauf_snapshot("Navigation");
+            EnableDisableAnwendenButton();
         }
 
 

@@ -382,6 +382,20 @@ namespace MaschinenStopp
             }
         }
 
+        private void Ping_ComboBox_fuellen()
+        {
+            ComboBoxPing.Items.Clear();
+            ComboBoxPing.Items.Add(ComboBoxPingitem1);
+            // Einfache Zeichenketten, denn ComboBoxPing_SelectionChanged vergleicht SelectedValue.ToString().
+            ComboBoxPing.Items.Add("Ping durchführen");
+            ComboBoxPing.Items.Add("Alle roten Objekte entfernen");
+            ComboBoxPing.Items.Add("Alle grünen Objekte entfernen");
+            ComboBoxPing.Items.Add("PingTool starten");
+            ComboBoxPing.Items.Add("PingTool auf markierte Objekte");
+            ComboBoxPing.Items.Add("PingTool - alle Objekte entfernen");
+            ComboBoxPing.SelectedItem = ComboBoxPingitem1;
+        }
+
         private void ComboBoxPing_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // So kann ich verhindern, dass das Selection-Change-Event auf OnStart ausgelöst wird
@@ -534,6 +548,36 @@ namespace MaschinenStopp
             }
             LabelAnzahlObjekteAktualisieren();
             verlauf_snapshot("Eingabe");
+        }
+
+        /// <summary>
+        /// Nimmt einen Host in die Auswahl auf, mit den Feldern des gleichnamigen Objekts (Groß- und
+        /// Kleinschreibung egal) oder nur mit dem Namen, wenn es kein solches Objekt gibt. Leere Namen
+        /// und bereits ausgewählte Hosts werden übergangen; eine leere Farbe wird weiß.
+        /// </summary>
+        private void SelectedPcCollectionAddEasy(string hostname, string farbe)
+        {
+            if (String.IsNullOrWhiteSpace(hostname)) { return; }
+            hostname = hostname.Trim();
+            if (String.IsNullOrEmpty(farbe)) { farbe = weiss; }
+            foreach (PcData pd in SelectedPcCollection)
+            {
+                if (String.Compare(pd.Hostname, hostname, true) == 0) { return; }
+            }
+            int pcnummer = PcNummerErmitteln(hostname);
+            if (pcnummer > -1)
+            {
+                SelectedPcCollection.Add(PcDataErstellen(mypc[pcnummer], farbe));
+            }
+            else
+            {
+                SelectedPcCollection.Add(new PcData() { Hostname = hostname, Farbe = farbe });
+            }
+        }
+
+        private PcData PcDataErstellen(maschine pc, string farbe)
+        {
+            return new PcData() { Hostname = pc.Name, Mac1 = pc.Mac[0], Mac2 = pc.Mac[1], Mac3 = pc.Mac[2], Comment1 = pc.Comment1, Comment2 = pc.Comment2, Comment3 = pc.Comment3, Comment4 = pc.Comment4, Type = pc.Type, Farbe = farbe };
         }
 
 

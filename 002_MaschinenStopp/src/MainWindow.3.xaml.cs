@@ -109,6 +109,46 @@ namespace MaschinenStopp
             Geraet_Hinzufuegen();
         }
 
+        /// <summary>
+        /// Legt über PCDlgBox ein neues persönliches Objekt an und speichert PersonalObjects.txt.
+        /// </summary>
+        private void Geraet_Hinzufuegen()
+        {
+            PCDlgBox dlg = new PCDlgBox(ardir);
+            dlg.Title = "Neues Objekt";
+            dlg.TextBoxAlleHostnamen.Text = AlleHostnamenErmitteln("");
+            dlg.ComboBoxType.SelectedItem = "Workstation";
+            dlg.ShowDialog();
+            if (dlg.DialogResult != true) { return; }
+
+            // Der Dialog prüft den Namen ungetrimmt auf Doppelte, darum hier noch einmal getrimmt.
+            string hostname = dlg.TextBoxHostname.Text.Trim();
+            if (CheckForDoublettes(hostname))
+            {
+                logg(hostname + " wurde nicht hinzugefügt, da bereits vorhanden");
+                return;
+            }
+            mypc[mypc_counter] = new maschine();
+            mypc[mypc_counter].Name = hostname;
+            mypc[mypc_counter].Mac[0] = dlg.TextBoxMac0.Text;
+            mypc[mypc_counter].Mac[1] = dlg.TextBoxMac1.Text;
+            mypc[mypc_counter].Mac[2] = dlg.TextBoxMac2.Text;
+            mypc[mypc_counter].Comment1 = dlg.TextBoxKommentar1.Text;
+            mypc[mypc_counter].Comment2 = dlg.TextBoxKommentar2.Text;
+            mypc[mypc_counter].Comment3 = dlg.TextBoxKommentar3.Text;
+            mypc[mypc_counter].Comment4 = dlg.TextBoxKommentar4.Text;
+            mypc[mypc_counter].Type = dlg.ComboBoxType.Text;
+            PcData neu = PcDataErstellen(mypc[mypc_counter], null);
+            _PcCollection.Add(neu);
+            mypc_counter++;
+            local_objects_counter++;
+            LocalObjectsSpeichern();
+            LabelAnzahlAlleObjekteAktualisieren();
+            logg(hostname + " wurde den Objekten hinzugefügt");
+            ListViewAlleObjekte.SelectedItem = neu;
+            ListViewAlleObjekte.ScrollIntoView(neu);
+        }
+
         private void MenuItemNeueAktion_Click(object sender, RoutedEventArgs e)
         {
             AktionHinzufuegen();
@@ -256,6 +296,40 @@ namespace MaschinenStopp
             }
             return true;
         }
+
+        /// <summary>
+        /// Liefert den Index des ersten Objekts in mypc mit diesem Namen (Groß- und Kleinschreibung
+        /// egal) oder -1.
+        /// </summary>
+        private int PcNummerErmitteln(string hostname)
+        {
+            if (String.IsNullOrEmpty(hostname)) { return -1; }
+            for (int i = 0; i < mypc_counter; i++)
+            {
+                if (String.Compare(hostname, mypc[i].Name, true) == 0)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// Alle Objektnamen als ",a,b,", wie PCDlgBox und ImportDlgBox sie erwarten; ohne den Namen
+        /// in ausser.
+        /// </summary>
+        private string AlleHostnamenErmitteln(string ausser)
+        {
+            StringBuilder alle = new StringBuilder(",");
+            for (int i = 0; i < mypc_counter; i++)
+            {
+                if (String.Compare(mypc[i].Name, ausser, true) != 0)
+                {
+                    alle.Append(mypc[i].Name + ",");
+                }
+            }
+            return alle.ToString();
+        }
         private void ListViewAlleObjekte_KeyUp(object sender, KeyEventArgs e)
         {
             // Delete removes the selected objects, and the apply button is re-evaluated after
@@ -265,6 +339,38 @@ namespace MaschinenStopp
                 MarkierteObjekteAusAlleObjekteEntfernen();
             }
             EnableDisableAnwendenButton();
+        }
+
+        /// <summary>
+        /// Löscht die markierten persönlichen Objekte nach Rückfrage aus mypc und PersonalObjects.txt.
+        /// Globale Objekte bleiben, denn GlobalObjects.txt wird vom Programm nicht geschrieben.
+        /// </summary>
+        private void MarkierteObjekteAusAlleObjekteEntfernen()
+        {
+            int anzahl = ListViewAlleObjekte.SelectedItems.Count;
+            if (anzahl == 0) { return; }
+            MessageBoxResult result = MessageBox.Show(anzahl.ToString() + " Objekt(e) wirklich löschen?", "Löschen bestätigen", MessageBoxButton.YesNo);
+            if (result != MessageBoxResult.Yes) { return; }
+
+            foreach (PcData pd in new System.Collections.ArrayList(ListViewAlleObjekte.SelectedItems))
+            {
+                int pcnummer = PcNummerErmitteln(pd.Hostname);
+                if (pcnummer < global_objects_counter)
+                {
+                    logg(pd.Hostname + " ist ein globales Objekt und wurde nicht gelöscht");
+                    continue;
+                }
+                for (int i = pcnummer; i < mypc_counter - 1; i++)
+                {
+                    mypc[i] = mypc[i + 1];
+                }
+                mypc_counter--;
+                local_objects_counter--;
+                PcCollection.Remove(pd);
+                logg(pd.Hostname + " wurde aus den Objekten gelöscht");
+            }
+            LocalObjectsSpeichern();
+            LabelAnzahlAlleObjekteAktualisieren();
         }
 
         private void ButtonDiscovery_Click(object sender, MouseButtonEventArgs e)
@@ -292,6 +398,20 @@ namespace MaschinenStopp
             // 40. For example, "12 Objekt(e)" has 12 characters, which gives a left margin of 100.
             ImageAktualisieren.Margin = new Thickness(5 * i3 + 40, 3, 20, 0);
 
+        }
+
+        private void LabelAnzahlObjekteAktualisieren()
+        {
+            int nr_selected_items = ListViewAktionen.SelectedItems.Count;
+            int nr_items_total = ListViewAktionen.Items.Count;
+            if (nr_selected_items == 0)
+            {
+                LabelAnzahlObjekte.Content = nr_items_total.ToString() + " Objekt(e)";
+            }
+            else
+            {
+                LabelAnzahlObjekte.Content = nr_selected_items.ToString() + " markiert (von " + nr_items_total.ToString() + ")";
+            }
         }
 
         private void LabelAnzahlAlleObjekte_MouseUp(object sender, MouseButtonEventArgs e)
@@ -564,11 +684,34 @@ namespace MaschinenStopp
             EnableDisableAnwendenButton();
         }
 
+        private void ObjektHinzufuegen()
+        {
+            if (ListViewAlleObjekte.SelectedItems.Count == 0) { return; }
+            foreach (PcData pd in ListViewAlleObjekte.SelectedItems)
+            {
+                SelectedPcCollectionAddEasy(pd.Hostname, weiss);
+            }
+            LabelAnzahlObjekteAktualisieren();
+            verlauf_snapshot("Eingabe");
+        }
+
         private void ObjektAusSelectionEntfernen_Click(object sender, MouseButtonEventArgs e)
         {
             ObjekteAusAuswahlEntfernen();
             EnableDisableAnwendenButton();
 
+        }
+
+        private void ObjekteAusAuswahlEntfernen()
+        {
+            if (ListViewAktionen.SelectedItems.Count == 0) { return; }
+            // Kopie, weil jedes Entfernen SelectedItems verkleinert.
+            foreach (PcData pd in new System.Collections.ArrayList(ListViewAktionen.SelectedItems))
+            {
+                SelectedPcCollection.Remove(pd);
+            }
+            LabelAnzahlObjekteAktualisieren();
+            verlauf_snapshot("Eingabe");
         }
 
         private void ImageObjektBearbeiten_MouseEnter(object sender, MouseEventArgs e)
@@ -621,6 +764,29 @@ namespace MaschinenStopp
         private void Import_Click(object sender, RoutedEventArgs e)
         {
             pcs_importieren();
+        }
+
+        /// <summary>
+        /// Übernimmt die Hosts, die ImportDlgBox in einer eingefügten Liste erkannt hat, in die
+        /// Auswahl. TextBoxTransfer liefert sie als ",a,b", teils kleingeschrieben.
+        /// </summary>
+        private void pcs_importieren()
+        {
+            ImportDlgBox dlg = new ImportDlgBox(AlleHostnamenErmitteln(""));
+            dlg.ShowDialog();
+            if (dlg.DialogResult != true) { return; }
+            // "Bisherige Auswahl vorher leeren"
+            if (dlg.CheckBoxLeerenTransfer.IsChecked == true)
+            {
+                SelectedPcCollection.Clear();
+            }
+            foreach (string hostname in dlg.TextBoxTransfer.Text.Split(','))
+            {
+                SelectedPcCollectionAddEasy(hostname, weiss);
+            }
+            LabelAnzahlObjekteAktualisieren();
+            verlauf_snapshot("Eingabe");
+            EnableDisableAnwendenButton();
         }
 
         /// <summary>
@@ -748,6 +914,97 @@ namespace MaschinenStopp
             ObjektEigenschaften();
         }
 
+        private void ObjektEigenschaften()
+        {
+            if (ListViewAlleObjekte.SelectedItems.Count == 0) { return; }
+            objekteigenschaften_anzeigen(((PcData)ListViewAlleObjekte.SelectedItems[0]).Hostname, "AlleObjekte");
+        }
+
+        /// <summary>
+        /// Zeigt die Eigenschaften eines Objekts in PCDlgBox. Bei OK werden mypc, beide Listen und
+        /// PersonalObjects.txt angepasst und die Zeile in der Liste aus quelle ("AlleObjekte" oder
+        /// "SelectedObjekte") wieder markiert. Globale Objekte werden nur angezeigt.
+        /// </summary>
+        private void objekteigenschaften_anzeigen(string hostname, string quelle)
+        {
+            if (String.IsNullOrWhiteSpace(hostname)) { return; }
+            int pcnummer = PcNummerErmitteln(hostname);
+            if (pcnummer < 0)
+            {
+                msg("'" + hostname + "' ist nicht in der Objektliste vorhanden.");
+                return;
+            }
+            string name_alt = mypc[pcnummer].Name;
+            PCDlgBox dlg = new PCDlgBox(ardir);
+            dlg.Title = "Objekteigenschaften";
+            dlg.TextBoxHostname.Text = mypc[pcnummer].Name;
+            dlg.TextBoxMac0.Text = mypc[pcnummer].Mac[0];
+            dlg.TextBoxMac1.Text = mypc[pcnummer].Mac[1];
+            dlg.TextBoxMac2.Text = mypc[pcnummer].Mac[2];
+            dlg.TextBoxKommentar1.Text = mypc[pcnummer].Comment1;
+            dlg.TextBoxKommentar2.Text = mypc[pcnummer].Comment2;
+            dlg.TextBoxKommentar3.Text = mypc[pcnummer].Comment3;
+            dlg.TextBoxKommentar4.Text = mypc[pcnummer].Comment4;
+            dlg.ComboBoxType.SelectedItem = mypc[pcnummer].Type;
+            // Ohne den eigenen Namen, sonst meldet OK ihn als bereits vorhanden.
+            dlg.TextBoxAlleHostnamen.Text = AlleHostnamenErmitteln(name_alt);
+            if (pcnummer < global_objects_counter)
+            {
+                dlg.Title = "Objekteigenschaften (globales Objekt, nicht änderbar)";
+                dlg.BtnOK.IsEnabled = false;
+            }
+            dlg.ShowDialog();
+            if (dlg.DialogResult != true) { return; }
+
+            mypc[pcnummer].Name = dlg.TextBoxHostname.Text.Trim();
+            mypc[pcnummer].Mac[0] = dlg.TextBoxMac0.Text;
+            mypc[pcnummer].Mac[1] = dlg.TextBoxMac1.Text;
+            mypc[pcnummer].Mac[2] = dlg.TextBoxMac2.Text;
+            mypc[pcnummer].Comment1 = dlg.TextBoxKommentar1.Text;
+            mypc[pcnummer].Comment2 = dlg.TextBoxKommentar2.Text;
+            mypc[pcnummer].Comment3 = dlg.TextBoxKommentar3.Text;
+            mypc[pcnummer].Comment4 = dlg.TextBoxKommentar4.Text;
+            mypc[pcnummer].Type = dlg.ComboBoxType.Text;
+
+            // PcData meldet keine Änderungen, darum werden die Zeilen ersetzt.
+            PcData neu = PcDataErstellen(mypc[pcnummer], null);
+            for (int i = 0; i < PcCollection.Count; i++)
+            {
+                if (String.Compare(PcCollection[i].Hostname, name_alt, true) == 0)
+                {
+                    PcCollection[i] = neu;
+                    break;
+                }
+            }
+            PcData neu_auswahl = null;
+            for (int i = 0; i < SelectedPcCollection.Count; i++)
+            {
+                if (String.Compare(SelectedPcCollection[i].Hostname, name_alt, true) == 0)
+                {
+                    neu_auswahl = PcDataErstellen(mypc[pcnummer], SelectedPcCollection[i].Farbe);
+                    SelectedPcCollection[i] = neu_auswahl;
+                    break;
+                }
+            }
+            LocalObjectsSpeichern();
+            LabelAnzahlAlleObjekteAktualisieren();
+            LabelAnzahlObjekteAktualisieren();
+            // current.txt soll den neuen Namen enthalten.
+            if (mypc[pcnummer].Name != name_alt)
+            {
+                verlauf_snapshot("Umbenennen");
+            }
+            if (quelle == "SelectedObjekte")
+            {
+                ListViewAktionen.SelectedItem = neu_auswahl;
+            }
+            else
+            {
+                ListViewAlleObjekte.SelectedItem = neu;
+                ListViewAlleObjekte.ScrollIntoView(neu);
+            }
+        }
+
         private void ImageAktionBearbeiten_MouseUp(object sender, MouseButtonEventArgs e)
         {
             // Properties can only be shown when exactly one action is selected.
@@ -763,6 +1020,135 @@ namespace MaschinenStopp
         private void EditGroups_Click(object sender, RoutedEventArgs e)
         {
             Gruppen_Bearbeiten();
+        }
+
+        /// <summary>
+        /// Eine Gruppe ist usergrouppath\Gruppenname.txt mit einem Hostnamen pro Zeile. Eine Zeile
+        /// mit ":" vorn nennt den zugewiesenen Aktionsfavoriten. Eintrag 0 von ComboBoxGruppen heißt
+        /// "keine Gruppe", Eintrag i+1 ist mygroup[i].
+        /// </summary>
+        private void GruppenEinlesen()
+        {
+            int anzahl = 0;
+            string zeile;
+            ComboBoxGruppen.Items.Clear();
+            ComboBoxItem keine_gruppe = new ComboBoxItem();
+            keine_gruppe.Content = "Gruppen";
+            keine_gruppe.IsEnabled = false;
+            ComboBoxGruppen.Items.Add(keine_gruppe);
+            foreach (string file in Directory.GetFiles(usergrouppath, "*.txt"))
+            {
+                if (anzahl >= mygroup.Length)
+                {
+                    msg("Es können maximal " + mygroup.Length.ToString() + " Gruppen verwaltet werden. Bitte reduzieren Sie die Anzahl der Gruppen durch Löschen von .txt-Dateien aus " + usergrouppath);
+                    break;
+                }
+                mygroup[anzahl] = new gruppe();
+                mygroup[anzahl].Name = pfad_und_endung_entfernen(file, ".txt");
+                int mitglied = 0;
+                StreamReader r1 = new StreamReader(file, Encoding.Default);
+                while (r1.Peek() != -1)
+                {
+                    zeile = r1.ReadLine().Trim();
+                    if (zeile.Length > 0 && zeile.Substring(0, 1) == ":")
+                    {
+                        mygroup[anzahl].Favorit = zeile.Substring(1);
+                    }
+                    else if (zeile.Length > 0 && mitglied < mygroup[anzahl].Mitglied.Length)
+                    {
+                        mygroup[anzahl].Mitglied[mitglied] = zeile;
+                        mitglied++;
+                    }
+                }
+                r1.Close();
+                ComboBoxGruppen.Items.Add(mygroup[anzahl].Name);
+                anzahl++;
+            }
+            mygroup_counter = anzahl;
+        }
+
+        /// <summary>
+        /// GruppenDlgBox liest und schreibt nichts selbst. Auf "Speichern" wird die Auswahl unter dem
+        /// Gruppennamen gespeichert, auf "Verwalten" werden die Dateien der entfernten Gruppen gelöscht.
+        /// </summary>
+        private void Gruppen_Bearbeiten()
+        {
+            GruppenDlgBox dlg = new GruppenDlgBox(ComboBoxGruppen.Text);
+            string zuordnungen = "";
+            for (int i = 0; i < mygroup_counter; i++)
+            {
+                dlg.ComboBoxDateiname.Items.Add(mygroup[i].Name);
+                dlg.ListBoxGruppen.Items.Add(mygroup[i].Name);
+                zuordnungen = zuordnungen + "|" + mygroup[i].Name + ":" + mygroup[i].Favorit;
+            }
+            dlg.TextBoxUebergabeFavoriten.Text = zuordnungen.TrimStart('|');
+            dlg.ComboBoxFavoritZuweisen.Items.Add("<kein Favorit zugewiesen>");
+            for (int x = 0; x <= favcounter; x++)
+            {
+                if (myaktionsfavoriten[x] != null)
+                {
+                    dlg.ComboBoxFavoritZuweisen.Items.Add(myaktionsfavoriten[x].Name);
+                }
+            }
+            dlg.ComboBoxFavoritZuweisen.Text = "<kein Favorit zugewiesen>";
+            dlg.ShowDialog();
+            if (dlg.DialogResult != true) { return; }
+
+            if (dlg.tabIitemSpeichern.IsSelected)
+            {
+                string gruppenname = dlg.ComboBoxDateiname.Text.Trim();
+                string favorit = dlg.ComboBoxFavoritZuweisen.Text;
+                StreamWriter w1 = new StreamWriter(usergrouppath + "\\" + gruppenname + ".txt", false, Encoding.Default);
+                if (favorit != "" && favorit != "<kein Favorit zugewiesen>")
+                {
+                    w1.WriteLine(":" + favorit);
+                }
+                foreach (PcData pd in ListViewAktionen.Items)
+                {
+                    w1.WriteLine(pd.Hostname);
+                }
+                w1.Close();
+                logg("Gruppe '" + gruppenname + "' wurde gespeichert");
+            }
+            else
+            {
+                for (int i = 0; i < mygroup_counter; i++)
+                {
+                    bool bleibt = false;
+                    foreach (object item in dlg.ListBoxGruppen.Items)
+                    {
+                        if (String.Compare(item.ToString(), mygroup[i].Name, true) == 0) { bleibt = true; }
+                    }
+                    if (bleibt == false)
+                    {
+                        File.Delete(usergrouppath + "\\" + mygroup[i].Name + ".txt");
+                        logg("Gruppe '" + mygroup[i].Name + "' wurde gelöscht");
+                    }
+                }
+            }
+            GruppenEinlesen();
+            ComboBoxGruppen.SelectedIndex = 0;
+            AnzahlItemsInComboBoxGruppen = ComboBoxGruppen.Items.Count;
+        }
+
+        private void ComboBoxGruppen_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // -1 beim Leeren der Liste, 0 ist "keine Gruppe" (Start und "Auswahl leeren").
+            if (ComboBoxGruppen.SelectedIndex <= 0) { return; }
+            gruppe g = mygroup[ComboBoxGruppen.SelectedIndex - 1];
+            SelectedPcCollection.Clear();
+            for (int i = 0; i < g.Mitglied.Length; i++)
+            {
+                if (g.Mitglied[i] == null) { break; }
+                SelectedPcCollectionAddEasy(g.Mitglied[i], weiss);
+            }
+            LabelAnzahlObjekteAktualisieren();
+            verlauf_snapshot("Eingabe");
+            EnableDisableAnwendenButton();
+            if (!String.IsNullOrEmpty(g.Favorit))
+            {
+                AktionenAnzeigen(g.Favorit);
+            }
         }
 
         private void ImagePointsAktionen_MouseUp(object sender, MouseButtonEventArgs e)
@@ -795,6 +1181,89 @@ namespace MaschinenStopp
         private void ImageSearch_MouseUp(object sender, MouseButtonEventArgs e)
         {
             in_objekten_suchen();
+        }
+
+        private void BtnSuche_Click(object sender, RoutedEventArgs e)
+        {
+            in_objekten_suchen();
+        }
+
+        /// <summary>
+        /// Sucht den Text aus TextBoxSuchen in allen Feldern aller Objekte, ohne Rücksicht auf Groß-
+        /// und Kleinschreibung; ein führendes "&lt;" beschränkt die Suche auf den Anfang der Felder, wie
+        /// in SearchUser. Die Treffer werden in PCDollarSucheDlgBox angeboten, die gewählten kommen
+        /// in die Auswahl.
+        /// </summary>
+        private void in_objekten_suchen()
+        {
+            string suchstring = TextBoxSuchen.Text;
+            bool suchstring_auf_anfang_beschraenkt = false;
+            if (suchstring.Length > 1)
+            {
+                if (suchstring.Substring(0, 1) == "<")
+                {
+                    suchstring = suchstring.Substring(1);
+                    suchstring_auf_anfang_beschraenkt = true;
+                }
+            }
+            if (suchstring == "Suche...")
+            {
+                suchstring = "";
+            }
+            suchstring = suchstring.ToLower();
+            ObjekteAktualisieren("suche");
+
+            // Die sichtbaren Spalten der Objektliste, soweit PcDataSuche sie hat.
+            string spaltennamen = "";
+            string spaltenaliase = "";
+            for (int i = 0; i < spalten1counter; i++)
+            {
+                if (myspalte1[i].Eingeblendet && typeof(PcDataSuche).GetProperty(myspalte1[i].Name) != null)
+                {
+                    spaltennamen = spaltennamen + "," + myspalte1[i].Name;
+                    spaltenaliase = spaltenaliase + "," + myspalte1[i].Alias;
+                }
+            }
+            PCDollarSucheDlgBox dlg = new PCDollarSucheDlgBox(suchstring, spaltennamen.TrimStart(','), spaltenaliase.TrimStart(','));
+            for (int i = 0; i < mypc_counter; i++)
+            {
+                string[] felder = { mypc[i].Name, mypc[i].Mac[0], mypc[i].Mac[1], mypc[i].Mac[2], mypc[i].Comment1, mypc[i].Comment2, mypc[i].Comment3, mypc[i].Comment4, mypc[i].Type };
+                foreach (string feld in felder)
+                {
+                    if (feld == null) { continue; }
+                    int position = feld.ToLower().IndexOf(suchstring, StringComparison.Ordinal);
+                    if (position == 0 || (position > 0 && suchstring_auf_anfang_beschraenkt == false))
+                    {
+                        dlg.GeraeteCollection.Add(new PcDataSuche() { Hostname = mypc[i].Name, Mac1 = mypc[i].Mac[0], Mac2 = mypc[i].Mac[1], Mac3 = mypc[i].Mac[2], Comment1 = mypc[i].Comment1, Comment2 = mypc[i].Comment2, Comment3 = mypc[i].Comment3, Comment4 = mypc[i].Comment4, Type = mypc[i].Type });
+                        break;
+                    }
+                }
+            }
+            if (dlg.GeraeteCollection.Count == 0)
+            {
+                logg("Kein Objekt gefunden für '" + TextBoxSuchen.Text + "'");
+            }
+            else
+            {
+                // Erst jetzt gibt es Zeilen; so übernimmt Return sofort den ersten Treffer.
+                dlg.ListViewPCDollarSuche.SelectedIndex = 0;
+                dlg.ShowDialog();
+                if (dlg.DialogResult == true)
+                {
+                    if (dlg.CheckBoxLeeren.IsChecked == true)
+                    {
+                        SelectedPcCollection.Clear();
+                    }
+                    foreach (string hostname in dlg.TextBoxErgebnis.Text.Split(','))
+                    {
+                        SelectedPcCollectionAddEasy(hostname, weiss);
+                    }
+                    LabelAnzahlObjekteAktualisieren();
+                    verlauf_snapshot("Eingabe");
+                    EnableDisableAnwendenButton();
+                }
+            }
+            TextBoxSuchenNeedsFocus = 3;
         }
 
         private void RectangleAktionen_MouseEnter(object sender, MouseEventArgs e)
@@ -837,6 +1306,11 @@ namespace MaschinenStopp
         private void RectangleObjekte_MouseLeave(object sender, MouseEventArgs e)
         {
             this.Cursor = Cursors.Arrow;
+        }
+
+        private void ButtonNeuesGeraet_Click(object sender, MouseButtonEventArgs e)
+        {
+            Geraet_Hinzufuegen();
         }
 
         private void ImageNeuesGeraet_MouseEnter(object sender, MouseEventArgs e)

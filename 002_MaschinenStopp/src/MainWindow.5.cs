@@ -84,6 +84,17 @@ namespace MaschinenStopp
                 get { return priv_mitglied; } 
                 set {priv_mitglied=value;} 
             }
+
+            /// <summary>
+            /// Der Aktionsfavorit, der beim Wählen der Gruppe angezeigt wird; "" oder null für keinen.
+            /// </summary>
+            private string privfavorit;
+
+            public string Favorit
+            {
+                get { return privfavorit; }
+                set { privfavorit = value; }
+            }
         }
 
         private delegate IPHostEntry GetHostEntryHandler(string ip);

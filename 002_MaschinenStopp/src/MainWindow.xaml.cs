@@ -642,6 +642,38 @@ namespace MaschinenStopp
           aktionenfenster_anzeigen();    
         }
 
+        /// <summary>
+        /// Schreibt die Auswahl nach current.txt, ein Hostname pro Zeile. Bei "Eingabe" wird sie
+        /// außerdem als neuer Schritt des Verlaufs in einer eigenen Datei im Recent-Ordner abgelegt;
+        /// die Schritte hinter dem aktuellen entfallen dann. Jede andere Art schreibt nur current.txt.
+        /// </summary>
+        private void verlauf_snapshot(string art)
+        {
+            string[] hostnamen = ListViewAktionen.Items.Cast<PcData>().Select(pd => pd.Hostname).ToArray();
+            try
+            {
+                File.WriteAllLines(userverlaufpath + "\\current.txt", hostnamen, Encoding.Default);
+                if (art == "Eingabe")
+                {
+                    if (verlauf_counter > 0)
+                    {
+                        if (navigations_zeiger + 1 >= max_verlauf) { return; }
+                        navigations_zeiger++;
+                    }
+                    // Der Name enthält nicht "current.txt", so löscht der nächste Start die Datei.
+                    string datei = userverlaufpath + "\\" + datum_uhrzeit() + "_" + verlauf_counter.ToString() + ".txt";
+                    File.WriteAllLines(datei, hostnamen, Encoding.Default);
+                    verlauf[navigations_zeiger] = datei;
+                    navigations_zeiger_hoechstwert = navigations_zeiger;
+                    verlauf_counter++;
+                }
+            }
+            catch (Exception ex)
+            {
+                logg(ex.Message + " (" + userverlaufpath + ")");
+            }
+        }
+
         private void objekte_einlesen(string datei)
         {
             bool schonvorhanden = false;
@@ -763,6 +795,27 @@ namespace MaschinenStopp
             // minus the global count, so the order of these loads decides the numbers.
             if (datei == global_objects_file) { global_objects_counter = mypc_counter; }
             if (datei == local_objects_file) { local_objects_counter = mypc_counter - global_objects_counter; }
+        }
+
+        /// <summary>
+        /// Schreibt die persönlichen Objekte, die hinter den globalen in mypc stehen, in der
+        /// Feldfolge, die objekte_einlesen liest. GlobalObjects.txt wird nicht geschrieben.
+        /// </summary>
+        private void LocalObjectsSpeichern()
+        {
+            try
+            {
+                StreamWriter w1 = new StreamWriter(local_objects_file, false, Encoding.Default);
+                for (int i = global_objects_counter; i < global_objects_counter + local_objects_counter; i++)
+                {
+                    w1.WriteLine(mypc[i].Name + "," + mypc[i].Mac[0] + "," + mypc[i].Mac[1] + "," + mypc[i].Mac[2] + "," + mypc[i].Comment1 + "," + mypc[i].Comment2 + "," + mypc[i].Comment3 + "," + mypc[i].Comment4 + "," + mypc[i].Type);
+                }
+                w1.Close();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message + " (" + local_objects_file + ")");
+            }
         }
 
         private void Button_Click_1(object sender, RoutedEventArgs e)
