@@ -312,6 +312,7 @@ namespace MaschinenStopp
             {
                 ardir = @"C:\Program Files (x86)\AdminsRobot";
             }
+            this.arshare = this.ardir + @"\ArShare";
 
             if (Player_Version)
             {

@@ -88,6 +88,54 @@ namespace MaschinenStopp
             variable_counter = nummer;
         }
 
+        private string variablen_ersetzen(string befehl, maschine pc)
+        {
+            // Die Variablen aus VariablenSetzen (und ihre Aliase), %PORTCHECK%, %TIMEPLUSnn% und die
+            // Umgebungsvariablen werden ohne Rücksicht auf Groß-/Kleinschreibung durch die Werte des Objekts ersetzt.
+            string[] kommentare = { pc.Comment1, pc.Comment2, pc.Comment3, pc.Comment4 };
+            for (int i = 0; i < variable_counter; i++)
+            {
+                string variable = variable_original[i];
+                string wert = null;
+                if (variable == "%ARDIR%") { wert = ardir; }
+                if (variable == "%ARSHARE%") { wert = arshare; }
+                if (variable == "%LOGDIR%" || variable == "%LOGSHARE%") { wert = userlogpath; }
+                if (variable == "%ARFILE%") { wert = "\"" + arshare + "\\Files\\" + aktuelle_aktion.Name + aktuelle_aktion.Dateityp + "\""; }
+                if (variable == "%HOSTNAME%") { wert = pc.Name; }
+                if (variable == "%MACADDRESS%") { wert = pc.Mac[0] ?? ""; }
+                if (variable == "%TYPE%") { wert = pc.Type ?? ""; }
+                if (variable.StartsWith("%COMMENT"))
+                {
+                    // %COMMENTn% ist der Kommentar n, %COMMENTnWORD1% sein erstes Wort
+                    wert = kommentare[variable[8] - '1'] ?? "";
+                    if (variable.EndsWith("WORD1%")) { wert = wert.Trim().Split(' ')[0]; }
+                }
+                // Die Namensauflösung dauert, deshalb nur, wenn die Broadcastadresse gebraucht wird
+                if (variable == "%BROADCASTADDRESS%" && befehl.ToUpper().Contains(variable))
+                {
+                    wert = Broadcastadresse(GetDNS(pc.Name, 1000), subnetmask);
+                }
+                // %TIMEPLUS05% ersetzt timeplus_ersetzen weiter unten
+                if (wert == null) continue;
+                befehl = Regex.Replace(befehl, Regex.Escape(variable), wert.Replace("$", "$$"), RegexOptions.IgnoreCase);
+                if (variable_alias[i] != "")
+                {
+                    befehl = Regex.Replace(befehl, Regex.Escape(variable_alias[i]), wert.Replace("$", "$$"), RegexOptions.IgnoreCase);
+                }
+            }
+            befehl = Regex.Replace(befehl, "%PORTCHECK%", ("\"" + arshare + "\\PortCheck.exe\"").Replace("$", "$$"), RegexOptions.IgnoreCase);
+            befehl = timeplus_ersetzen(befehl);
+            for (int i = 0; i < myumgebung_counter; i++)
+            {
+                string variable = "%" + myumgebung[i].Name + "%";
+                if (befehl.IndexOf(variable, StringComparison.OrdinalIgnoreCase) > -1)
+                {
+                    befehl = Regex.Replace(befehl, Regex.Escape(variable), myumgebung[i].Wert.Replace("$", "$$"), RegexOptions.IgnoreCase);
+                }
+            }
+            return befehl;
+        }
+
         private void ImageImport_Click(object sender, MouseButtonEventArgs e)
         {
             pcs_importieren();

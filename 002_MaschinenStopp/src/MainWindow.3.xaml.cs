@@ -114,6 +114,36 @@ namespace MaschinenStopp
             AktionHinzufuegen();
         }
 
+        private void MenuItemTasks_Click(object sender, RoutedEventArgs e)
+        {
+            TaskDlgBox TaskDlgBox = new TaskDlgBox(usertaskpath);
+            TaskDlgBox.ShowDialog();
+            if (TaskDlgBox.DialogResult == true)
+            {
+                // Der Dialog merkt sich die gelöschten Tasks nur als ",a,b": offene liegen in Tasks, erledigte in
+                // Tasks\processed, die .cmd beider in Tasks\cmd. Gelöscht werden die Dateien hier.
+                string[] zuloeschen = { TaskDlgBox.TextBoxZuLoeschen.Text, TaskDlgBox.TextBoxZuLoeschenErledigt.Text };
+                string[] ordner = { usertaskpath, usertaskpath + "\\processed" };
+                for (int k = 0; k < 2; k++)
+                {
+                    foreach (string taskname in zuloeschen[k].Split(','))
+                    {
+                        if (taskname == "") continue;
+                        try
+                        {
+                            File.Delete(ordner[k] + "\\" + taskname + ".task");
+                            File.Delete(usertaskpath + "\\cmd\\" + taskname + ".cmd");
+                            logg("Task '" + taskname + "' wurde gelöscht.");
+                        }
+                        catch (Exception ex)
+                        {
+                            msg(ex.Message);
+                        }
+                    }
+                }
+            }
+        }
+
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             Discovery();

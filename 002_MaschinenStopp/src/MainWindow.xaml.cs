@@ -106,6 +106,33 @@ namespace MaschinenStopp
             CommandManager.InvalidateRequerySuggested();
         }
 
+        private void durchgefuehrte_tasks_einlesen()
+        {
+            // AdminsRobotInterpreter schreibt nach einem geplanten Task userlogpath\<Task>.task mit einer Logzeile.
+            // Die Zeilen kommen mit ihrer Ausführungszeit ins Log, die Datei wird gelöscht.
+            try
+            {
+                foreach (string datei in Directory.GetFiles(userlogpath, "*.task"))
+                {
+                    string[] zeilen = File.ReadAllLines(datei, Encoding.Default);
+                    // Erst löschen: ist die Datei noch gesperrt, wird sie beim nächsten Timer-Tick erneut übernommen
+                    File.Delete(datei);
+                    foreach (string zeile in zeilen)
+                    {
+                        if (zeile.Trim() != "")
+                        {
+                            ListBoxLog.Items.Add(zeile);
+                            ListBoxLog.ScrollIntoView(zeile);
+                        }
+                    }
+                    logfile_speichern();
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
         void dispatcherTimerNeu_Tick(object sender, EventArgs e)
         {
             // The focus is moved after a countdown of ticks rather than immediately. The value 0
@@ -791,6 +818,49 @@ namespace MaschinenStopp
             }
         }
 
+        private void aktions_pcs_ermitteln(string pcname)
+        {
+            // Die Ziele kommen nach mypc_aktiv[0 .. mypc_selected_counter): der angegebene Rechner oder,
+            // bei leerem pcname, die markierten Objekte der Auswahl.
+            int anzahl = 0;
+            if (pcname != "")
+            {
+                int pcnummer = PcNummerErmitteln(pcname);
+                if (pcnummer > -1)
+                {
+                    mypc_aktiv[0] = mypc[pcnummer];
+                }
+                else if (String.Compare(pcname, own_hostname, true) == 0)
+                {
+                    mypc_aktiv[0] = own_host;
+                }
+                else
+                {
+                    mypc_aktiv[0] = new maschine { Name = pcname };
+                }
+                anzahl = 1;
+            }
+            else
+            {
+                foreach (PcData pc in ListViewAktionen.SelectedItems)
+                {
+                    int pcnummer = PcNummerErmitteln(pc.Hostname);
+                    if (pcnummer > -1)
+                    {
+                        mypc_aktiv[anzahl] = mypc[pcnummer];
+                    }
+                    else
+                    {
+                        // nicht in den Objektlisten: die Daten aus der Zeile der Auswahl nehmen
+                        mypc_aktiv[anzahl] = new maschine { Name = pc.Hostname, Mac = new string[] { pc.Mac1, pc.Mac2, pc.Mac3 }, Comment1 = pc.Comment1, Comment2 = pc.Comment2, Comment3 = pc.Comment3, Comment4 = pc.Comment4, Type = pc.Type };
+                    }
+                    anzahl++;
+                }
+            }
+            mypc_selected_counter = anzahl;
+            mypc_aktiv_counter = anzahl;
+        }
+
         private void AlleAktionenContextMenuItem_Click(object sender, RoutedEventArgs e)
         {
             MenuItem cmtpcm = e.Source as MenuItem;
@@ -855,8 +925,8 @@ namespace MaschinenStopp
             }
             if (aktionsquelle == "anwenden lokal ueber v")
             {
-                // "anwenden lokal ueber v" runs the action with status 1 on the PCs determined
-                // above.
+                // "anwenden lokal ueber v" runs the action with status 1 and an empty name, so
+                // AktionAnwenden applies it to own_hostname only, not to the PCs determined above.
                 AktionAnwenden(1, "", arsonderuser);
             }
         }
@@ -955,6 +1025,167 @@ namespace MaschinenStopp
             {
                 pcname = PCErfragenDlgBox.TextBoxPC.Text;
                 AktionAnwenden(status, pcname, arsonderuser);
+            }
+        }
+
+        private void AktionAnwenden(int status, string pcname, string arsonderuser)
+        {
+            // status 0: auf mypc_aktiv[0 .. mypc_selected_counter) anwenden, status 1: auf den einen Rechner pcname
+            // (leer = lokal). arsonderuser ist nur beim Planen gefüllt und enthält dann den Zeitpunkt "dd.MM.yyyy HH:mm".
+            if (aktuelle_aktion == null || aktuelle_aktion.Name == null) return;
+            if (status == 1)
+            {
+                aktions_pcs_ermitteln(pcname == "" ? own_hostname : pcname);
+            }
+            string name = aktuelle_aktion.Name;
+            bool planen = (aktionsquelle == "planen" && arsonderuser != "");
+            if (mypc_selected_counter == 0)
+            {
+                msg("Es sind keine Objekte markiert.");
+                return;
+            }
+            if (lizenz_ok == false)
+            {
+                msg(lizenz_logtext);
+            }
+            if (aktuelle_aktion.Nurlokal == "True" && (mypc_selected_counter > 1 || String.Compare(mypc_aktiv[0].Name, own_hostname, true) != 0))
+            {
+                MsgDlgBox MsgDlgBox = new MsgDlgBox("Die Aktion '" + name + "' darf nur lokal ausgeführt werden. Soll sie auf " + own_hostname + " angewendet werden?", "Nur lokal ausführen", "JaNein", "Local");
+                if (MsgDlgBox.ShowDialog() != true) return;
+                aktions_pcs_ermitteln(own_hostname);
+            }
+            int anz = mypc_selected_counter;
+            int limit;
+            int.TryParse(aktuelle_aktion.Niemalslimit, out limit);
+            if (aktuelle_aktion.NiemalsChecked == "True" && anz > limit)
+            {
+                msg("Die Aktion '" + name + "' darf niemals gleichzeitig auf mehr als " + limit.ToString() + " Objekte angewendet werden.");
+                return;
+            }
+            // Hohes Risiko fragt eigens nach. Die Warnung mit der Anzahl kommt bei mittlerem Risiko über dem
+            // Mittellimit, bei hohem Risiko auf mehreren Objekten und vor jedem Planen.
+            if (aktuelle_aktion.Risiko == "3" && new RisikoDlgBox(name, anz).ShowDialog() != true) return;
+            int.TryParse(aktuelle_aktion.Mittellimit, out limit);
+            if (planen || (aktuelle_aktion.Risiko == "2" && anz > limit) || (aktuelle_aktion.Risiko == "3" && anz > 1))
+            {
+                if (WarnungMehrereObjekte(name, aktuelle_aktion.Risiko, anz, planen ? "planen" : "ausfuehren") == false) return;
+            }
+
+            // Befehl wie in AktionDlgBox am " &ONCE " in den Teil je Objekt und den einmal auszuführenden Teil trennen
+            string befehl = aktuelle_aktion.Befehl ?? "";
+            string einmal = "";
+            int pos = befehl.ToLower().IndexOf(" &once ");
+            if (pos > -1)
+            {
+                einmal = befehl.Substring(pos + 6).TrimStart();
+                befehl = befehl.Substring(0, pos);
+            }
+            // Bis zu drei Eingaben abfragen, Abbrechen bricht die Aktion ab
+            for (int n = 1; n <= 3; n++)
+            {
+                string nr = "Input" + n.ToString();
+                string frage = InputTextExtrahieren(aktuelle_aktion.Input, nr);
+                if (frage == "") continue;
+                string eingabe = InputBox(frage, MessageTextExtrahieren(aktuelle_aktion.Input, nr), DefaultTextExtrahieren(aktuelle_aktion.Input, nr), name);
+                if (eingabe == "$CancelWasClicked$") return;
+                befehl = Regex.Replace(befehl, "%" + nr + "%", eingabe.Replace("$", "$$"), RegexOptions.IgnoreCase);
+                einmal = Regex.Replace(einmal, "%" + nr + "%", eingabe.Replace("$", "$$"), RegexOptions.IgnoreCase);
+            }
+
+            int verzoegerung;
+            int.TryParse(aktuelle_aktion.Verzoegerung, out verzoegerung);
+            // Die Freigabe-Skripte laufen nur, wenn der Befehl die Freigabe benutzt; geschlossen wird sie über den Sekunden-Timer
+            string befehl_gross = (befehl + einmal).ToUpper();
+            bool freigabe = gl_runscripts_whenarshare && planen == false && (befehl_gross.Contains("%ARSHARE%") || befehl_gross.Contains("%ARFILE%"));
+            if (freigabe)
+            {
+                OpenScriptAusfuehren();
+            }
+            string taskbefehle = "";
+            ausfuehrung_abbrechen = false;
+            if (planen == false)
+            {
+                ButtonAusfuehrungAbbrechen.Visibility = Visibility.Visible;
+            }
+            for (int i = 0; i < anz; i++)
+            {
+                if (planen == false)
+                {
+                    // Zwischen den Objekten Verzoegerung Sekunden warten; die Oberfläche bleibt bedienbar, damit
+                    // "Ausführung abbrechen" die Schleife beenden kann
+                    DateTime weiter = DateTime.Now.AddSeconds(i > 0 ? verzoegerung : 0);
+                    Dispatcher.Invoke(DispatcherPriority.Background, new Action(delegate { }));
+                    while (DateTime.Now < weiter && ausfuehrung_abbrechen == false)
+                    {
+                        System.Threading.Thread.Sleep(50);
+                        Dispatcher.Invoke(DispatcherPriority.Background, new Action(delegate { }));
+                    }
+                    if (ausfuehrung_abbrechen)
+                    {
+                        logg("Ausführung von '" + name + "' wurde abgebrochen.");
+                        break;
+                    }
+                }
+                else if (i > 0 && verzoegerung > 0)
+                {
+                    // Im geplanten Task wartet wait.exe (Millisekunden) zwischen den Objekten
+                    taskbefehle = taskbefehle + "\"" + ardir + "\\wait.exe\" " + (verzoegerung * 1000).ToString() + "\r\n";
+                }
+                if (aktuelle_aktion.NiemalsServer == "True" && String.Compare(mypc_aktiv[i].Type, "Server", true) == 0)
+                {
+                    logg(name + ": " + mypc_aktiv[i].Name + " ist ein Server und wird übersprungen.");
+                    ListBoxLog.Background = Brushes.Gold;
+                    yellowcounter_notonservers = 0;
+                    continue;
+                }
+                string zeile = variablen_ersetzen(befehl, mypc_aktiv[i]);
+                if (planen)
+                {
+                    taskbefehle = taskbefehle + zeile + "\r\n";
+                    continue;
+                }
+                ProzessStarten_NoWaitForExit("cmd.exe", "/c \"" + zeile + "\"");
+                logg(name + " --> " + mypc_aktiv[i].Name + ": " + zeile);
+            }
+            ButtonAusfuehrungAbbrechen.Visibility = Visibility.Hidden;
+            if (einmal != "" && ausfuehrung_abbrechen == false)
+            {
+                string zeile = variablen_ersetzen(einmal, own_host);
+                if (planen)
+                {
+                    taskbefehle = taskbefehle + zeile + "\r\n";
+                }
+                else
+                {
+                    ProzessStarten_NoWaitForExit("cmd.exe", "/c \"" + zeile + "\"");
+                    logg("Einmal ausführen: " + zeile);
+                }
+            }
+            if (freigabe)
+            {
+                freigabe_muss_geschlossen_werden_counter = gl_scriptdelay_whenarshare;
+            }
+            if (planen)
+            {
+                // Für AdminsRobotInterpreter: erst cmd\<Task>.cmd mit den Befehlen, dann <Task>.task mit dem Zeitpunkt
+                string taskname = name + " " + datum_uhrzeit();
+                try
+                {
+                    StreamWriter cmdfile = new StreamWriter(usertaskpath + "\\cmd\\" + taskname + ".cmd", false, Encoding.Default);
+                    cmdfile.Write(taskbefehle);
+                    cmdfile.Close();
+                    StreamWriter taskfile = new StreamWriter(usertaskpath + "\\" + taskname + ".task", false, Encoding.Default);
+                    taskfile.WriteLine("/sc once");
+                    taskfile.WriteLine("/st " + arsonderuser);
+                    taskfile.WriteLine("/tr " + usertaskpath + "\\cmd\\" + taskname + ".cmd");
+                    taskfile.Close();
+                }
+                catch (Exception ex)
+                {
+                    msg(ex.Message);
+                    return;
+                }
+                logg("Aktion '" + name + "' wurde für " + arsonderuser + " auf " + anz.ToString() + " Objekte geplant (Task '" + taskname + "').");
             }
         }
 
