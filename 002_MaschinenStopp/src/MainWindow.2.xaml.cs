@@ -524,6 +524,54 @@ namespace MaschinenStopp
             variable_counter = nummer;
         }
 
+        private string variablen_ersetzen(string befehl, maschine pc)
+        {
+            // Die Variablen aus VariablenSetzen (und ihre Aliase), %PORTCHECK%, %TIMEPLUSnn% und die
+            // Umgebungsvariablen werden ohne Rücksicht auf Groß-/Kleinschreibung durch die Werte des Objekts ersetzt.
+            string[] kommentare = { pc.Comment1, pc.Comment2, pc.Comment3, pc.Comment4 };
+            for (int i = 0; i < variable_counter; i++)
+            {
+                string variable = variable_original[i];
+                string wert = null;
+                if (variable == "%ARDIR%") { wert = ardir; }
+                if (variable == "%ARSHARE%") { wert = arshare; }
+                if (variable == "%LOGDIR%" || variable == "%LOGSHARE%") { wert = userlogpath; }
+                if (variable == "%ARFILE%") { wert = "\"" + arshare + "\\Files\\" + aktuelle_aktion.Name + aktuelle_aktion.Dateityp + "\""; }
+                if (variable == "%HOSTNAME%") { wert = pc.Name; }
+                if (variable == "%MACADDRESS%") { wert = pc.Mac[0] ?? ""; }
+                if (variable == "%TYPE%") { wert = pc.Type ?? ""; }
+                if (variable.StartsWith("%COMMENT"))
+                {
+                    // %COMMENTn% ist der Kommentar n, %COMMENTnWORD1% sein erstes Wort
+                    wert = kommentare[variable[8] - '1'] ?? "";
+                    if (variable.EndsWith("WORD1%")) { wert = wert.Trim().Split(' ')[0]; }
+                }
+                // Die Namensauflösung dauert, deshalb nur, wenn die Broadcastadresse gebraucht wird
+                if (variable == "%BROADCASTADDRESS%" && befehl.ToUpper().Contains(variable))
+                {
+                    wert = Broadcastadresse(GetDNS(pc.Name, 1000), subnetmask);
+                }
+                // %TIMEPLUS05% ersetzt timeplus_ersetzen weiter unten
+                if (wert == null) continue;
+                befehl = Regex.Replace(befehl, Regex.Escape(variable), wert.Replace("$", "$$"), RegexOptions.IgnoreCase);
+                if (variable_alias[i] != "")
+                {
+                    befehl = Regex.Replace(befehl, Regex.Escape(variable_alias[i]), wert.Replace("$", "$$"), RegexOptions.IgnoreCase);
+                }
+            }
+            befehl = Regex.Replace(befehl, "%PORTCHECK%", ("\"" + arshare + "\\PortCheck.exe\"").Replace("$", "$$"), RegexOptions.IgnoreCase);
+            befehl = timeplus_ersetzen(befehl);
+            for (int i = 0; i < myumgebung_counter; i++)
+            {
+                string variable = "%" + myumgebung[i].Name + "%";
+                if (befehl.IndexOf(variable, StringComparison.OrdinalIgnoreCase) > -1)
+                {
+                    befehl = Regex.Replace(befehl, Regex.Escape(variable), myumgebung[i].Wert.Replace("$", "$$"), RegexOptions.IgnoreCase);
+                }
+            }
+            return befehl;
+        }
+
         private void ImageImport_Click(object sender, MouseButtonEventArgs e)
         {
             pcs_importieren();
@@ -582,6 +630,33 @@ namespace MaschinenStopp
                     GridViewControlAlleObjekte.Columns.Add(gvc);
                 }
             }
+        }
+
+        /// <summary>
+        /// Sortiert die Objektliste nach der Eigenschaft im Tag des Spaltenkopfs; ein zweiter Klick
+        /// auf denselben Kopf kehrt die Richtung um.
+        /// </summary>
+        private void SortClickListViewAlleObjekte(object sender, RoutedEventArgs e)
+        {
+            GridViewColumnHeader spaltenkopf = sender as GridViewColumnHeader;
+            string feld = spaltenkopf.Tag as string;
+
+            if (_CurSortCol != null)
+            {
+                AdornerLayer.GetAdornerLayer(_CurSortCol).Remove(_CurAdorner);
+                ListViewAlleObjekte.Items.SortDescriptions.Clear();
+            }
+
+            System.ComponentModel.ListSortDirection richtung = System.ComponentModel.ListSortDirection.Ascending;
+            if (_CurSortCol == spaltenkopf && _CurAdorner.Direction == richtung)
+            {
+                richtung = System.ComponentModel.ListSortDirection.Descending;
+            }
+
+            _CurSortCol = spaltenkopf;
+            _CurAdorner = new SortAdorner(_CurSortCol, richtung);
+            AdornerLayer.GetAdornerLayer(_CurSortCol).Add(_CurAdorner);
+            ListViewAlleObjekte.Items.SortDescriptions.Add(new System.ComponentModel.SortDescription(feld, richtung));
         }
         private void SpaltenErstellen_SelectedObjekte()
         {
@@ -681,6 +756,23 @@ namespace MaschinenStopp
                 }
                 objekteigenschaften_anzeigen(hostname, "SelectedObjekte");
             
+        }
+
+        private void ListViewAlleObjekte_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            string hostname = "";
+            foreach (PcData pc in ListViewAlleObjekte.SelectedItems)
+            {
+                hostname = pc.Hostname;
+            }
+            // Doppelklicks auf Bildlaufleiste oder Spaltenkopf (Sortierung) öffnen nichts.
+            string strSender = e.MouseDevice.DirectlyOver.GetType().ToString();
+            if (strSender == "System.Windows.Controls.Primitives.Thumb" || strSender == "System.Windows.Controls.Primitives.RepeatButton" ||
+                strSender == "System.Windows.Controls.GridViewColumnHeader" || strSender == "System.Windows.Controls.ScrollViewer")
+            {
+                return;
+            }
+            objekteigenschaften_anzeigen(hostname, "AlleObjekte");
         }
 
 
@@ -840,7 +932,126 @@ namespace MaschinenStopp
                 }
             }
         }
+
+        private void ContextMenuAlleObjekteFensterAufbauen()
+        {
+            System.Windows.Controls.ContextMenu contextmenu = new System.Windows.Controls.ContextMenu();
+            contextmenu.StaysOpen = true;
+            this.ListViewAlleObjekte.ContextMenu = contextmenu;
+            // Ein leerer Eintrag ist ein Trennstrich. Die Namen müssen zu AlleObjekteContextMenuItem_Click passen.
+            string[] kopfzeilen = { "Zur Auswahl hinzufügen", "Eigenschaften", "", "Neues Objekt", "Löschen", "", "Objektliste neu laden", "Objekte discovern" };
+            string[] namen = { "ZurAuswahlHinzufuegenIVD", "EigenschaftenIVD", "", "NeuesObjektIVD", "LoeschenIVD", "", "ObjektlisteNeuLadenIVD", "DiscoverIVD" };
+            for (int i = 0; i < kopfzeilen.Length; i++)
+            {
+                if (kopfzeilen[i] == "")
+                {
+                    contextmenu.Items.Add(new System.Windows.Controls.Separator());
+                    continue;
+                }
+                System.Windows.Controls.MenuItem menuItem = new System.Windows.Controls.MenuItem();
+                menuItem.Header = kopfzeilen[i];
+                menuItem.Name = namen[i];
+                menuItem.Click += new RoutedEventHandler(AlleObjekteContextMenuItem_Click);
+                contextmenu.Items.Add(menuItem);
+            }
+        }
+
+        private void AlleObjekteContextMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            System.Windows.Controls.MenuItem menuItem = e.Source as System.Windows.Controls.MenuItem;
+            if (menuItem.Name == "ZurAuswahlHinzufuegenIVD")
+            {
+                ObjektHinzufuegen();
+            }
+            if (menuItem.Name == "EigenschaftenIVD")
+            {
+                ObjektEigenschaften();
+            }
+            if (menuItem.Name == "NeuesObjektIVD")
+            {
+                Geraet_Hinzufuegen();
+            }
+            if (menuItem.Name == "LoeschenIVD")
+            {
+                MarkierteObjekteAusAlleObjekteEntfernen();
+            }
+            if (menuItem.Name == "ObjektlisteNeuLadenIVD")
+            {
+                ObjekteAktualisieren("click");
+            }
+            if (menuItem.Name == "DiscoverIVD")
+            {
+                Discovery();
+            }
+            EnableDisableAnwendenButton();
+        }
         
+        public void logg(string text)
+        {
+            // Zeile mit Zeitstempel ins Log; die Liste ist das Original, die Logdatei wird daraus neu geschrieben
+            this.ListBoxLog.Items.Add(DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss") + "     " + text);
+            this.ListBoxLog.ScrollIntoView(this.ListBoxLog.Items[this.ListBoxLog.Items.Count - 1]);
+            logfile_speichern();
+        }
+
+        public void logg_error(string text)
+        {
+            // Startprotokoll: wird nur angehängt und erscheint nicht im Log-Fenster
+            try
+            {
+                StreamWriter sw = new StreamWriter(userlogpath + "\\logfile_start.txt", true, Encoding.Default);
+                sw.WriteLine(DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss") + "     " + text);
+                sw.Close();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private void logfile_einlesen(string filter)
+        {
+            // Logdatei ins Log-Fenster einlesen, mit Filter nur die Zeilen, die den Filter enthalten
+            this.ListBoxLog.Items.Clear();
+            try
+            {
+                StreamReader sr = new StreamReader(userlogpath + "\\logfile.txt", Encoding.Default);
+                while (sr.Peek() != -1)
+                {
+                    string zeile = sr.ReadLine();
+                    if (filter == "" || zeile.ToLower().Contains(filter.ToLower()))
+                    {
+                        this.ListBoxLog.Items.Add(zeile);
+                    }
+                }
+                sr.Close();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private void logfile_speichern()
+        {
+            // Log-Fenster komplett in die Logdatei schreiben
+            try
+            {
+                StreamWriter sw = new StreamWriter(userlogpath + "\\logfile.txt", false, Encoding.Default);
+                for (int i = 0; i < this.ListBoxLog.Items.Count; i++)
+                {
+                    sw.WriteLine(this.ListBoxLog.Items[i].ToString());
+                }
+                sw.Close();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public void msg(string text)
+        {
+            System.Windows.MessageBox.Show(text);
+        }
+
         private void ListBoxLog_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
 
@@ -1021,6 +1232,19 @@ namespace MaschinenStopp
             return aktionsstring;
         }
 
+        public bool isNumeric(string val, System.Globalization.NumberStyles NumberStyle)
+        {
+            double result;
+            return double.TryParse(val, NumberStyle,
+                System.Globalization.CultureInfo.CurrentCulture, out result);
+        }
+
+        private string datum_uhrzeit()
+        {
+            // Datum und Uhrzeit als Teil eines Dateinamens (ohne : und /)
+            return DateTime.Now.ToString("dd.MM.yyyy HH-mm-ss");
+        }
+
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             int tasks = 0;
@@ -1194,6 +1418,43 @@ namespace MaschinenStopp
             ListViewAktionen.Focus();
         }
 
+        /// <summary>
+        /// Zurück und Vor blättern durch die Schritte, die verlauf_snapshot("Eingabe") abgelegt hat.
+        /// </summary>
+        private void AktionZurueck()
+        {
+            if (navigations_zeiger < 1) { return; }
+            navigations_zeiger--;
+            verlauf_schritt_anzeigen();
+        }
+
+        private void AktionVor()
+        {
+            if (navigations_zeiger >= navigations_zeiger_hoechstwert) { return; }
+            navigations_zeiger++;
+            verlauf_schritt_anzeigen();
+        }
+
+        private void verlauf_schritt_anzeigen()
+        {
+            SelectedPcCollection.Clear();
+            try
+            {
+                foreach (string zeile in File.ReadAllLines(verlauf[navigations_zeiger], Encoding.Default))
+                {
+                    SelectedPcCollectionAddEasy(zeile, weiss);
+                }
+            }
+            catch (Exception ex)
+            {
+                logg(ex.Message + " (" + verlauf[navigations_zeiger] + ")");
+            }
+            LabelAnzahlObjekteAktualisieren();
+            // Nur current.txt schreiben, kein neuer Schritt im Verlauf.
+            verlauf_snapshot("Navigation");
+            EnableDisableAnwendenButton();
+        }
+
 
 
         private void ListViewAktionen_KeyUp(object sender, KeyEventArgs e)
@@ -1225,6 +1486,12 @@ namespace MaschinenStopp
             string ardir;
             ardir = System.Environment.GetEnvironmentVariable("AdminsRobotDir");
             Process.Start("hh.exe", "mk:@MSITStore:" + ardir + "AdminsRobot.chm::/AktionDurchfuehren.htm");
+        }
+
+        private void MenuItemBeenden_Click(object sender, RoutedEventArgs e)
+        {
+            // Schließen statt Exit, damit Window_Closing und AdminsRobotBeenden laufen
+            this.Close();
         }
 
         private void MenuItemUeber_Click(object sender, RoutedEventArgs e)
@@ -1325,6 +1592,20 @@ namespace MaschinenStopp
                 }
             }
             catch (Exception ex) { }
+        }
+
+        private string pfad_und_endung_entfernen(string datei, string endung)
+        {
+            string ret;
+            //Pfadanteil entfernen
+            int posslash = datei.LastIndexOf('\\');
+            ret = datei.Substring(posslash + 1);
+            //Endung entfernen
+            if (ret.Substring(ret.Length - endung.Length) == endung)
+            {
+                ret = ret.Remove(ret.Length - endung.Length);
+            }
+            return ret;
         }
 
         private void als_neue_version_speichern(string quellpfad, string zielpfad, string datei, long sourcefilesize)

@@ -104,9 +104,9 @@ namespace MaschinenStopp
 
                     // This is a grace band of up to 5 objects over the licensed count. For
                     // example, with 10 licenses and 13 objects, 10 >= 8 holds, so lizenz_ok stays
-                    // true and the warning appears only when uptime is 5. With 16 objects, 10 <
+                    // true and the warning appears only when uptime is 3. With 16 objects, 10 <
                     // 11, so the next block marks the license as not OK.
-                    if (anzahl_lizenzen < mypc_counter && anzahl_lizenzen >= mypc_counter - 5 && uptime == 5)
+                    if (anzahl_lizenzen < mypc_counter && anzahl_lizenzen >= mypc_counter - 5 && uptime == 3)
                     {
                         lizenz_logtext = "In Ihrer Objektliste befinden sich " + mypc_counter.ToString() + " Objekte. Ihre Lizenz ermöglicht Ihnen, maximal " + anzahl_lizenzen.ToString() + " Objekte einzubinden. Bitte erweitern Sie Ihre Lizenz oder fordern Sie einen 30-Tage-Evaluierungsschlüssel unter www.vendor.example an.";
                         MessageBox.Show(lizenz_logtext + '\r' + '\r' + "AdminsRobot wird weiterhin funktionieren, allerdings immer wieder auf die Lizenzerweiterung hinweisen.", "Lizenz", MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -202,9 +202,9 @@ namespace MaschinenStopp
             PSI.UseShellExecute = false;
             PSI.FileName = "cmd.exe";
             PSI.WindowStyle = ProcessWindowStyle.Normal;
-            // This deletes everything in the temp subfolder quietly (/q) before the run.
+            // This deletes the old results in the ping subfolder quietly (/q) before the run.
             // WaitForExit makes sure the deletion has finished before any ping starts.
-            string mycmd = "/c del " + usertemppath + "\\temp\\*.* /q";
+            string mycmd = "/c del " + usertemppath + "\\ping\\*.* /q";
             PSI.Arguments = mycmd;
             PO.Start();
             PO.WaitForExit();
@@ -246,7 +246,7 @@ namespace MaschinenStopp
                 SelectedPcCollectionAddEasy(hostnames[i], "Gold");
             }
             
-            if (ListViewAktionen.Items.Count >= 50)
+            if (ListViewAktionen.Items.Count >= 100)
             {   
                 WartenBox.Close();
             }
@@ -380,6 +380,20 @@ namespace MaschinenStopp
             {
                 logg("Ping auf komplette Auswahl - Erreichbar: " + gruen_count.ToString() + " - Nicht erreichbar: " + rot_count.ToString());
             }
+        }
+
+        private void Ping_ComboBox_fuellen()
+        {
+            ComboBoxPing.Items.Clear();
+            ComboBoxPing.Items.Add(ComboBoxPingitem1);
+            // Einfache Zeichenketten, denn ComboBoxPing_SelectionChanged vergleicht SelectedValue.ToString().
+            ComboBoxPing.Items.Add("Ping durchführen");
+            ComboBoxPing.Items.Add("Alle roten Objekte entfernen");
+            ComboBoxPing.Items.Add("Alle grünen Objekte entfernen");
+            ComboBoxPing.Items.Add("PingTool starten");
+            ComboBoxPing.Items.Add("PingTool auf markierte Objekte");
+            ComboBoxPing.Items.Add("PingTool - alle Objekte entfernen");
+            ComboBoxPing.SelectedItem = ComboBoxPingitem1;
         }
 
         private void ComboBoxPing_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -534,6 +548,36 @@ namespace MaschinenStopp
             }
             LabelAnzahlObjekteAktualisieren();
             verlauf_snapshot("Eingabe");
+        }
+
+        /// <summary>
+        /// Nimmt einen Host in die Auswahl auf, mit den Feldern des gleichnamigen Objekts (Groß- und
+        /// Kleinschreibung egal) oder nur mit dem Namen, wenn es kein solches Objekt gibt. Leere Namen
+        /// und bereits ausgewählte Hosts werden übergangen; eine leere Farbe wird weiß.
+        /// </summary>
+        private void SelectedPcCollectionAddEasy(string hostname, string farbe)
+        {
+            if (String.IsNullOrWhiteSpace(hostname)) { return; }
+            hostname = hostname.Trim();
+            if (String.IsNullOrEmpty(farbe)) { farbe = weiss; }
+            foreach (PcData pd in SelectedPcCollection)
+            {
+                if (String.Compare(pd.Hostname, hostname, true) == 0) { return; }
+            }
+            int pcnummer = PcNummerErmitteln(hostname);
+            if (pcnummer > -1)
+            {
+                SelectedPcCollection.Add(PcDataErstellen(mypc[pcnummer], farbe));
+            }
+            else
+            {
+                SelectedPcCollection.Add(new PcData() { Hostname = hostname, Farbe = farbe });
+            }
+        }
+
+        private PcData PcDataErstellen(maschine pc, string farbe)
+        {
+            return new PcData() { Hostname = pc.Name, Mac1 = pc.Mac[0], Mac2 = pc.Mac[1], Mac3 = pc.Mac[2], Comment1 = pc.Comment1, Comment2 = pc.Comment2, Comment3 = pc.Comment3, Comment4 = pc.Comment4, Type = pc.Type, Farbe = farbe };
         }
 
 
@@ -839,6 +883,58 @@ namespace MaschinenStopp
         private void TextBoxSuchen_TextChanged(object sender, TextChangedEventArgs e)
         {
 
+        }
+
+        private void TextBoxFilter_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            // Filterwort übernehmen und die gefilterten Aktionen anzeigen
+            filterwort = TextBoxFilter.Text;
+            try
+            {
+                AktionenAnzeigen("FilternVonAktionen");
+            }
+            catch (ArgumentException)
+            {
+                // Das Filterwort ist beim Tippen noch kein gültiger regulärer Ausdruck, z.B. "("
+            }
+        }
+
+        private void TextBoxSuchen_KeyUp(object sender, KeyEventArgs e)
+        {
+            // Enter im Suchfeld sucht in den Objekten, Pfeil nach unten im Filterfeld zeigt die letzten Filterwörter
+            if (sender == TextBoxSuchen && e.Key == Key.Enter)
+            {
+                in_objekten_suchen();
+            }
+            if (sender == TextBoxFilter && e.Key == Key.Down)
+            {
+                FilterwoerterEinblenden();
+            }
+        }
+
+        private void TextBoxSuchen_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            ((TextBox)sender).Focus();
+        }
+
+        /// <summary>
+        /// Beim Klick in das noch nicht fokussierte Feld wird der ganze Text markiert.
+        /// </summary>
+        private void TextBoxSuchen_SelectAll(object sender, MouseButtonEventArgs e)
+        {
+            var textBox = sender as TextBox;
+            if (textBox == null) return;
+            if (textBox.IsKeyboardFocusWithin == false)
+            {
+                textBox.SelectAll();
+                e.Handled = true;
+                textBox.Focus();
+            }
+        }
+
+        private void TextBoxFilter_SelectAll(object sender, MouseButtonEventArgs e)
+        {
+            TextBoxSuchen_SelectAll(sender, e);
         }
 
         private void ImageFilter_Click(object sender, MouseButtonEventArgs e)

@@ -67,11 +67,11 @@ namespace MaschinenStopp
             if (TextBoxFilter.Visibility == System.Windows.Visibility.Visible)
             {
               nur_jeden_dritten_timer++;
-              if (nur_jeden_dritten_timer > 0)
+              if (nur_jeden_dritten_timer == 3)
               {
                 nur_jeden_dritten_timer = 0;
                 // The word is stored in the history only when it is unchanged since the previous
-                // tick. Words typed only briefly therefore never reach the history.
+                // check. Words typed only briefly therefore never reach the history.
                 if (FilterWortTimeCounter_save == filterwort)
                 {
                     FilterworteSpeichern(filterwort);
@@ -104,6 +104,33 @@ namespace MaschinenStopp
                 freigabe_muss_geschlossen_werden_counter = -1;
             }
             CommandManager.InvalidateRequerySuggested();
+        }
+
+        private void durchgefuehrte_tasks_einlesen()
+        {
+            // AdminsRobotInterpreter schreibt nach einem geplanten Task userlogpath\<Task>.task mit einer Logzeile.
+            // Die Zeilen kommen mit ihrer Ausführungszeit ins Log, die Datei wird gelöscht.
+            try
+            {
+                foreach (string datei in Directory.GetFiles(userlogpath, "*.task"))
+                {
+                    string[] zeilen = File.ReadAllLines(datei, Encoding.Default);
+                    // Erst löschen: ist die Datei noch gesperrt, wird sie beim nächsten Timer-Tick erneut übernommen
+                    File.Delete(datei);
+                    foreach (string zeile in zeilen)
+                    {
+                        if (zeile.Trim() != "")
+                        {
+                            ListBoxLog.Items.Add(zeile);
+                            ListBoxLog.ScrollIntoView(zeile);
+                        }
+                    }
+                    logfile_speichern();
+                }
+            }
+            catch (Exception)
+            {
+            }
         }
 
         void dispatcherTimerNeu_Tick(object sender, EventArgs e)
@@ -183,6 +210,20 @@ namespace MaschinenStopp
                 line = e9.Message;
             }
             current_filterworteindex = 0;
+        }
+
+        private void suchwort_speichern()
+        {
+            //Suchwort in filter.txt schreiben, filter_txt_einlesen holt es beim nächsten Start zurück
+            try
+            {
+                StreamWriter sw = new StreamWriter(usertemppath + "\\filter.txt", false, Encoding.Default);
+                sw.WriteLine(TextBoxFilter.Text);
+                sw.Close();
+            }
+            catch (Exception)
+            {
+            }
         }
 
         private void FilterworteEinlesen()
@@ -419,10 +460,10 @@ namespace MaschinenStopp
               }
               else
               {
-                // Only non-empty lines that start with "f" and contain ":" count as hotkey lines.
+                // Only non-empty lines that start with "f" or "shiftf" and contain ":" count as hotkey lines.
                 // The part after the first ":" is the action name and is compared
                 // case-insensitively.
-                if ((line.Substring(0,1).ToLower() == "f") && (line.Contains(":")))
+                if ((line.Substring(0,1).ToLower() == "f" || line.ToLower().StartsWith("shiftf")) && (line.Contains(":")))
                 {
                   int pos = line.IndexOf(':');
                   string outputdata = line.Substring(pos + 1);
@@ -651,6 +692,38 @@ namespace MaschinenStopp
           aktionenfenster_anzeigen();    
         }
 
+        /// <summary>
+        /// Schreibt die Auswahl nach current.txt, ein Hostname pro Zeile. Bei "Eingabe" wird sie
+        /// außerdem als neuer Schritt des Verlaufs in einer eigenen Datei im Recent-Ordner abgelegt;
+        /// die Schritte hinter dem aktuellen entfallen dann. Jede andere Art schreibt nur current.txt.
+        /// </summary>
+        private void verlauf_snapshot(string art)
+        {
+            string[] hostnamen = ListViewAktionen.Items.Cast<PcData>().Select(pd => pd.Hostname).ToArray();
+            try
+            {
+                File.WriteAllLines(userverlaufpath + "\\current.txt", hostnamen, Encoding.Default);
+                if (art == "Eingabe")
+                {
+                    if (verlauf_counter > 0)
+                    {
+                        if (navigations_zeiger + 1 >= max_verlauf) { return; }
+                        navigations_zeiger++;
+                    }
+                    // Der Name enthält nicht "current.txt", so löscht der nächste Start die Datei.
+                    string datei = userverlaufpath + "\\" + datum_uhrzeit() + "_" + verlauf_counter.ToString() + ".txt";
+                    File.WriteAllLines(datei, hostnamen, Encoding.Default);
+                    verlauf[navigations_zeiger] = datei;
+                    navigations_zeiger_hoechstwert = navigations_zeiger;
+                    verlauf_counter++;
+                }
+            }
+            catch (Exception ex)
+            {
+                logg(ex.Message + " (" + userverlaufpath + ")");
+            }
+        }
+
         private void objekte_einlesen(string datei)
         {
             bool schonvorhanden = false;
@@ -774,6 +847,27 @@ namespace MaschinenStopp
             if (datei == local_objects_file) { local_objects_counter = mypc_counter - global_objects_counter; }
         }
 
+        /// <summary>
+        /// Schreibt die persönlichen Objekte, die hinter den globalen in mypc stehen, in der
+        /// Feldfolge, die objekte_einlesen liest. GlobalObjects.txt wird nicht geschrieben.
+        /// </summary>
+        private void LocalObjectsSpeichern()
+        {
+            try
+            {
+                StreamWriter w1 = new StreamWriter(local_objects_file, false, Encoding.Default);
+                for (int i = global_objects_counter; i < global_objects_counter + local_objects_counter; i++)
+                {
+                    w1.WriteLine(mypc[i].Name + "," + mypc[i].Mac[0] + "," + mypc[i].Mac[1] + "," + mypc[i].Mac[2] + "," + mypc[i].Comment1 + "," + mypc[i].Comment2 + "," + mypc[i].Comment3 + "," + mypc[i].Comment4 + "," + mypc[i].Type);
+                }
+                w1.Close();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message + " (" + local_objects_file + ")");
+            }
+        }
+
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
             alleaktionen_speichern();
@@ -826,6 +920,49 @@ namespace MaschinenStopp
                 menuItem.Click += new RoutedEventHandler(AlleAktionenContextMenuItem_Click);
                 contextmenu.Items.Add(menuItem);
             }
+        }
+
+        private void aktions_pcs_ermitteln(string pcname)
+        {
+            // Die Ziele kommen nach mypc_aktiv[0 .. mypc_selected_counter): der angegebene Rechner oder,
+            // bei leerem pcname, die markierten Objekte der Auswahl.
+            int anzahl = 0;
+            if (pcname != "")
+            {
+                int pcnummer = PcNummerErmitteln(pcname);
+                if (pcnummer > -1)
+                {
+                    mypc_aktiv[0] = mypc[pcnummer];
+                }
+                else if (String.Compare(pcname, own_hostname, true) == 0)
+                {
+                    mypc_aktiv[0] = own_host;
+                }
+                else
+                {
+                    mypc_aktiv[0] = new maschine { Name = pcname };
+                }
+                anzahl = 1;
+            }
+            else
+            {
+                foreach (PcData pc in ListViewAktionen.SelectedItems)
+                {
+                    int pcnummer = PcNummerErmitteln(pc.Hostname);
+                    if (pcnummer > -1)
+                    {
+                        mypc_aktiv[anzahl] = mypc[pcnummer];
+                    }
+                    else
+                    {
+                        // nicht in den Objektlisten: die Daten aus der Zeile der Auswahl nehmen
+                        mypc_aktiv[anzahl] = new maschine { Name = pc.Hostname, Mac = new string[] { pc.Mac1, pc.Mac2, pc.Mac3 }, Comment1 = pc.Comment1, Comment2 = pc.Comment2, Comment3 = pc.Comment3, Comment4 = pc.Comment4, Type = pc.Type };
+                    }
+                    anzahl++;
+                }
+            }
+            mypc_selected_counter = anzahl;
+            mypc_aktiv_counter = anzahl;
         }
 
         private void AlleAktionenContextMenuItem_Click(object sender, RoutedEventArgs e)
@@ -892,8 +1029,8 @@ namespace MaschinenStopp
             }
             if (aktionsquelle == "anwenden lokal ueber v")
             {
-                // "anwenden lokal ueber v" runs the action with status 1 on the PCs determined
-                // above.
+                // "anwenden lokal ueber v" runs the action with status 1 and an empty name, so
+                // AktionAnwenden applies it to own_hostname only, not to the PCs determined above.
                 AktionAnwenden(1, "", arsonderuser);
             }
         }
@@ -992,6 +1129,167 @@ namespace MaschinenStopp
             {
                 pcname = PCErfragenDlgBox.TextBoxPC.Text;
                 AktionAnwenden(status, pcname, arsonderuser);
+            }
+        }
+
+        private void AktionAnwenden(int status, string pcname, string arsonderuser)
+        {
+            // status 0: auf mypc_aktiv[0 .. mypc_selected_counter) anwenden, status 1: auf den einen Rechner pcname
+            // (leer = lokal). arsonderuser ist nur beim Planen gefüllt und enthält dann den Zeitpunkt "dd.MM.yyyy HH:mm".
+            if (aktuelle_aktion == null || aktuelle_aktion.Name == null) return;
+            if (status == 1)
+            {
+                aktions_pcs_ermitteln(pcname == "" ? own_hostname : pcname);
+            }
+            string name = aktuelle_aktion.Name;
+            bool planen = (aktionsquelle == "planen" && arsonderuser != "");
+            if (mypc_selected_counter == 0)
+            {
+                msg("Es sind keine Objekte markiert.");
+                return;
+            }
+            if (lizenz_ok == false)
+            {
+                msg(lizenz_logtext);
+            }
+            if (aktuelle_aktion.Nurlokal == "True" && (mypc_selected_counter > 1 || String.Compare(mypc_aktiv[0].Name, own_hostname, true) != 0))
+            {
+                MsgDlgBox MsgDlgBox = new MsgDlgBox("Die Aktion '" + name + "' darf nur lokal ausgeführt werden. Soll sie auf " + own_hostname + " angewendet werden?", "Nur lokal ausführen", "JaNein", "Local");
+                if (MsgDlgBox.ShowDialog() != true) return;
+                aktions_pcs_ermitteln(own_hostname);
+            }
+            int anz = mypc_selected_counter;
+            int limit;
+            int.TryParse(aktuelle_aktion.Niemalslimit, out limit);
+            if (aktuelle_aktion.NiemalsChecked == "True" && anz > limit)
+            {
+                msg("Die Aktion '" + name + "' darf niemals gleichzeitig auf mehr als " + limit.ToString() + " Objekte angewendet werden.");
+                return;
+            }
+            // Hohes Risiko fragt eigens nach. Die Warnung mit der Anzahl kommt bei mittlerem Risiko über dem
+            // Mittellimit, bei hohem Risiko auf mehreren Objekten und vor jedem Planen.
+            if (aktuelle_aktion.Risiko == "3" && new RisikoDlgBox(name, anz).ShowDialog() != true) return;
+            int.TryParse(aktuelle_aktion.Mittellimit, out limit);
+            if (planen || (aktuelle_aktion.Risiko == "2" && anz > limit) || (aktuelle_aktion.Risiko == "3" && anz > 1))
+            {
+                if (WarnungMehrereObjekte(name, aktuelle_aktion.Risiko, anz, planen ? "planen" : "ausfuehren") == false) return;
+            }
+
+            // Befehl wie in AktionDlgBox am " &ONCE " in den Teil je Objekt und den einmal auszuführenden Teil trennen
+            string befehl = aktuelle_aktion.Befehl ?? "";
+            string einmal = "";
+            int pos = befehl.ToLower().IndexOf(" &once ");
+            if (pos > -1)
+            {
+                einmal = befehl.Substring(pos + 6).TrimStart();
+                befehl = befehl.Substring(0, pos);
+            }
+            // Bis zu drei Eingaben abfragen, Abbrechen bricht die Aktion ab
+            for (int n = 1; n <= 3; n++)
+            {
+                string nr = "Input" + n.ToString();
+                string frage = InputTextExtrahieren(aktuelle_aktion.Input, nr);
+                if (frage == "") continue;
+                string eingabe = InputBox(frage, MessageTextExtrahieren(aktuelle_aktion.Input, nr), DefaultTextExtrahieren(aktuelle_aktion.Input, nr), name);
+                if (eingabe == "$CancelWasClicked$") return;
+                befehl = Regex.Replace(befehl, "%" + nr + "%", eingabe.Replace("$", "$$"), RegexOptions.IgnoreCase);
+                einmal = Regex.Replace(einmal, "%" + nr + "%", eingabe.Replace("$", "$$"), RegexOptions.IgnoreCase);
+            }
+
+            int verzoegerung;
+            int.TryParse(aktuelle_aktion.Verzoegerung, out verzoegerung);
+            // Die Freigabe-Skripte laufen nur, wenn der Befehl die Freigabe benutzt; geschlossen wird sie über den Sekunden-Timer
+            string befehl_gross = (befehl + einmal).ToUpper();
+            bool freigabe = gl_runscripts_whenarshare && planen == false && (befehl_gross.Contains("%ARSHARE%") || befehl_gross.Contains("%ARFILE%"));
+            if (freigabe)
+            {
+                OpenScriptAusfuehren();
+            }
+            string taskbefehle = "";
+            ausfuehrung_abbrechen = false;
+            if (planen == false)
+            {
+                ButtonAusfuehrungAbbrechen.Visibility = Visibility.Visible;
+            }
+            for (int i = 0; i < anz; i++)
+            {
+                if (planen == false)
+                {
+                    // Zwischen den Objekten Verzoegerung Sekunden warten; die Oberfläche bleibt bedienbar, damit
+                    // "Ausführung abbrechen" die Schleife beenden kann
+                    DateTime weiter = DateTime.Now.AddSeconds(i > 0 ? verzoegerung : 0);
+                    Dispatcher.Invoke(DispatcherPriority.Background, new Action(delegate { }));
+                    while (DateTime.Now < weiter && ausfuehrung_abbrechen == false)
+                    {
+                        System.Threading.Thread.Sleep(50);
+                        Dispatcher.Invoke(DispatcherPriority.Background, new Action(delegate { }));
+                    }
+                    if (ausfuehrung_abbrechen)
+                    {
+                        logg("Ausführung von '" + name + "' wurde abgebrochen.");
+                        break;
+                    }
+                }
+                else if (i > 0 && verzoegerung > 0)
+                {
+                    // Im geplanten Task wartet wait.exe (Millisekunden) zwischen den Objekten
+                    taskbefehle = taskbefehle + "\"" + ardir + "\\wait.exe\" " + (verzoegerung * 1000).ToString() + "\r\n";
+                }
+                if (aktuelle_aktion.NiemalsServer == "True" && String.Compare(mypc_aktiv[i].Type, "Server", true) == 0)
+                {
+                    logg(name + ": " + mypc_aktiv[i].Name + " ist ein Server und wird übersprungen.");
+                    ListBoxLog.Background = Brushes.Gold;
+                    yellowcounter_notonservers = 0;
+                    continue;
+                }
+                string zeile = variablen_ersetzen(befehl, mypc_aktiv[i]);
+                if (planen)
+                {
+                    taskbefehle = taskbefehle + zeile + "\r\n";
+                    continue;
+                }
+                ProzessStarten_NoWaitForExit("cmd.exe", "/c \"" + zeile + "\"");
+                logg(name + " --> " + mypc_aktiv[i].Name + ": " + zeile);
+            }
+            ButtonAusfuehrungAbbrechen.Visibility = Visibility.Hidden;
+            if (einmal != "" && ausfuehrung_abbrechen == false)
+            {
+                string zeile = variablen_ersetzen(einmal, own_host);
+                if (planen)
+                {
+                    taskbefehle = taskbefehle + zeile + "\r\n";
+                }
+                else
+                {
+                    ProzessStarten_NoWaitForExit("cmd.exe", "/c \"" + zeile + "\"");
+                    logg("Einmal ausführen: " + zeile);
+                }
+            }
+            if (freigabe)
+            {
+                freigabe_muss_geschlossen_werden_counter = gl_scriptdelay_whenarshare;
+            }
+            if (planen)
+            {
+                // Für AdminsRobotInterpreter: erst cmd\<Task>.cmd mit den Befehlen, dann <Task>.task mit dem Zeitpunkt
+                string taskname = name + " " + datum_uhrzeit();
+                try
+                {
+                    StreamWriter cmdfile = new StreamWriter(usertaskpath + "\\cmd\\" + taskname + ".cmd", false, Encoding.Default);
+                    cmdfile.Write(taskbefehle);
+                    cmdfile.Close();
+                    StreamWriter taskfile = new StreamWriter(usertaskpath + "\\" + taskname + ".task", false, Encoding.Default);
+                    taskfile.WriteLine("/sc once");
+                    taskfile.WriteLine("/st " + arsonderuser);
+                    taskfile.WriteLine("/tr " + usertaskpath + "\\cmd\\" + taskname + ".cmd");
+                    taskfile.Close();
+                }
+                catch (Exception ex)
+                {
+                    msg(ex.Message);
+                    return;
+                }
+                logg("Aktion '" + name + "' wurde für " + arsonderuser + " auf " + anz.ToString() + " Objekte geplant (Task '" + taskname + "').");
             }
         }
 
