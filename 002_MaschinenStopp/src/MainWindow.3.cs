@@ -877,6 +877,7 @@ namespace MaschinenStopp
             TextBoxFilter.Focus();
             TextBoxFilter.SelectAll();
             ImageX.Visibility = Visibility.Visible;            
+            ImageDown.Visibility = Visibility.Visible;
             AktionenAnzeigen("Alle");
         }
 
@@ -895,7 +896,9 @@ namespace MaschinenStopp
             }
             catch (ArgumentException)
             {
-                // Das Filterwort ist beim Tippen noch kein gültiger regulärer Ausdruck, z.B. "("
+                // Das Filterwort ist beim Tippen noch kein gültiger regulärer Ausdruck, z.B. "(". Es gilt
+                // dann nicht, sonst scheitert jede spätere Anzeige der Aktionen (FilterAnwenden, Bearbeiten).
+                filterwort = "";
             }
         }
 

@@ -479,7 +479,7 @@ namespace MaschinenStopp
         {
             if (ComboBoxFilter.IsDropDownOpen == false)
             {
-                ComboBoxFilter.Visibility = Visibility.Visible;
+                ComboBoxFilter.IsDropDownOpen = true;
             }
             ComboBoxFilter.Visibility = Visibility.Visible;
         }

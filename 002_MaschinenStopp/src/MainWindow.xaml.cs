@@ -920,6 +920,8 @@ namespace MaschinenStopp
                 menuItem.Click += new RoutedEventHandler(AlleAktionenContextMenuItem_Click);
                 contextmenu.Items.Add(menuItem);
             }
+            // Das Menü gibt es erst jetzt; ohne markierte Aktion muss es von Anfang an gesperrt sein
+            EnableDisableAnwendenButton();
         }
 
         private void aktions_pcs_ermitteln(string pcname)
