@@ -699,7 +699,7 @@ namespace MaschinenStopp
         /// </summary>
         private void verlauf_snapshot(string art)
         {
-            string[] hostnamen = ListViewAktionen.Items.Cast<PcData>().Select(pd => pd.Hostname).ToArray();
+            string[] hostnamen = SelectedPcCollection.Select(pd => pd.Hostname).ToArray();
             try
             {
                 File.WriteAllLines(userverlaufpath + "\\current.txt", hostnamen, Encoding.Default);
