@@ -217,43 +217,35 @@ namespace MaschinenStopp
             int k, l, help_counter;
             if ((neueaktion.DialogResult) == true)
             {
-                // "existiert schon": der Benutzer hat dem Überschreiben der gleichnamigen Aktion zugestimmt
-                if (neueaktion.TextBoxRueckgabe1.Text == "existiert schon")
+                // "existiert schon": der Benutzer hat dem Überschreiben der gleichnamigen Aktion zugestimmt,
+                // sonst kommt die Aktion auf den nächsten freien Platz
+                bool ueberschreiben = (neueaktion.TextBoxRueckgabe1.Text == "existiert schon");
+                k = ueberschreiben ? UeberschreibAktionErmitteln(neueaktion.TextboxAktion.Text) : myaktion_counter;
+                if (k != -1)
                 {
-                    k = UeberschreibAktionErmitteln(neueaktion.TextboxAktion.Text);
-                    if (k != -1)
+                    if (!ueberschreiben)
                     {
-                        myaktion[k].Name = neueaktion.TextboxAktion.Text;
-                        myaktion[k].Befehl = neueaktion.TextboxBefehl.Text;
-                        myaktion[k].Dateityp = neueaktion.ComboBoxDateityp.Text;
-                        myaktion[k].Risiko = neueaktion.SliderRisiko.Value.ToString();
-                        myaktion[k].Mittellimit = neueaktion.TextBoxWarnung.Text;
-                        myaktion[k].NiemalsChecked = neueaktion.CheckBoxNiemals.IsChecked.ToString();
-                        myaktion[k].Niemalslimit = neueaktion.TextBoxNiemals.Text;
-                        myaktion[k].NiemalsServer = neueaktion.CheckBoxNiemalsServer.IsChecked.ToString();
-                        myaktion[k].Nurlokal = neueaktion.CheckBoxNurlokal.IsChecked.ToString();
-                        myaktion[k].Beschreibung = neueaktion.TextBoxBeschreibung.Text;
-                        myaktion[k].Verzoegerung = neueaktion.TextBoxVerzoegerung.Text;
-                        myaktion[k].Input = neueaktion.TextBoxInput.Text;
-                        alleaktionen_speichern();
+                        myaktion[k] = new aktion();
                     }
+                    myaktion[k].Name = neueaktion.TextboxAktion.Text;
+                    myaktion[k].Befehl = neueaktion.TextboxBefehl.Text;
+                    myaktion[k].Dateityp = neueaktion.ComboBoxDateityp.Text;
+                    myaktion[k].Risiko = neueaktion.SliderRisiko.Value.ToString();
+                    myaktion[k].Mittellimit = neueaktion.TextBoxWarnung.Text;
+                    myaktion[k].NiemalsChecked = neueaktion.CheckBoxNiemals.IsChecked.ToString();
+                    myaktion[k].Niemalslimit = neueaktion.TextBoxNiemals.Text;
+                    myaktion[k].NiemalsServer = neueaktion.CheckBoxNiemalsServer.IsChecked.ToString();
+                    myaktion[k].Nurlokal = neueaktion.CheckBoxNurlokal.IsChecked.ToString();
+                    myaktion[k].Beschreibung = neueaktion.TextBoxBeschreibung.Text;
+                    myaktion[k].Verzoegerung = neueaktion.TextBoxVerzoegerung.Text;
+                    myaktion[k].Input = neueaktion.TextBoxInput.Text;
+                }
+                if (ueberschreiben)
+                {
+                    alleaktionen_speichern();
                 }
                 else
                 {
-                    // neue Aktion anlegen
-                    myaktion[myaktion_counter] = new aktion();
-                    myaktion[myaktion_counter].Name = neueaktion.TextboxAktion.Text;
-                    myaktion[myaktion_counter].Befehl = neueaktion.TextboxBefehl.Text;
-                    myaktion[myaktion_counter].Dateityp = neueaktion.ComboBoxDateityp.Text;
-                    myaktion[myaktion_counter].Risiko = neueaktion.SliderRisiko.Value.ToString();
-                    myaktion[myaktion_counter].Mittellimit = neueaktion.TextBoxWarnung.Text;
-                    myaktion[myaktion_counter].NiemalsChecked = neueaktion.CheckBoxNiemals.IsChecked.ToString();
-                    myaktion[myaktion_counter].Niemalslimit = neueaktion.TextBoxNiemals.Text;
-                    myaktion[myaktion_counter].NiemalsServer = neueaktion.CheckBoxNiemalsServer.IsChecked.ToString();
-                    myaktion[myaktion_counter].Nurlokal = neueaktion.CheckBoxNurlokal.IsChecked.ToString();
-                    myaktion[myaktion_counter].Beschreibung = neueaktion.TextBoxBeschreibung.Text;
-                    myaktion[myaktion_counter].Verzoegerung = neueaktion.TextBoxVerzoegerung.Text;
-                    myaktion[myaktion_counter].Input = neueaktion.TextBoxInput.Text;
                     myaktion_counter++;
 
                     AktionenAnzeigen(ComboBoxAktionenFavoriten.Text);
