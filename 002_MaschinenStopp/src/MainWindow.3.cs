@@ -194,7 +194,7 @@ namespace MaschinenStopp
         {
             // In diesem Fall werden immer alle Ergebnisse neu erstellt und as alte vorher gelöscht.
 
-            // Alle Dateien im TEMP-Verzeichnis löschen
+            // Alle Dateien im Unterordner ping des temp-Verzeichnisses löschen
             Process PO = new Process();
             ProcessStartInfo PSI = new ProcessStartInfo();
             PO.StartInfo = PSI;

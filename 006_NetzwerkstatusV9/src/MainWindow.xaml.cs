@@ -582,7 +582,7 @@ namespace Netzwerkstatus_V9
                         farbe = "LIGHTGREEN";
 
                         Int32 beginIndex = rueckgabe.IndexOf("Zeit");
-                        Int32 endIndex = rueckgabe.IndexOf("ms", beginIndex);
+                        Int32 endIndex = rueckgabe.IndexOf("ms", beginIndex + 1);
                         // Worked example: for a reply containing "Zeit=3ms", beginIndex points at
                         // "Z" and endIndex at "m" (6 places later). The substring starts 4
                         // characters in, at "=", and takes 6-0-2 = 4 characters, giving "=3ms".
