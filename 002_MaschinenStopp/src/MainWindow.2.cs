@@ -313,6 +313,11 @@ namespace MaschinenStopp
                 ardir = @"C:\Program Files (x86)\AdminsRobot";
             }
             this.arshare = this.ardir + @"\ArShare";
+            // Dialoge und gestartete Programme (HT, PingTool) lesen den Programmordner mit abschließendem \ aus AdminsRobotDir
+            if (Environment.GetEnvironmentVariable("AdminsRobotDir") == null)
+            {
+                Environment.SetEnvironmentVariable("AdminsRobotDir", this.ardir + "\\");
+            }
 
             if (Player_Version)
             {
