@@ -24,9 +24,10 @@ namespace AdminsRobotInterpreter {
             foreach (String datei in Directory.GetFiles(LogInterpreter.usertaskpath, "*.task")) {
                 dateiname = LogInterpreter.pfad_und_endung_entfernen(datei, ".task");
                 LogInterpreter.msg(datei);
-                // sc is reset per file, but st and tr are not, so a file without a /st line reuses
-                // the previous file's start time.
+                // sc, st and tr are reset per file, so a file without a /st line has no start time.
                 sc = "";
+                st = "";
+                tr = "";
                 StreamReader SR = new StreamReader(datei);
                 while (SR.Peek() != -1) {
                     // Lines are lowercased before matching, so "/SC" and "/sc" are treated alike;
@@ -43,12 +44,12 @@ namespace AdminsRobotInterpreter {
                     }                    
                 }
                 SR.Close();
-                // Trimming CR and LF keeps DateTime.Parse from seeing line-break characters; an
-                // empty st makes Parse throw and ends the whole run, skipping all remaining job
-                // files.
+                // Trimming CR and LF keeps DateTime.TryParse from seeing line-break characters; a
+                // file with an empty or unreadable st is skipped and stays in the task folder.
                 st = st.Trim('\r').Trim('\n');
                 DateTime jetzt = DateTime.Now;
-                DateTime geplant = DateTime.Parse(st);
+                DateTime geplant;
+                if (!DateTime.TryParse(st, out geplant)) continue;
                 // The 90-second window means a job runs only if this program is started within 90
                 // seconds after its start time; a job whose time passed earlier is never run and
                 // its file stays in the task folder.

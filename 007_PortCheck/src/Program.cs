@@ -59,13 +59,15 @@ namespace PortCheck
             // ---Connecting
             try
             {
-                TcpClient client = new TcpClient();
                 Console.WriteLine("Connecting...");
-                // Only the first resolved address is tried.
+                // Only the first resolved address is tried, with a client of its address family.
                 System.Net.IPAddress HostIP = System.Net.Dns.GetHostEntry(host).AddressList[0];
+                TcpClient client = new TcpClient(HostIP.AddressFamily);
                 Console.WriteLine(HostIP.ToString());
                 System.Net.IPEndPoint ip = new System.Net.IPEndPoint(HostIP, port);
                 client.Connect(ip);
+                // Keeps the timer from being collected while Connect blocks.
+                GC.KeepAlive(t);
                 text_to_log = host + " - Port " + port.ToString() + beschreibung + " - OPEN";
                 logg(text_to_log);
                 Console.WriteLine(text_to_log);
@@ -137,8 +139,8 @@ namespace PortCheck
 
         public static bool isNumeric(string val, System.Globalization.NumberStyles NumberStyle)
         {
-            double result;
-            return double.TryParse(val, NumberStyle,
+            int result;
+            return int.TryParse(val, NumberStyle,
                 System.Globalization.CultureInfo.CurrentCulture, out result);
         }
     }

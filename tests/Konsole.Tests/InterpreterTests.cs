@@ -69,5 +69,22 @@ namespace Konsole.Tests
             Assert.False(File.Exists(alt));
             Assert.False(File.Exists(taeglich));
         }
+
+        [Fact]
+        public void Task_ohne_lesbare_Startzeit_bleibt_liegen_und_die_anderen_laufen()
+        {
+            File.WriteAllText(Path.Combine(tasks, "OhneZeit.task"), "/sc once\r\n/tr \"" + appdata + @"\AdminsRobot\Tasks\cmd\OhneZeit.cmd" + "\"\r\n");
+            File.WriteAllText(Path.Combine(tasks, "FalscheZeit.task"), "/sc once\r\n/st gestern\r\n");
+            string marke = Plane("Neustart", "once", DateTime.Now.AddSeconds(-10));
+
+            var (code, _) = Lauf.Starte("AdminsRobotInterpreter.exe", "", appdata);
+
+            Assert.Equal(0, code);
+            var uhr = Stopwatch.StartNew();
+            while (!File.Exists(marke) && uhr.ElapsedMilliseconds < 10000) Thread.Sleep(100);
+            Assert.True(File.Exists(marke), "die .cmd ist nicht gelaufen");
+            Assert.True(File.Exists(Path.Combine(tasks, "OhneZeit.task")));
+            Assert.True(File.Exists(Path.Combine(tasks, "FalscheZeit.task")));
+        }
     }
 }

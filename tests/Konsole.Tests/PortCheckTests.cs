@@ -15,10 +15,12 @@ namespace Konsole.Tests
             Directory.Delete(ordner, true);
         }
 
-        [Fact]
-        public void Offener_Port_meldet_OPEN_und_haengt_die_Zeile_ans_Log()
+        [Theory]
+        [InlineData("127.0.0.1")]
+        [InlineData("::1")]
+        public void Offener_Port_meldet_OPEN_und_haengt_die_Zeile_ans_Log(string host)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
+            var listener = new TcpListener(IPAddress.Parse(host), 0);
             listener.Start();
             try
             {
@@ -26,9 +28,9 @@ namespace Konsole.Tests
                 string log = Path.Combine(ordner, "portcheck.log");
                 File.WriteAllText(log, "alte Zeile\n");
 
-                var (code, ausgabe) = Lauf.Starte("PortCheck.exe", "127.0.0.1 " + port + " 2000 \"" + log + "\" Test");
+                var (code, ausgabe) = Lauf.Starte("PortCheck.exe", host + " " + port + " 2000 \"" + log + "\" Test");
 
-                string zeile = "127.0.0.1 - Port " + port + " (Test) - OPEN";
+                string zeile = host + " - Port " + port + " (Test) - OPEN";
                 Assert.Equal(1, code);
                 Assert.Contains(zeile, ausgabe);
                 string[] zeilen = File.ReadAllLines(log);
