@@ -495,23 +495,23 @@ namespace FolderAnalyzer
 
             String line = "";
 
-            // Detached while the collection is rebuilt; the source is set again at the end.
-            ListViewDateien.ItemsSource = null;
-            ListViewDateien.Foreground = System.Windows.Media.Brushes.Black;
-            LabelAnzahlObjekte.Foreground = System.Windows.Media.Brushes.Black;
-            ButtonAusgeblendet.Foreground = System.Windows.Media.Brushes.Crimson;
-            status = "Eingeblendete_sind_angezeigt";
-
             if (CheckBoxFilterAnzahlZeilen.IsChecked==true)
             {
-                // Double.TryParse with NumberStyles.Integer rejects decimals, but values beyond
-                // the Int32 range still pass and make Int32.Parse below throw.
+                // Checked before the list is detached, so an invalid text leaves the list as it
+                // was; Int32.TryParse rejects decimals and values beyond the Int32 range.
                 if (!isNumeric(TextBoxAnzahlZeilen.Text, System.Globalization.NumberStyles.Integer))
                 {
                     msg("Bitte gültige Zeilenanzahl angeben.");
                     return;
                 }
             }
+
+            // Detached while the collection is rebuilt; the source is set again at the end.
+            ListViewDateien.ItemsSource = null;
+            ListViewDateien.Foreground = System.Windows.Media.Brushes.Black;
+            LabelAnzahlObjekte.Foreground = System.Windows.Media.Brushes.Black;
+            ButtonAusgeblendet.Foreground = System.Windows.Media.Brushes.Crimson;
+            status = "Eingeblendete_sind_angezeigt";
 
             // An empty filter would match everything, so its check box is cleared; an empty
             // content filter likewise.
@@ -610,7 +610,10 @@ namespace FolderAnalyzer
                             }
                             sr.Close();
                         }
-                        catch (Exception ex) { }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message);
+                        }
                     }
                 }
 
@@ -702,8 +705,8 @@ namespace FolderAnalyzer
         /// </summary>
         public bool isNumeric(string val, System.Globalization.NumberStyles NumberStyle)
         {
-            Double result;
-            return Double.TryParse(val, NumberStyle,
+            Int32 result;
+            return Int32.TryParse(val, NumberStyle,
                 System.Globalization.CultureInfo.CurrentCulture, out result);
         }
 
@@ -985,8 +988,8 @@ namespace FolderAnalyzer
         }
 
         /// <summary>
-        /// Copies every listed file into a subfolder of pfad named in the dialog; File.Copy throws
-        /// if a target file already exists.
+        /// Copies every listed file into a subfolder of pfad named in the dialog; existing target
+        /// files are overwritten, a file that cannot be copied is reported and skipped.
         /// </summary>
         private void EingeblendeteKopieren_ContextMenu(object sender, RoutedEventArgs e)
         {
@@ -1002,8 +1005,15 @@ namespace FolderAnalyzer
 
                     foreach (Teilnehmer item in ListViewDateien.Items)
                     {
-                        System.IO.File.Copy(pfad + "\\" + item.Name, pfad + "\\" + 
-                            kopierenDlgBox.TextBoxKopieren.Text + "\\" + item.Name);
+                        try
+                        {
+                            System.IO.File.Copy(pfad + "\\" + item.Name, pfad + "\\" + 
+                                kopierenDlgBox.TextBoxKopieren.Text + "\\" + item.Name, true);
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message);
+                        }
                     }
                 }
             }
@@ -1013,7 +1023,9 @@ namespace FolderAnalyzer
 
         private void Explorer_ContextMenu(object sender, RoutedEventArgs e)
         {
-            // Assumes at least one selected item; with none, SelectedItems[0] throws.
+            if (ListViewDateien.SelectedItems.Count == 0)
+                return;
+
             Teilnehmer item = (Teilnehmer)ListViewDateien.SelectedItems[0];
 
             System.Diagnostics.Process.Start("explorer.exe", "/select,\"" + pfad + "\\" + item.Name + "\"");
@@ -1061,6 +1073,9 @@ namespace FolderAnalyzer
 
         private void Notepad_ContextMenu(object sender, RoutedEventArgs e)
         {
+            if (ListViewDateien.SelectedItems.Count == 0)
+                return;
+
             Teilnehmer item = (Teilnehmer)ListViewDateien.SelectedItems[0];
 
             System.Diagnostics.Process.Start("notepad.exe", "\"" + pfad + "\\" + item.Name + "\"");
