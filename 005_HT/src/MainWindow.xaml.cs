@@ -112,6 +112,7 @@ namespace HT
                c_diskfree.InstanceName = "C:";
                // Megabytes to gigabytes: 1536 MB gives 1.5.
                freeSpaceC = c_diskfree.NextValue() / 1024;
+               c_diskfree.Dispose();
                
                // The rating uses the rounded value, so 0.96 GB becomes 1.0 and rates OK.
                freeSpaceC = (float)(Math.Round(freeSpaceC, 1));
@@ -121,6 +122,7 @@ namespace HT
                c_ramfree.CategoryName = "Memory";
                c_ramfree.CounterName = "Available MBytes";
                freeRam = c_ramfree.NextValue();
+               c_ramfree.Dispose();
                
                //Get the perfomance counter value for uptime:
                c_up.MachineName = hostname;
@@ -130,6 +132,7 @@ namespace HT
                // one kept.
                uptime = c_up.NextValue();
                uptime = c_up.NextValue();
+               c_up.Dispose();
                
                // Seconds to days: 259200 s gives 3.0, which rates Warnung. Under 3 days is OK and
                // 7 or more is Kritisch; rounding makes 2.96 days count as 3.0.
@@ -316,8 +319,9 @@ namespace HT
                // Console output only; the window never shows it.
                Console.WriteLine("Address: {0}", reply.Address.ToString());
                Console.WriteLine("RoundTrip time: {0}", reply.RoundtripTime);
-               Console.WriteLine("Time to live: {0}", reply.Options.Ttl);
-               Console.WriteLine("Don't fragment: {0}", reply.Options.DontFragment);
+               // IPv6 replies carry no options.
+               Console.WriteLine("Time to live: {0}", reply.Options?.Ttl);
+               Console.WriteLine("Don't fragment: {0}", reply.Options?.DontFragment);
                Console.WriteLine("Buffer size: {0}", reply.Buffer.Length);
                Console.WriteLine(reply.Status);
            
@@ -331,6 +335,10 @@ namespace HT
          catch (Exception)
          {
             stRetString = "nicht erreichbar";
+         }
+         finally
+         {
+            pingSender.Dispose();
          }
          return stRetString;
       }
