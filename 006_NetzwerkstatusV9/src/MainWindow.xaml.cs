@@ -857,7 +857,7 @@ namespace Netzwerkstatus_V9
             String tab_char3_string = tab_char.ToString();
 
             DateTime thisDay = DateTime.Now;
-            string strDate = thisDay.ToShortDateString();
+            string strDate = thisDay.ToString("dd.MM.yyyy");
             string strTime = thisDay.ToLongTimeString();
 
             // Colons are not allowed in Windows file names, so the time uses dashes.
@@ -956,8 +956,8 @@ namespace Netzwerkstatus_V9
             {
                 GetHostEntryHandler hostname = new GetHostEntryHandler(Dns.GetHostEntry);
                 // GetHostEntry runs through the delegate's BeginInvoke, so the wait can be capped
-                // at timeout ms (1000 from listeTeilnehmer). On a timeout the text "unbekannt"
-                // starts the dot cycle above.
+                // at timeout ms (1000 from listeTeilnehmer). On a timeout or a failed lookup the
+                // text "unbekannt" starts the dot cycle above.
                 IAsyncResult ia = hostname.BeginInvoke(ip, null, null);
                 if (ia.AsyncWaitHandle.WaitOne(timeout, false))
                 {
@@ -971,7 +971,7 @@ namespace Netzwerkstatus_V9
             }
             catch (Exception)
             {
-                return "0.0.0.0";
+                return "unbekannt";
             }
         }
         #endregion Name aufloesen
@@ -1805,7 +1805,7 @@ namespace Netzwerkstatus_V9
                         if (IsIpAddress(text1))
                         {
                             //Ping funktioniert nur mit der IP addresse
-                            StreamWriter newObject2 = new StreamWriter(pfad + @"\" + text1, false, System.Text.Encoding.Default);
+                            StreamWriter newObject2 = new StreamWriter(pfad + @"\" + text1, true, System.Text.Encoding.Default);
                             newObject2.Close();
 
                             FoundIpAddresses[FoundIpAddresses_counter] = text1;
