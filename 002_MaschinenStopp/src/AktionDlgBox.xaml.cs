@@ -201,6 +201,7 @@ namespace MaschinenStopp
             dispatcherTimer.Tick += new EventHandler(dispatcherTimer_Tick);
             dispatcherTimer.Interval = new TimeSpan(0, 0, 1);
             dispatcherTimer.Start();
+            Closed += (s, e) => dispatcherTimer.Stop();
 
             //einmalig, zum Vergleich l-r
             initial_TextboxAktion = TextboxAktion.Text;
@@ -545,7 +546,7 @@ namespace MaschinenStopp
 
         private void ButtonRemote_Click(object sender, RoutedEventArgs e)
         {
-            TextboxBefehl.Text = '"' + @"%ARDIR%\psexec.exe -s " + @"\\%HOSTNAME% <Befehl>" + TextboxBefehl.Text;
+            TextboxBefehl.Text = '"' + @"%ARDIR%\psexec.exe" + '"' + " -s " + @"\\%HOSTNAME% <Befehl>" + " " + TextboxBefehl.Text;
         }
 
         private void LabelHoch_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
@@ -718,6 +719,7 @@ namespace MaschinenStopp
             string aronce = "";
 
             int risk = 1;
+            bool janein;
             string filetype = "";
             Char oneassetsdo = (char)10;
 			Char  returnassetsdo = (char)13;
@@ -755,11 +757,11 @@ namespace MaschinenStopp
             TextBoxOnce.Text = aronce;
 
             arfilechecked = string_liefern(zwischenablage, "arfilechecked");
-            // An empty or missing tag keeps the current state. Any other value has to be exactly
-            // "True" or "False" in any casing, or Boolean.Parse throws.
-            if (arfilechecked.Trim() != "")
+            // An empty or missing tag keeps the current state, as does any value other than
+            // "True" or "False" in any casing.
+            if (Boolean.TryParse(arfilechecked, out janein))
             {
-                CheckBoxDatei.IsChecked = Boolean.Parse(arfilechecked);
+                CheckBoxDatei.IsChecked = janein;
                 ComboBoxDateityp.IsEnabled = true;
             }
 
@@ -789,36 +791,37 @@ namespace MaschinenStopp
             TextBoxBeschreibung.Text = ardescription;
 
             arrisk = string_liefern(zwischenablage, "arrisk");
-            if (arrisk.Trim() != "")
+            if (int.TryParse(arrisk, out int risk_gelesen))
             {
-                risk = int.Parse(arrisk);
+                risk = risk_gelesen;
             }
 
-            // A missing risk tag imports as low (1), not as the constructor's default of high.
+            // A missing or unreadable risk tag imports as low (1), not as the constructor's
+            // default of high.
             SliderRisiko.Value = risk;
 
             armediumlimit = string_liefern(zwischenablage, "armediumlimit");
             TextBoxWarnung.Text = armediumlimit;
 
             arneverchecked = string_liefern(zwischenablage, "arneverchecked");
-            if (arneverchecked.Trim() != "")
+            if (Boolean.TryParse(arneverchecked, out janein))
             {
-                CheckBoxNiemals.IsChecked = Boolean.Parse(arneverchecked);
+                CheckBoxNiemals.IsChecked = janein;
             }
 
             arneverlimit = string_liefern(zwischenablage, "arneverlimit");
             TextBoxNiemals.Text = arneverlimit;
 
             aronlylocal = string_liefern(zwischenablage, "aronlylocal");
-            if (aronlylocal.Trim() != "")
+            if (Boolean.TryParse(aronlylocal, out janein))
             {
-                CheckBoxNurlokal.IsChecked = Boolean.Parse(aronlylocal);
+                CheckBoxNurlokal.IsChecked = janein;
             }
 
             arnevertoserver = string_liefern(zwischenablage, "arnevertoserver");
-            if (arnevertoserver.Trim() != "")
+            if (Boolean.TryParse(arnevertoserver, out janein))
             {
-                CheckBoxNiemalsServer.IsChecked = Boolean.Parse(arnevertoserver);
+                CheckBoxNiemalsServer.IsChecked = janein;
             }
 
             arinput = string_liefern(zwischenablage, "arinput");
@@ -1208,9 +1211,9 @@ namespace MaschinenStopp
                     }
                     programm = inhalt2;
                     // The file is opened under the current action name after OK_Routine has
-                    // deleted and rewritten the files under that name. The dialog then closes as
-                    // accepted even if OK_Routine fails validation.
-                    OK_Routine();
+                    // deleted and rewritten the files under that name. If OK_Routine fails
+                    // validation, the dialog stays open and nothing is opened.
+                    if (OK_Routine() == false) { return; }
                     System.Diagnostics.Process.Start(programm, pathtofiles_global + @"\" + TextboxAktion.Text + ComboBoxDateityp.Text);
 
                     DialogResult = true;

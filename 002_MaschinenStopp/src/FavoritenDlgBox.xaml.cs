@@ -207,7 +207,7 @@ namespace MaschinenStopp
         }
 
         /// <summary>
-        /// Saves the stored state only; pending list box changes go in through the add and remove
+        /// Saves the stored state only; list box changes go in through the add, remove and move
         /// buttons, which update the favourite first.
         /// </summary>
         private void Button_Uebernehmen_Click(object sender, RoutedEventArgs e)
@@ -217,6 +217,12 @@ namespace MaschinenStopp
 
         private void FavoritHinzufuegen()
         {
+            // Slot 0 is "Alle", so no more than 49 favourites fit.
+            if (favcounter >= myaktionsfavoriten.Length - 1)
+            {
+                MessageBox.Show("Es können maximal 49 Favoriten angelegt werden.", "Favorit hinzufügen", System.Windows.MessageBoxButton.OK);
+                return;
+            }
             FavoritenHinzufuegenDlgBox FavoritenHinzufuegenDlgBox1 = new FavoritenHinzufuegenDlgBox();
 
             // "<leer>" means "start empty" and is compared below by its text.
@@ -334,18 +340,18 @@ namespace MaschinenStopp
             if (index == -1) return;
             if (index == 0) return;
 
-            // Items are moved by joining them with "," and splitting again; this relies on actions
-            // containing no comma, since otherwise split indices shift against count.
+            // Items are moved by joining them with "|" and splitting again; this relies on actions
+            // containing no "|", which action (file) names cannot contain.
             string input;
             int i;
             input = "";
             for (i = 0; i < ListBoxFavorit.Items.Count; i++)
             {
-                input = input + "," + ListBoxFavorit.Items[i].ToString();
+                input = input + "|" + ListBoxFavorit.Items[i].ToString();
             }
-            if (input.Substring(0, 1) == ",") input = input.Substring(1);
+            if (input.Substring(0, 1) == "|") input = input.Substring(1);
             ListBoxFavorit.Items.Clear();
-            string[] split = input.Split(',');
+            string[] split = input.Split('|');
             string tauschstring = split[index - 1];
             split[index - 1] = split[index];
             split[index] = tauschstring;
@@ -358,6 +364,7 @@ namespace MaschinenStopp
             ListBoxFavorit.SelectedIndex = index - 1;
             ListBoxFavorit.ScrollIntoView(ListBoxFavorit.SelectedItem);
             ListBoxFavorit.Focus();
+            favorit_aktualisieren();
         }
 
         private void ButtonNachUnten_Click(object sender, RoutedEventArgs e)
@@ -373,12 +380,12 @@ namespace MaschinenStopp
             input = "";
             for (i = 0; i < ListBoxFavorit.Items.Count; i++)
             {
-                input = input + "," + ListBoxFavorit.Items[i].ToString();
+                input = input + "|" + ListBoxFavorit.Items[i].ToString();
             }
-            if (input.Substring(0, 1) == ",") input = input.Substring(1);
+            if (input.Substring(0, 1) == "|") input = input.Substring(1);
             ListBoxFavorit.Items.Clear();
 
-            string[] split = input.Split(',');
+            string[] split = input.Split('|');
             string tauschstring = split[index + 1];
             split[index + 1] = split[index];
             split[index] = tauschstring;
@@ -390,6 +397,7 @@ namespace MaschinenStopp
             ListBoxFavorit.SelectedIndex = index + 1;
             ListBoxFavorit.ScrollIntoView(ListBoxFavorit.SelectedItem);
             ListBoxFavorit.Focus();
+            favorit_aktualisieren();
         }
 
         private void ButtonHilfe_Click(object sender, RoutedEventArgs e)

@@ -18,10 +18,10 @@ namespace MaschinenStopp
             InitializeComponent();
 
             this.ComboBoxDateiname.Focus();
-            // The default name consists of date and time; colons in the time become "-" because
-            // ":" is rejected in group names.
+            // The default name consists of date and time. The date has the fixed form dd.MM.yyyy
+            // and colons in the time become "-", because "/" and ":" are rejected in group names.
             DateTime dat = DateTime.Now;
-            string sdat = dat.ToShortDateString();
+            string sdat = dat.ToString("dd.MM.yyyy");
             // ComboBoxDateiname is still empty here, so no leading space is added and the name
             // reads "Gruppe <date> <time>".
             if (this.ComboBoxDateiname.Text.Length > 0)

@@ -80,11 +80,16 @@ namespace MaschinenStopp
                 {
                     zahlenwerte_i_o = false;
                 }
-                if (int.Parse(TextBoxStunde.Text) < 0 || int.Parse(TextBoxStunde.Text) > 24)
+                // The day must exist in that month and year, e.g. no 31 April or 30 February.
+                if (zahlenwerte_i_o && int.Parse(TextBoxTag.Text) > DateTime.DaysInMonth(int.Parse(TextBoxJahr.Text), int.Parse(TextBoxMonat.Text)))
                 {
                     zahlenwerte_i_o = false;
                 }
-                if (int.Parse(TextBoxMinute.Text) < 0 || int.Parse(TextBoxMinute.Text) > 60)
+                if (int.Parse(TextBoxStunde.Text) < 0 || int.Parse(TextBoxStunde.Text) > 23)
+                {
+                    zahlenwerte_i_o = false;
+                }
+                if (int.Parse(TextBoxMinute.Text) < 0 || int.Parse(TextBoxMinute.Text) > 59)
                 {
                     zahlenwerte_i_o = false;
                 }

@@ -42,12 +42,12 @@ namespace MaschinenStopp
             int millisekunden = 0;
 
             var stopwatch = Stopwatch.StartNew();
-            // The bar moves in steps of 20. For example, 1234 iterations give 1234 / 50 = 24,
-            // which rounds down to 20.
+            // The bar moves in steps of 20 by the elapsed time. For example, 1234 ms give
+            // 1234 / 50 = 24, which rounds down to 20.
             while (stopwatch.ElapsedMilliseconds < 5000)
             {
                 Thread.Sleep(1);
-                millisekunden++;
+                millisekunden = (int)stopwatch.ElapsedMilliseconds;
                 int millisekunden_rundung = millisekunden / 50;
                 millisekunden_rundung = (millisekunden_rundung / 20) * 20;
 

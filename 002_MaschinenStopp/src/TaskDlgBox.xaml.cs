@@ -234,6 +234,7 @@ namespace MaschinenStopp
             {
                 // Files are read with the system ANSI code page, not UTF-8.
                 StreamReader tmp_file = new StreamReader(@financeFile.ToString(), Encoding.Default);
+                ausfuehrtag = "";
                 while (tmp_file.Peek() != -1)
                 {
                     line = tmp_file.ReadLine();
@@ -242,9 +243,8 @@ namespace MaschinenStopp
                     // text left once that token is removed becomes the start time.
                     if (line.Contains("/st "))
                     {
-                        // The start time is not reset for each file, so a file with no "/st " line
-                        // shows the value from the previous file in the loop, or an empty value
-                        // for the first file.
+                        // The start time is reset for each file, so a file with no "/st " line
+                        // shows an empty value.
                         ausfuehrtag = line.Replace("/st ", "");
                         ausfuehrtag = ausfuehrtag.ToLower().Trim();
                     }
@@ -271,6 +271,7 @@ namespace MaschinenStopp
                 foreach (FileInfo financeFile in taskfiles)
                 {
                     StreamReader tmp_file = new StreamReader(@financeFile.ToString(), Encoding.Default);
+                    ausfuehrtag = "";
                     while (tmp_file.Peek() != -1)
                     {
                         line = tmp_file.ReadLine();
@@ -367,6 +368,7 @@ namespace MaschinenStopp
             // backslash.
             string hilfedatei = "mk:@MSITStore:" + hilfepfad + "AdminsRobot.chm::/" + "EinenTaskPlanen" + ".htm";
             var helpProcess = System.Diagnostics.Process.Start("hh.exe", hilfedatei);
+            if (helpProcess != null) { helpProcess.Dispose(); }
         }
 
     }

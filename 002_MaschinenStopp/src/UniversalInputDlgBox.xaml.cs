@@ -40,6 +40,7 @@ namespace MaschinenStopp
             // gl_hilfelink names the help page inside the .chm file, without ".htm".
             string hilfedatei = "mk:@MSITStore:" + hilfepfad + "AdminsRobot.chm::/" + gl_hilfelink + ".htm";
             var helpProcess = System.Diagnostics.Process.Start("hh.exe", hilfedatei);
+            if (helpProcess != null) { helpProcess.Dispose(); }
         }
 
     }

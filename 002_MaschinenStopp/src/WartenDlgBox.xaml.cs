@@ -22,17 +22,18 @@ namespace MaschinenStopp
             dispatcherTimer.Tick += new EventHandler(dispatcherTimer_Tick);
             dispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, 500);
             dispatcherTimer.Start();
+            Closed += (s, e) => dispatcherTimer.Stop();
         }
 
 
 
         /// <summary>
-        /// Every 500 ms the label is hidden and then shown again in the same tick.
+        /// Every 500 ms the label is hidden or shown in turn, so it blinks.
         /// </summary>
         private void dispatcherTimer_Tick(object sender, EventArgs e)
         {
-            LabelText.Visibility = Visibility.Hidden;
-            LabelText.Visibility = Visibility.Visible;
+            if (LabelText.Visibility == Visibility.Visible) { LabelText.Visibility = Visibility.Hidden; }
+            else { LabelText.Visibility = Visibility.Visible; }
         }
     }
 }
