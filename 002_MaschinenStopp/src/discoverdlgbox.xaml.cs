@@ -20,7 +20,7 @@ namespace MaschinenStopp
     /// </summary>
     public class DiscoverData
     {
-        public string Hostname { get; set; }
+        public string Hostname { get; set; } = "";
         public string IP { get; set; }
         public string Typ { get; set; }
         public string Benutzer { get; set; }
@@ -115,7 +115,8 @@ namespace MaschinenStopp
 					}
 				}
 			}
-			
+			// The scripts move their result files into this folder, and the timer reads it.
+			Directory.CreateDirectory(DelPath);
 			
 			LabelAktualisieren();
 			
@@ -176,8 +177,8 @@ namespace MaschinenStopp
 		
 			try
 	  		{
-				// Throws if the Discover folder does not exist; the catch then shows a message box
-				// on every tick.
+				// A file still locked by its script ends this tick without a message; it is read on
+				// a later tick.
 				var files = Directory.GetFiles(appdatapath + "\\AdminsRobot\\temp\\Discover", "*.*")
 							.Select(fn => new FileInfo(fn)) 
 							.OrderBy(f => f.CreationTime);
@@ -215,6 +216,9 @@ namespace MaschinenStopp
 				}
 				
 
+        }
+        catch (IOException)
+        {
         }
         catch (Exception ex)
         {
@@ -484,7 +488,9 @@ namespace MaschinenStopp
 
 		private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
+			 dispatcherTimer.Stop();
 			 dispatcherTimer.Tick -= new EventHandler(dispatcherTimer_Tick);			
+			 dispatcherTimerProgress.Stop();
 		}
 
 
@@ -580,6 +586,8 @@ namespace MaschinenStopp
 						if (SysSetupDlg.DialogResult.Value)
 						{
 							suchwert = SysSetupDlg.TextBoxInput.Text;
+							// An empty suffix removes nothing (Replace does not accept an empty search text).
+							if (suchwert == "") { return; }
 
 							DiscoverCollection.Clear();
 
@@ -694,9 +702,8 @@ namespace MaschinenStopp
 		
 		
 		/// <summary>
-		/// Copies the grid rows into the sich_* arrays and marks a row as selected when a selected
-		/// item has the same host name. Rows with an empty host name keep whatever flag they had
-		/// before.
+		/// Copies the grid rows into the sich_* arrays and marks a row as selected when that row
+		/// itself is selected. Rows with an empty host name count as not selected.
 		/// </summary>
 		private void ObjekteWegsichern()
 		{
@@ -722,6 +729,7 @@ namespace MaschinenStopp
 
 			for (int i = 0; i < anz_objekte; i++)
 			{
+				sich_selected[i] = false;
 				if (sich_hostname[i].Length > 0)
 				{	
 				
@@ -732,7 +740,8 @@ namespace MaschinenStopp
               
 						if (item != null)
 						{	
-							if (sich_hostname[i] == item.Hostname)
+							// Row i of the arrays is item i of the grid (same order as above).
+							if (DataGridDiscover.Items[i] == selectedItem)
 							{
 								sich_selected[i] = true;
 								break;
