@@ -140,12 +140,12 @@ namespace MaschinenStopp
 				cm.Items.Add(item1);
 			}
 
-			// The timer is never stopped here; it keeps ticking for as long as the dialog object
-			// lives.
+			// The timer is stopped when the dialog closes.
 			DispatcherTimer dispatcherTimer = new DispatcherTimer();
 			dispatcherTimer.Tick += new EventHandler(dispatcherTimer_Tick);
 			dispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, 500);
 			dispatcherTimer.Start();
+			this.Closed += delegate { dispatcherTimer.Stop(); };
 
 			dateiname_global = dateiname;
 
@@ -718,9 +718,7 @@ namespace MaschinenStopp
 		} // RunNetUser
 
 		/// <summary>
-		/// Returns the parsed date or, on failure, a date one year ahead. TryParse writes
-		/// DateTime.MinValue into result when it fails, so the fallback only holds if the
-		/// assignment before it survives; as written, a failed parse returns DateTime.MinValue.
+		/// Returns the parsed date or, on failure, a date one year ahead.
 		/// </summary>
 		private DateTime GetDate(string text)
 		{
@@ -728,7 +726,8 @@ namespace MaschinenStopp
 			result = result.AddYears(1);
 			// TryParse uses the current culture, so dates are expected in the format the local net
 			// user prints.
-			DateTime.TryParse(text, out result);
+			DateTime geparst;
+			if (DateTime.TryParse(text, out geparst)) { result = geparst; }
 			return result;
 		} // GetDate
 
@@ -782,6 +781,8 @@ namespace MaschinenStopp
 		{
 			string[] SuchWoerter = new string[] { string.Empty, string.Empty };
 
+			// Leading spaces are dropped first, so the indexes below fit the text they are applied to.
+			text1 = text1.TrimStart();
 			int muster = text1.Trim().IndexOf('\"');
 			if (muster > -1)
 			{
@@ -802,8 +803,6 @@ namespace MaschinenStopp
 				}
 				else
 				{
-					// The index is taken in the trimmed text but applied to the untrimmed one, so
-					// leading spaces shift the split.
 					muster = text1.Trim().IndexOf(" \"");
 					if (muster > -1)
 					{
@@ -950,8 +949,8 @@ namespace MaschinenStopp
 			string content = string.Empty;
 			string errorContent = string.Empty;
 			// The user name comes from the detail text box, i.e. from the last net user result,
-			// and is passed unquoted, so a name with spaces arrives as several arguments.
-			ProcessStartInfo startInfo = new ProcessStartInfo("cscript.exe", "/nologo \"" + gl_ardir + "\\bin\\GetUserAttributes.vbs\" " + this.TextBoxBenutzername.Text);
+			// and is quoted, so a name with spaces arrives as one argument.
+			ProcessStartInfo startInfo = new ProcessStartInfo("cscript.exe", "/nologo \"" + gl_ardir + "\\bin\\GetUserAttributes.vbs\" " + QuoteArgument(this.TextBoxBenutzername.Text));
 			startInfo.RedirectStandardOutput = true;
 			startInfo.RedirectStandardError = true;
 			startInfo.WindowStyle = ProcessWindowStyle.Normal;
@@ -1130,7 +1129,7 @@ namespace MaschinenStopp
 		{
 			string ausggabe = string.Empty;
 			string errorContent = string.Empty;
-			ProcessStartInfo startInfo = new ProcessStartInfo("cscript.exe", "/nologo \"" + gl_ardir + "\\bin\\LastLogon.vbs\" " + this.TextBoxBenutzername.Text);
+			ProcessStartInfo startInfo = new ProcessStartInfo("cscript.exe", "/nologo \"" + gl_ardir + "\\bin\\LastLogon.vbs\" " + QuoteArgument(this.TextBoxBenutzername.Text));
 			startInfo.RedirectStandardOutput = true;
 			startInfo.RedirectStandardError = true;
 			startInfo.WindowStyle = ProcessWindowStyle.Normal;
