@@ -133,8 +133,8 @@ namespace MaschinenStopp
                 pi++;
             }
 
-            // The list takes focus and the first row is selected, so pressing Return returns that
-            // row at once.
+            // The list takes focus. The rows are added by the caller after construction; it
+            // selects the first row then, so pressing Return returns that row at once.
             this.ListViewPCDollarSuche.Focus();
             ListViewPCDollarSuche.SelectedIndex = 0;
         }
@@ -189,12 +189,18 @@ namespace MaschinenStopp
         private void ListViewPCDollarSuche_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             //alle Controls abfragen, wenn Scrollbalken, Sort-Header, dann nicht das Feld übernehmen und schließen.
-            string ms_controltype = e.MouseDevice.DirectlyOver.GetType().ToString();
             // Double-clicks on scrollbar parts or column headers scroll or sort. They must not
-            // close the dialog.
-            if (ms_controltype == "System.Windows.Controls.Primitives.Thumb") { return; }
-            if (ms_controltype == "System.Windows.Controls.Primitives.RepeatButton") { return; }
-            if (ms_controltype == "System.Windows.Controls.GridViewColumnHeader") { return; }
+            // close the dialog. The element under the pointer may be an inner part of them (e.g.
+            // the caption text of a header), so its parents are checked as well.
+            DependencyObject ms_control = e.MouseDevice.DirectlyOver as DependencyObject;
+            while (ms_control is Visual)
+            {
+                string ms_controltype = ms_control.GetType().ToString();
+                if (ms_controltype == "System.Windows.Controls.Primitives.Thumb") { return; }
+                if (ms_controltype == "System.Windows.Controls.Primitives.RepeatButton") { return; }
+                if (ms_controltype == "System.Windows.Controls.GridViewColumnHeader") { return; }
+                ms_control = VisualTreeHelper.GetParent(ms_control);
+            }
 
             this.gewaehlte_objekte_zurueckgeben();
         }
