@@ -106,6 +106,7 @@ namespace MaschinenStopp
                                 myaktion[k].Verzoegerung = kopieraktion.TextBoxVerzoegerung.Text;
                                 myaktion[k].Input = kopieraktion.TextBoxInput.Text;
                             }
+                            alleaktionen_speichern();
                         }
                         else
                         {
@@ -156,11 +157,11 @@ namespace MaschinenStopp
 
                     AktionenAnzeigen(ComboBoxAktionenFavoriten.Text);
                     LabelAnzahlAlleAktionenAktualisieren();
-                    // The new or overwritten action is assumed to be the last list item when the
-                    // view is rebuilt.
+                    // Die neue oder überschriebene Aktion wird über ihren Namen markiert, eine
+                    // überschriebene steht nicht unbedingt am Ende der Liste.
                     if (kopieraktion.DialogResult == true)
                     {
-                        ListViewAlleAktionen.SelectedIndex = ListViewAlleAktionen.Items.Count - 1;
+                        ListViewAlleAktionen.SelectedItem = kopieraktion.TextboxAktion.Text;
                         ListViewAlleAktionen.ScrollIntoView(ListViewAlleAktionen.SelectedItem);
                     }
                     // Only the first matching action is copied.
@@ -276,7 +277,7 @@ namespace MaschinenStopp
             LabelAnzahlAlleAktionenAktualisieren();
             if (neueaktion.DialogResult == true)
             {
-                ListViewAlleAktionen.SelectedIndex = ListViewAlleAktionen.Items.Count - 1;
+                ListViewAlleAktionen.SelectedItem = neueaktion.TextboxAktion.Text;
                 ListViewAlleAktionen.ScrollIntoView(ListViewAlleAktionen.SelectedItem);
             }
         }
@@ -323,13 +324,15 @@ namespace MaschinenStopp
                 try
                 {
                     // Any older .del is removed first because File.Move fails when the target
-                    // exists; both calls sit in one try, so any error in either leaves the .ar
-                    // file in place without notice.
-                    System.IO.File.Delete(useractionpath + "\\" + deleteaktion + ".del");
-                    System.IO.File.Move(useractionpath + "\\" + deleteaktion + ".ar", useractionpath + "\\" + deleteaktion + ".del");
+                    // exists; a missing .ar file is no error.
+                    file_move_tolerant(useractionpath + "\\" + deleteaktion + ".ar", useractionpath + "\\" + deleteaktion + ".del");
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
+                    // Die .ar-Datei ist noch da (z.B. gesperrt oder keine Rechte), die Aktion bleibt also bestehen
+                    msg("Die Aktion '" + deleteaktion + "' konnte nicht gelöscht werden: " + ex.Message);
+                    AktionenAnzeigen(ComboBoxAktionenFavoriten.Text);
+                    return;
                 }
 
                 //zugehörige Dateien im arshare in den temp-Ordner verschieben

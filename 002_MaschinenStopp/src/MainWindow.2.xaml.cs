@@ -1355,12 +1355,13 @@ namespace MaschinenStopp
             }
             int i = 0;
             string datenzeile = "";
+            StreamReader columnswidthread = null;
             try
             {
-                StreamReader columnswidthread = new StreamReader(usertemppath + "\\columns.txt", System.Text.Encoding.Default);
+                columnswidthread = new StreamReader(usertemppath + "\\columns.txt", System.Text.Encoding.Default);
                 // Lines are read in pairs, matching the two lines written on exit. Extra width
                 // values or changed column counts throw, and the remaining widths are then skipped
-                // without notice.
+                // without notice; the file is closed in any case.
                 while (columnswidthread.Peek() != -1)
                 {
                     datenzeile = columnswidthread.ReadLine();
@@ -1385,11 +1386,14 @@ namespace MaschinenStopp
                         }
                     }
                 }
-                columnswidthread.Close();
             }
             catch (Exception ex)
             {
                 string exs = ex.Message;
+            }
+            finally
+            {
+                if (columnswidthread != null) { columnswidthread.Close(); }
             }
            
         }
@@ -1611,7 +1615,7 @@ namespace MaschinenStopp
         private void als_neue_version_speichern(string quellpfad, string zielpfad, string datei, long sourcefilesize)
         {
             DateTime JetztHIER = DateTime.Now;
-            string datum = JetztHIER.ToShortDateString();
+            string datum = JetztHIER.ToString("dd.MM.yyyy");
             string zeit = JetztHIER.ToLongTimeString();
             zeit = zeit.Replace(":", "");
             long destinationfilesize = 0;
@@ -1630,9 +1634,8 @@ namespace MaschinenStopp
                     {
                         return;
                     }
-                    // The old copy is renamed with the date and the time without colons. The date
-                    // comes from the short date format of the current culture, so its separators
-                    // come from that culture.
+                    // The old copy is renamed with the date (fixed format dd.MM.yyyy, so no "/"
+                    // whatever the culture) and the time without colons.
                     File.Move(destinationfile, destinationfile + "." + datum + "-" + zeit);
                     File.Copy(sourcefile, destinationfile);
                 }

@@ -204,7 +204,7 @@ namespace MaschinenStopp
             PSI.WindowStyle = ProcessWindowStyle.Normal;
             // This deletes the old results in the ping subfolder quietly (/q) before the run.
             // WaitForExit makes sure the deletion has finished before any ping starts.
-            string mycmd = "/c del " + usertemppath + "\\ping\\*.* /q";
+            string mycmd = "/c del \"" + usertemppath + "\\ping\\*.*\" /q";
             PSI.Arguments = mycmd;
             PO.Start();
             PO.WaitForExit();
@@ -275,7 +275,7 @@ namespace MaschinenStopp
                 PSI.FileName = "cmd.exe";
                 PSI.WindowStyle = ProcessWindowStyle.Normal;
                 // Ping ausfuehren und Ergebnis via > in Datei schreiben
-                string mycmd = "/c ping -4 -n 1 -w 1000 " + hostname + " >" + usertemppath + "\\ping\\" + hostname + ".ping";
+                string mycmd = "/c ping -4 -n 1 -w 1000 " + hostname + " >\"" + usertemppath + "\\ping\\" + hostname + ".ping\"";
                 PSI.Arguments = mycmd;
                 PO.Start();
                 // Close only releases the handle and does not wait for ping to finish. All pings
@@ -344,6 +344,8 @@ namespace MaschinenStopp
                         // Die ping-Datei enthält bei erfogreichem Ping ein "ytes=" in der Datei, denn der Ping liefert immer sowas wie
                         // Ping wird mit 32 Bytes ausgeführt.
                         // Antwort von <Adresse>: Bytes=32 Zeit=1ms TTL=62
+                        // Eine noch leere Datei liefert nichts, das Ergebnis des vorigen Hosts gilt nicht
+                        resultstring = "";
                         StreamReader FILE = new StreamReader(usertemppath + "\\ping\\" + hostname + ".ping", Encoding.Default);
                         while (FILE.Peek() != -1)
                         {
@@ -670,7 +672,7 @@ namespace MaschinenStopp
                 PSI.UseShellExecute = false;
                 PSI.FileName = "cmd.exe";
                 PSI.WindowStyle = ProcessWindowStyle.Normal;
-                PSI.Arguments = "/c " + userpath + "\\OpenScript.cmd";
+                PSI.Arguments = "/c \"" + userpath + "\\OpenScript.cmd\"";
                 PO.Start();
                 PO.WaitForExit();
                 PO.Close();
@@ -700,7 +702,7 @@ namespace MaschinenStopp
                 PSI.UseShellExecute = false;
                 PSI.FileName = "cmd.exe";
                 PSI.WindowStyle = ProcessWindowStyle.Normal;
-                PSI.Arguments = "/c " + userpath + "\\CloseScript.cmd";
+                PSI.Arguments = "/c \"" + userpath + "\\CloseScript.cmd\"";
                 PO.Start();
                 PO.WaitForExit();
                 PO.Close();
@@ -1107,7 +1109,7 @@ namespace MaschinenStopp
 
                 // Output is redirected because the process result itself is not read. The LIST /v
                 // format writes one "field: value" per line.
-                string cmdstring = "/c schtasks.exe /query /FO LIST /v /TN AdminsRobot >" + usertemppath + "\\schtasks_user.txt";
+                string cmdstring = "/c schtasks.exe /query /FO LIST /v /TN AdminsRobot >\"" + usertemppath + "\\schtasks_user.txt\"";
                 PSI.Arguments = cmdstring;
                 PO.Start();
                 PO.WaitForExit();
@@ -1177,7 +1179,8 @@ namespace MaschinenStopp
             // psexec vorhanden?
             bool boolItem1OK = false;
             bool boolItem2OK = false;
-            bool boolItem3OK = false;
+            // Die Checkliste hat nur die Punkte PsExec und PsList, ein dritter Punkt fehlt nie
+            bool boolItem3OK = true;
 
             if (psexec_vorhanden())
             {

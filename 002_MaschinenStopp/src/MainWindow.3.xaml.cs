@@ -918,9 +918,9 @@ namespace MaschinenStopp
                         sSpalte1 = sSpalte1 + '\t' + pcD.Type;
                     }
                 }
-                // Trimming tabs drops the leading separator. It also drops empty values at the
-                // start or end of a line, which can shift columns in that row.
-                sSpalte1=sSpalte1.Trim(new char[] {'\t'});
+                // Nur das Trennzeichen vor dem ersten Wert entfällt; ein leerer erster Wert behält
+                // so seine Spalte.
+                if (sSpalte1.Length > 0) { sSpalte1 = sSpalte1.Substring(1); }
                 zeile.WriteLine(sSpalte1);
 
             }

@@ -833,6 +833,7 @@ namespace MaschinenStopp
                         }
                     }
                 }
+                sr.Close();
             }
             catch (Exception ex)
             {
