@@ -246,10 +246,8 @@ namespace MaschinenStopp
                 SelectedPcCollectionAddEasy(hostnames[i], "Gold");
             }
             
-            if (ListViewAktionen.Items.Count >= 100)
-            {   
-                WartenBox.Close();
-            }
+            // Auch ein nie angezeigtes Fenster wird geschlossen, damit sein Timer endet
+            WartenBox.Close();
 
         }
 
