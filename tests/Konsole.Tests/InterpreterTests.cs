@@ -36,17 +36,23 @@ namespace Konsole.Tests
             return marke;
         }
 
-        [Fact]
-        public void Faelliger_Task_laeuft_und_kommt_nach_processed()
+        // Startet den Interpreter; er muss mit 0 enden und die .cmd, die marke anlegt, ausführen.
+        void StarteUndWarteAuf(string marke)
         {
-            string marke = Plane("Neustart", "once", DateTime.Now.AddSeconds(-10));
-
             var (code, _) = Lauf.Starte("AdminsRobotInterpreter.exe", "", appdata);
 
             Assert.Equal(0, code);
             var uhr = Stopwatch.StartNew();
             while (!File.Exists(marke) && uhr.ElapsedMilliseconds < 10000) Thread.Sleep(100);
             Assert.True(File.Exists(marke), "die .cmd ist nicht gelaufen");
+        }
+
+        [Fact]
+        public void Faelliger_Task_laeuft_und_kommt_nach_processed()
+        {
+            string marke = Plane("Neustart", "once", DateTime.Now.AddSeconds(-10));
+
+            StarteUndWarteAuf(marke);
             Assert.False(File.Exists(Path.Combine(tasks, "Neustart.task")));
             Assert.True(File.Exists(Path.Combine(tasks, "processed", "Neustart.task")));
             Assert.EndsWith("     Geplanter Task wird ausgeführt: Neustart", File.ReadAllText(Path.Combine(log, "Neustart.task")).TrimEnd());
@@ -77,12 +83,7 @@ namespace Konsole.Tests
             File.WriteAllText(Path.Combine(tasks, "FalscheZeit.task"), "/sc once\r\n/st gestern\r\n");
             string marke = Plane("Neustart", "once", DateTime.Now.AddSeconds(-10));
 
-            var (code, _) = Lauf.Starte("AdminsRobotInterpreter.exe", "", appdata);
-
-            Assert.Equal(0, code);
-            var uhr = Stopwatch.StartNew();
-            while (!File.Exists(marke) && uhr.ElapsedMilliseconds < 10000) Thread.Sleep(100);
-            Assert.True(File.Exists(marke), "die .cmd ist nicht gelaufen");
+            StarteUndWarteAuf(marke);
             Assert.True(File.Exists(Path.Combine(tasks, "OhneZeit.task")));
             Assert.True(File.Exists(Path.Combine(tasks, "FalscheZeit.task")));
         }
