@@ -10,14 +10,14 @@ namespace wait
         {
             try
             {
-                int X = int.Parse(args[0]);
+                int millisekunden = int.Parse(args[0]);
                 // Negative values other than -1 throw; -1 waits forever.
-                Thread.Sleep(X);
+                Thread.Sleep(millisekunden);
             }
-            catch (Exception sie)
+            catch (Exception fehlermeldung)
             {
                 // Missing args or bad number land here, so the message prints instead of waiting.
-                Console.Write(sie.Message);
+                Console.Write(fehlermeldung.Message);
             }
         }
     }
