@@ -40,7 +40,7 @@ namespace PortCheck
                 // The timeout argument is in milliseconds but counted in 100 ms timer ticks. For
                 // example, 2000 gives 20 ticks, about 2 seconds, and anything below 100 gives 0,
                 // which is then raised to 1.
-                timeout = Convert.ToInt32(timeout / 100);
+                timeout = timeout / 100;
             }
             if (timeout < 1) timeout = 1;
 
