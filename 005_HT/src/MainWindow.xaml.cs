@@ -34,7 +34,7 @@ namespace HT
          
          string stPing = "";
          string stDisk = "";
-         string stRamm = "";
+         string stRam = "";
          string stLastBoot = "";
          
          // Shown while the checks run, and closed below on both the reachable and the unreachable
@@ -186,7 +186,7 @@ namespace HT
                    ImageRamOK.Visibility = Visibility.Visible;
                    ImageRamWarnung.Visibility = Visibility.Hidden;
                    ImageRamFehler.Visibility = Visibility.Hidden;
-                   stRamm = "OK";
+                   stRam = "OK";
                 }
 
                 if (freeRam < 100 && freeRam > 50)
@@ -194,7 +194,7 @@ namespace HT
                    ImageRamOK.Visibility = Visibility.Hidden;
                    ImageRamWarnung.Visibility = Visibility.Visible;
                    ImageRamFehler.Visibility = Visibility.Hidden;
-                   stRamm = "Warnung";
+                   stRam = "Warnung";
                 }
 
                 if (freeRam <= 50)
@@ -202,7 +202,7 @@ namespace HT
                    ImageRamOK.Visibility = Visibility.Hidden;
                    ImageRamWarnung.Visibility = Visibility.Hidden;
                    ImageRamFehler.Visibility = Visibility.Visible;
-                   stRamm = "Kritisch";
+                   stRam = "Kritisch";
                 }
 
                //Last Boot:
@@ -251,7 +251,7 @@ namespace HT
             stPing = "Kritisch";
 
             stDisk = "Unbekannt";
-            stRamm = "Unbekannt";
+            stRam = "Unbekannt";
             stLastBoot = "Unbekannt";
          }
          
@@ -261,7 +261,7 @@ namespace HT
          // for ping and empty values for the others.
          ClipboardText = ClipboardText + "Ping: " + LabelPing.Content + " (" + stPing + ")" + '\r' + '\n';
          ClipboardText = ClipboardText + "Freier Festplattenspeicher: " + LabelDiskFreeC.Content + " (" + stDisk + ")" + '\r' + '\n';
-         ClipboardText = ClipboardText + "Freier Hauptspeicher: " + LabelFreeRam.Content + " (" + stRamm + ")" + '\r' + '\n';
+         ClipboardText = ClipboardText + "Freier Hauptspeicher: " + LabelFreeRam.Content + " (" + stRam + ")" + '\r' + '\n';
          ClipboardText = ClipboardText + "letzter Reboot vor: " + LabelReboot.Content + " (" + stLastBoot + ")" + '\r' + '\n';
       }
 
