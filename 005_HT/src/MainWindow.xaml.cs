@@ -269,11 +269,11 @@ namespace HT
       /// Reads ProductName and CurrentVersion from the target's HKLM hive, which must allow remote
       /// registry access. Returns "Name:..., Version:..." or "Unbekannt, Unbekannt" on any failure.
       /// </summary>
-      public string GetOsVersion(string ipAddress)
+      public string GetOsVersion(string hostname)
       {
          try
          {
-             using (RegistryKey registryKey = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, ipAddress))
+             using (RegistryKey registryKey = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, hostname))
              {
                  using (RegistryKey winNTCurrentVersion = registryKey.OpenSubKey(@"Software\Microsoft\Windows NT\CurrentVersion\"))
                  {
