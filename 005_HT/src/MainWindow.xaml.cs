@@ -99,8 +99,7 @@ namespace HT
                 // the first comma keeps only the name, e.g. "Name:X, Version:6.1" gives "X" and
                 // the failure text gives "Unbekannt".
                 Betriebssystem = Betriebssystem.Replace("Name:","");
-                int stBetriebssystemLaenge = Betriebssystem.IndexOf(',');
-                Betriebssystem = Betriebssystem.Substring(0, stBetriebssystemLaenge);
+                Betriebssystem = Betriebssystem.Substring(0, Betriebssystem.IndexOf(','));
                 LabelBetriebssystem.Content = Betriebssystem;
                 ClipboardText = ClipboardText + "Betriebssystem: " + Betriebssystem + '\r' + '\n';
                //Get the perfomance counter value for Uptime:
