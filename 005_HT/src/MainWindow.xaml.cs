@@ -34,7 +34,7 @@ namespace HT
          
          string stPing = "";
          string stDisk = "";
-         string stRamm = "";
+         string stRam = "";
          string stLastBoot = "";
          
          // Shown while the checks run, and closed below on both the reachable and the unreachable
@@ -99,8 +99,7 @@ namespace HT
                 // the first comma keeps only the name, e.g. "Name:X, Version:6.1" gives "X" and
                 // the failure text gives "Unbekannt".
                 Betriebssystem = Betriebssystem.Replace("Name:","");
-                int stBetriebssystemLaenge = Betriebssystem.IndexOf(',');
-                Betriebssystem = Betriebssystem.Substring(0, stBetriebssystemLaenge);
+                Betriebssystem = Betriebssystem.Substring(0, Betriebssystem.IndexOf(','));
                 LabelBetriebssystem.Content = Betriebssystem;
                 ClipboardText = ClipboardText + "Betriebssystem: " + Betriebssystem + '\r' + '\n';
                //Get the perfomance counter value for Uptime:
@@ -186,7 +185,7 @@ namespace HT
                    ImageRamOK.Visibility = Visibility.Visible;
                    ImageRamWarnung.Visibility = Visibility.Hidden;
                    ImageRamFehler.Visibility = Visibility.Hidden;
-                   stRamm = "OK";
+                   stRam = "OK";
                 }
 
                 if (freeRam < 100 && freeRam > 50)
@@ -194,7 +193,7 @@ namespace HT
                    ImageRamOK.Visibility = Visibility.Hidden;
                    ImageRamWarnung.Visibility = Visibility.Visible;
                    ImageRamFehler.Visibility = Visibility.Hidden;
-                   stRamm = "Warnung";
+                   stRam = "Warnung";
                 }
 
                 if (freeRam <= 50)
@@ -202,7 +201,7 @@ namespace HT
                    ImageRamOK.Visibility = Visibility.Hidden;
                    ImageRamWarnung.Visibility = Visibility.Hidden;
                    ImageRamFehler.Visibility = Visibility.Visible;
-                   stRamm = "Kritisch";
+                   stRam = "Kritisch";
                 }
 
                //Last Boot:
@@ -251,7 +250,7 @@ namespace HT
             stPing = "Kritisch";
 
             stDisk = "Unbekannt";
-            stRamm = "Unbekannt";
+            stRam = "Unbekannt";
             stLastBoot = "Unbekannt";
          }
          
@@ -261,7 +260,7 @@ namespace HT
          // for ping and empty values for the others.
          ClipboardText = ClipboardText + "Ping: " + LabelPing.Content + " (" + stPing + ")" + '\r' + '\n';
          ClipboardText = ClipboardText + "Freier Festplattenspeicher: " + LabelDiskFreeC.Content + " (" + stDisk + ")" + '\r' + '\n';
-         ClipboardText = ClipboardText + "Freier Hauptspeicher: " + LabelFreeRam.Content + " (" + stRamm + ")" + '\r' + '\n';
+         ClipboardText = ClipboardText + "Freier Hauptspeicher: " + LabelFreeRam.Content + " (" + stRam + ")" + '\r' + '\n';
          ClipboardText = ClipboardText + "letzter Reboot vor: " + LabelReboot.Content + " (" + stLastBoot + ")" + '\r' + '\n';
       }
 
@@ -269,11 +268,11 @@ namespace HT
       /// Reads ProductName and CurrentVersion from the target's HKLM hive, which must allow remote
       /// registry access. Returns "Name:..., Version:..." or "Unbekannt, Unbekannt" on any failure.
       /// </summary>
-      public string GetOsVersion(string ipAddress)
+      public string GetOsVersion(string hostname)
       {
          try
          {
-             using (RegistryKey registryKey = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, ipAddress))
+             using (RegistryKey registryKey = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, hostname))
              {
                  using (RegistryKey winNTCurrentVersion = registryKey.OpenSubKey(@"Software\Microsoft\Windows NT\CurrentVersion\"))
                  {
