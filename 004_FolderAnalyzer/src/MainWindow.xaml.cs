@@ -154,8 +154,8 @@ namespace FolderAnalyzer
 
             ListViewDateien.ItemsSource = listenElement;
 
-            GridView _girdView = ListViewDateien.View as GridView;
-            _girdView.Columns[0].Width = 300;
+            GridView gridView = ListViewDateien.View as GridView;
+            gridView.Columns[0].Width = 300;
             
             // The initial scan runs without the wait dialog and without the existence check of
             // Aktualisieren_Routine; aktualisieren repeats that check itself.
@@ -476,10 +476,10 @@ namespace FolderAnalyzer
             {
                 // Counts files before any array is filled, since more than max_files names would
                 // overflow the fixed arrays.
-                var folderCount = Directory.GetFiles(pfad, "*.*", SearchOption.TopDirectoryOnly).Length;
-                if (folderCount > max_files)
+                var anzahl_dateien_im_ordner = Directory.GetFiles(pfad, "*.*", SearchOption.TopDirectoryOnly).Length;
+                if (anzahl_dateien_im_ordner > max_files)
                 {
-                    msg("Verzeichnis enthält mehr als " + max_files.ToString() + " Dateien (" + folderCount + "). Kann von FolderAnalyzer nicht bearbeitet werden.");
+                    msg("Verzeichnis enthält mehr als " + max_files.ToString() + " Dateien (" + anzahl_dateien_im_ordner + "). Kann von FolderAnalyzer nicht bearbeitet werden.");
                     TextBoxFolder.Text = pfad_alt;
                     TextBoxFolder.Focus();
                     pfad = pfad_alt;
@@ -544,11 +544,11 @@ namespace FolderAnalyzer
             anzahl_ausgeblendete_dateien = 0;
 
             int anzahl_zeilen = 0;
-            int anzahl_zeilen_maximal_ausgeben = 0;
+            int mindestanzahl_zeilen = 0;
 
             if (CheckBoxFilterAnzahlZeilen.IsChecked == true)
             {
-                anzahl_zeilen_maximal_ausgeben = Int32.Parse(TextBoxAnzahlZeilen.Text);
+                mindestanzahl_zeilen = Int32.Parse(TextBoxAnzahlZeilen.Text);
             }
             
             // Files are read only when the name filter matched and a content or line count filter
@@ -560,10 +560,10 @@ namespace FolderAnalyzer
                 bool datei_wird_nicht_ausgeblendet = false;
                 bool datei_zeilenanzahl_wird_angezeigt = false;
 
-                String sitem = pfad_entfernen(file);
+                String dateiname = pfad_entfernen(file);
                 anzahl_zeilen = 0;
 
-                AlleDateien[gesamtanzahl_dateien] = sitem;
+                AlleDateien[gesamtanzahl_dateien] = dateiname;
                 gesamtanzahl_dateien++;
 
                 if (CheckBoxFilterDateiname.IsChecked == true)
@@ -572,7 +572,7 @@ namespace FolderAnalyzer
 
                     foreach (string filtertext in filterArray)
                     {
-                        if (sitem.ToLower().Contains(filtertext.ToLower()))
+                        if (dateiname.ToLower().Contains(filtertext.ToLower()))
                         {
                             datei_wird_geoeffnet = true;
                         }
@@ -628,7 +628,7 @@ namespace FolderAnalyzer
                 }
 
                 // With the filter off the minimum is 0, which every file passes.
-                if (anzahl_zeilen >= anzahl_zeilen_maximal_ausgeben)
+                if (anzahl_zeilen >= mindestanzahl_zeilen)
                 {
                     datei_zeilenanzahl_wird_angezeigt = true;
                 }
@@ -646,17 +646,17 @@ namespace FolderAnalyzer
                 {
                     listenElement.Add(new Teilnehmer()
                     {
-                        Name = sitem,
+                        Name = dateiname,
                         Datum = "",
                         Groesse = ""
                     });
 
-                    AngezeigteDateien[anzahl_dateien] = sitem;
+                    AngezeigteDateien[anzahl_dateien] = dateiname;
                     anzahl_dateien++;
                 }
                 else
                 {
-                    VersteckteDateien[anzahl_ausgeblendete_dateien] = sitem;
+                    VersteckteDateien[anzahl_ausgeblendete_dateien] = dateiname;
                     anzahl_ausgeblendete_dateien++;
                 }
 
