@@ -23,7 +23,7 @@ namespace FolderAnalyzer
 
         /// <summary>
         /// Upper bound checked in aktualisieren before filling AlleDateien, AngezeigteDateien and
-        /// VersteckteDateien, whose fixed size of 200000 this value must match.
+        /// VersteckteDateien, whose fixed size this value also sets.
         /// </summary>
         public const int max_files = 200000;
 
@@ -55,9 +55,9 @@ namespace FolderAnalyzer
         /// the first count entries of each array hold current data, later slots may keep names from
         /// an earlier scan.
         /// </summary>
-        public String[] AlleDateien = new String[200000];
-        public String[] AngezeigteDateien = new String[200000];
-        public String[] VersteckteDateien = new String[200000];
+        public String[] AlleDateien = new String[max_files];
+        public String[] AngezeigteDateien = new String[max_files];
+        public String[] VersteckteDateien = new String[max_files];
         /// <summary>
         /// Toggle state for ButtonAusgeblendet_Click: "Eingeblendete_sind_angezeigt" means the list
         /// shows matching files, "Ausgeblendete_sind_angezeigt" means it shows the filtered-out
