@@ -168,12 +168,8 @@ namespace FolderAnalyzer
         /// </summary>
         private String pfad_entfernen(String datei)
         {
-            String sReturn;
-
             int pos = datei.LastIndexOf('\\');
-            sReturn= datei.Substring(pos + 1);
-            
-            return sReturn;
+            return datei.Substring(pos + 1);
         }
 
         /// <summary>
