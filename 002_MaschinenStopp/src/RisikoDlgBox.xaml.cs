@@ -48,11 +48,11 @@ namespace MaschinenStopp
             {
                 Thread.Sleep(1);
                 millisekunden = (int)stopwatch.ElapsedMilliseconds;
-                int millisekunden_rundung = millisekunden / 50;
-                millisekunden_rundung = (millisekunden_rundung / 20) * 20;
+                int fortschritt = millisekunden / 50;
+                fortschritt = (fortschritt / 20) * 20;
 
                 // Progress updates must be marshalled to the UI thread through the Dispatcher.
-                Dispatcher.Invoke(new Action(() => {  ProgressBarWarten.Value = millisekunden_rundung; }));
+                Dispatcher.Invoke(new Action(() => {  ProgressBarWarten.Value = fortschritt; }));
             }
         }
 
