@@ -105,7 +105,7 @@ namespace MaschinenStopp
         private void Zugewiesenen_Favoriten_Anzeigen()
         {
             string gruppe = "";
-            string zleser_favorit = "";
+            string favorit = "";
 
             // Any parse error is swallowed, leaving the favourite field unchanged.
             try
@@ -114,22 +114,22 @@ namespace MaschinenStopp
                 foreach (string s in split)
                 {
                     gruppe = "";
-                    zleser_favorit = "";
+                    favorit = "";
 
                     // Anteil komplett bis zum :        
                     int index = s.IndexOf(":");
                     if (index > -1)
                     {
                         gruppe = s.Substring(0, index);
-                        zleser_favorit = s.Substring(index + 1);
+                        favorit = s.Substring(index + 1);
                         // SelectedValue is null while text is only typed, so the lookup runs only
                         // for a group chosen from the list.
                         if (this.ComboBoxDateiname.SelectedValue != null)
                         {
                             if (this.ComboBoxDateiname.SelectedValue.ToString() == gruppe)
                             {
-                                ComboBoxFavoritZuweisen.Text = zleser_favorit;
-                                if (zleser_favorit == "") ComboBoxFavoritZuweisen.Text = "<kein Favorit zugewiesen>";
+                                ComboBoxFavoritZuweisen.Text = favorit;
+                                if (favorit == "") ComboBoxFavoritZuweisen.Text = "<kein Favorit zugewiesen>";
                             }
                         }
                     }
