@@ -64,10 +64,10 @@ namespace MaschinenStopp
                         }
                     }
                     string[] sep = { ",", " ", ".", "/" };
-                    string[] oneLine = text.Split(sep, StringSplitOptions.RemoveEmptyEntries);
-                    foreach (string line in oneLine)
+                    string[] woerter = text.Split(sep, StringSplitOptions.RemoveEmptyEntries);
+                    foreach (string wort in woerter)
                     {
-                        string s = line;
+                        string s = wort;
                         // Single-character tokens are skipped and counted neither as found nor as
                         // not found.
                         if (s.Length > 1)
