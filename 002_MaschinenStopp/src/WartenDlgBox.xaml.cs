@@ -14,8 +14,8 @@ namespace MaschinenStopp
         {
             this.Owner = Application.Current.MainWindow;
             InitializeComponent();
-            // Refresh is not a WPF Window member, so it must come from an extension method
-            // elsewhere in the program.
+            // Refresh is not a WPF Window member; it is the extension method from
+            // ExtensionMethods.cs (namespace FolderAnalyzer).
             this.Refresh();
             LabelText.Refresh();
             System.Windows.Threading.DispatcherTimer dispatcherTimer = new System.Windows.Threading.DispatcherTimer();
