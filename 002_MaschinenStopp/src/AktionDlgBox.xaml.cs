@@ -620,17 +620,17 @@ namespace MaschinenStopp
 
         private void ButtonExportieren_Click(object sender, RoutedEventArgs e)
         {
-            string StringVar = TextBoxDatei.Text;
-			Char oneassetsdo = (char)10;
-			Char  returnassetsdo  = (char)13;
-			string returnNewline = returnassetsdo.ToString() + oneassetsdo.ToString();
+            string dateitext = TextBoxDatei.Text;
+			Char zeilenvorschub = (char)10;
+			Char  wagenruecklauf  = (char)13;
+			string returnNewline = wagenruecklauf.ToString() + zeilenvorschub.ToString();
             
             //alle Returns durch ersetzen
-            StringVar = StringVar.Replace(returnNewline, "&CRLF&");
+            dateitext = dateitext.Replace(returnNewline, "&CRLF&");
             
-            if (StringVar.Contains(returnassetsdo))
+            if (dateitext.Contains(wagenruecklauf))
             {
-                System.Windows.MessageBox.Show(StringVar.IndexOf((char)10).ToString());
+                System.Windows.MessageBox.Show(dateitext.IndexOf((char)10).ToString());
             }
 
             // Export writes tagged text to export.txt in the user temp folder and opens it in
@@ -653,7 +653,7 @@ namespace MaschinenStopp
             }
 
             fileToWrite.Write("[arfilechecked]" + CheckBoxDatei.IsChecked + "[/arfilechecked]");
-            fileToWrite.Write("[arfile]" + StringVar + "[/arfile]");
+            fileToWrite.Write("[arfile]" + dateitext + "[/arfile]");
             fileToWrite.Write("[arfiletype]" + ComboBoxDateityp.Text + "[/arfiletype]");
             fileToWrite.Write("[ardescription]" + TextBoxBeschreibung.Text + "[/ardescription]");
             fileToWrite.Write("[arrisk]" + SliderRisiko.Value.ToString() + "[/arrisk]");
@@ -721,9 +721,9 @@ namespace MaschinenStopp
             int risk = 1;
             bool janein;
             string filetype = "";
-            Char oneassetsdo = (char)10;
-			Char  returnassetsdo = (char)13;
-            string newline_returnnewline = returnassetsdo.ToString() + oneassetsdo.ToString();
+            Char zeilenvorschub = (char)10;
+			Char  wagenruecklauf = (char)13;
+            string newline_returnnewline = wagenruecklauf.ToString() + zeilenvorschub.ToString();
 
             if (!System.Windows.Clipboard.ContainsData(DataFormats.Text))
             {
