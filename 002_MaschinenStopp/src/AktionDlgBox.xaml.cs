@@ -1193,7 +1193,7 @@ namespace MaschinenStopp
                 if (result == MessageBoxResult.Yes)
                 {
                     string programm = "notepad.exe";
-                    string inhalt2 = "notepad.exe";
+                    string editor_programm = "notepad.exe";
                     // The first line of Editor.txt in the user temp folder overrides the editor
                     // program. If that line is missing, ReadLine returns null, which is passed on
                     // as the program name.
@@ -1202,14 +1202,14 @@ namespace MaschinenStopp
                         try
                         {
                             StreamReader fileToRead = new StreamReader(usertemppath_global + "\\Editor.txt", System.Text.Encoding.Default);
-                            inhalt2 = fileToRead.ReadLine();
+                            editor_programm = fileToRead.ReadLine();
                             fileToRead.Close();
                         }
                         catch (Exception)
                         {
                         }
                     }
-                    programm = inhalt2;
+                    programm = editor_programm;
                     // The file is opened under the current action name after OK_Routine has
                     // deleted and rewritten the files under that name. If OK_Routine fails
                     // validation, the dialog stays open and nothing is opened.
