@@ -26,7 +26,7 @@ namespace MaschinenStopp
 
 		public string gl_filtertext;
 		public string gl_filtertext_old;
-		public bool gl_filtertest_is_stable;
+		public bool gl_filtertext_is_stable;
 		public bool gl_text_has_changed;
 
 		public int displaycounter = 0;
@@ -1127,7 +1127,7 @@ namespace MaschinenStopp
 		/// </summary>
 		private void RefreshLastLogon()
 		{
-			string ausggabe = string.Empty;
+			string ausgabe = string.Empty;
 			string errorContent = string.Empty;
 			ProcessStartInfo startInfo = new ProcessStartInfo("cscript.exe", "/nologo \"" + gl_ardir + "\\bin\\LastLogon.vbs\" " + QuoteArgument(this.TextBoxBenutzername.Text));
 			startInfo.RedirectStandardOutput = true;
@@ -1142,7 +1142,7 @@ namespace MaschinenStopp
 			p.WaitForExit();
 			using (StreamReader stream = p.StandardOutput)
 			{
-				ausggabe = stream.ReadToEnd(); // Here is the result of StandardOutput
+				ausgabe = stream.ReadToEnd(); // Here is the result of StandardOutput
 			}
 
 			using (StreamReader stream = p.StandardError)
@@ -1153,7 +1153,7 @@ namespace MaschinenStopp
 			p.Close();
 			this.ImageAktualisierenAnmeldung.Visibility = System.Windows.Visibility.Visible;
 			this.LabelPleaseWaitLastLogon.Visibility = System.Windows.Visibility.Hidden;
-			this.TextBoxLetzteAnmeldung.Text = ausggabe;
+			this.TextBoxLetzteAnmeldung.Text = ausgabe;
 			this.ImageAktualisierenAnmeldung.Visibility = System.Windows.Visibility.Hidden;
 			this.ImageOkSmall.Visibility = System.Windows.Visibility.Visible;
 			
