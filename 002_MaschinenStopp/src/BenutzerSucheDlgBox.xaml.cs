@@ -118,26 +118,26 @@ namespace MaschinenStopp
 			System.Windows.Controls.ContextMenu cm = new System.Windows.Controls.ContextMenu();
 			cm.StaysOpen = true;
 			this.ListViewBenutzerSuche.ContextMenu = cm;
-			System.Windows.Controls.MenuItem item3 = new System.Windows.Controls.MenuItem();
-			item3.Header = "Informationen zum Benutzer";
-			item3.Name = "InformationenzumBenutzerIVD";
-			item3.Click += new System.Windows.RoutedEventHandler(this.BenutzerSucheContextMenuItem_Click);
-			cm.Items.Add(item3);
+			System.Windows.Controls.MenuItem item_informationen = new System.Windows.Controls.MenuItem();
+			item_informationen.Header = "Informationen zum Benutzer";
+			item_informationen.Name = "InformationenzumBenutzerIVD";
+			item_informationen.Click += new System.Windows.RoutedEventHandler(this.BenutzerSucheContextMenuItem_Click);
+			cm.Items.Add(item_informationen);
 
-			System.Windows.Controls.MenuItem item4 = new System.Windows.Controls.MenuItem();
-			item4.Header = "Benutzernamen in Zwischenablage kopieren";
-			item4.Name = "BenutzerinZwischenablageIVD";
-			item4.Click += new System.Windows.RoutedEventHandler(this.BenutzerSucheContextMenuItem_Click);
-			cm.Items.Add(item4);
+			System.Windows.Controls.MenuItem item_zwischenablage = new System.Windows.Controls.MenuItem();
+			item_zwischenablage.Header = "Benutzernamen in Zwischenablage kopieren";
+			item_zwischenablage.Name = "BenutzerinZwischenablageIVD";
+			item_zwischenablage.Click += new System.Windows.RoutedEventHandler(this.BenutzerSucheContextMenuItem_Click);
+			cm.Items.Add(item_zwischenablage);
 
 			// The user administration entry is added only when no licence check is requested.
 			if (lizenzcheck_durchfuehren == false) // nur, wenn die Programm von admins_robot.exe gestartet wird 
 			{
-				System.Windows.Controls.MenuItem item1 = new System.Windows.Controls.MenuItem();
-				item1.Header = "Benutzerverwaltung";
-				item1.Name = "BenutzerverwaltungIVD";
-				item1.Click += new System.Windows.RoutedEventHandler(this.BenutzerSucheContextMenuItem_Click);
-				cm.Items.Add(item1);
+				System.Windows.Controls.MenuItem item_benutzerverwaltung = new System.Windows.Controls.MenuItem();
+				item_benutzerverwaltung.Header = "Benutzerverwaltung";
+				item_benutzerverwaltung.Name = "BenutzerverwaltungIVD";
+				item_benutzerverwaltung.Click += new System.Windows.RoutedEventHandler(this.BenutzerSucheContextMenuItem_Click);
+				cm.Items.Add(item_benutzerverwaltung);
 			}
 
 			// The timer is stopped when the dialog closes.
