@@ -743,8 +743,7 @@ namespace MaschinenStopp
 			foreach (byte b in numbers)
 			{
 				System.Console.WriteLine(b.ToString());
-				int nummer = b;
-				char zeichen = (char)nummer;
+				char zeichen = (char)b;
 				rueckgabe += zeichen.ToString();
 			}
 			return rueckgabe;
