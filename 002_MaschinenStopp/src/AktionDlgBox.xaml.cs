@@ -620,17 +620,17 @@ namespace MaschinenStopp
 
         private void ButtonExportieren_Click(object sender, RoutedEventArgs e)
         {
-            string StringVar = TextBoxDatei.Text;
-			Char oneassetsdo = (char)10;
-			Char  returnassetsdo  = (char)13;
-			string returnNewline = returnassetsdo.ToString() + oneassetsdo.ToString();
+            string dateitext = TextBoxDatei.Text;
+			Char zeilenvorschub = (char)10;
+			Char  wagenruecklauf  = (char)13;
+			string returnNewline = wagenruecklauf.ToString() + zeilenvorschub.ToString();
             
             //alle Returns durch ersetzen
-            StringVar = StringVar.Replace(returnNewline, "&CRLF&");
+            dateitext = dateitext.Replace(returnNewline, "&CRLF&");
             
-            if (StringVar.Contains(returnassetsdo))
+            if (dateitext.Contains(wagenruecklauf))
             {
-                System.Windows.MessageBox.Show(StringVar.IndexOf((char)10).ToString());
+                System.Windows.MessageBox.Show(dateitext.IndexOf((char)10).ToString());
             }
 
             // Export writes tagged text to export.txt in the user temp folder and opens it in
@@ -653,7 +653,7 @@ namespace MaschinenStopp
             }
 
             fileToWrite.Write("[arfilechecked]" + CheckBoxDatei.IsChecked + "[/arfilechecked]");
-            fileToWrite.Write("[arfile]" + StringVar + "[/arfile]");
+            fileToWrite.Write("[arfile]" + dateitext + "[/arfile]");
             fileToWrite.Write("[arfiletype]" + ComboBoxDateityp.Text + "[/arfiletype]");
             fileToWrite.Write("[ardescription]" + TextBoxBeschreibung.Text + "[/ardescription]");
             fileToWrite.Write("[arrisk]" + SliderRisiko.Value.ToString() + "[/arrisk]");
@@ -721,9 +721,9 @@ namespace MaschinenStopp
             int risk = 1;
             bool janein;
             string filetype = "";
-            Char oneassetsdo = (char)10;
-			Char  returnassetsdo = (char)13;
-            string newline_returnnewline = returnassetsdo.ToString() + oneassetsdo.ToString();
+            Char zeilenvorschub = (char)10;
+			Char  wagenruecklauf = (char)13;
+            string newline_returnnewline = wagenruecklauf.ToString() + zeilenvorschub.ToString();
 
             if (!System.Windows.Clipboard.ContainsData(DataFormats.Text))
             {
@@ -1193,7 +1193,7 @@ namespace MaschinenStopp
                 if (result == MessageBoxResult.Yes)
                 {
                     string programm = "notepad.exe";
-                    string inhalt2 = "notepad.exe";
+                    string editor_programm = "notepad.exe";
                     // The first line of Editor.txt in the user temp folder overrides the editor
                     // program. If that line is missing, ReadLine returns null, which is passed on
                     // as the program name.
@@ -1202,14 +1202,14 @@ namespace MaschinenStopp
                         try
                         {
                             StreamReader fileToRead = new StreamReader(usertemppath_global + "\\Editor.txt", System.Text.Encoding.Default);
-                            inhalt2 = fileToRead.ReadLine();
+                            editor_programm = fileToRead.ReadLine();
                             fileToRead.Close();
                         }
                         catch (Exception)
                         {
                         }
                     }
-                    programm = inhalt2;
+                    programm = editor_programm;
                     // The file is opened under the current action name after OK_Routine has
                     // deleted and rewritten the files under that name. If OK_Routine fails
                     // validation, the dialog stays open and nothing is opened.

@@ -26,7 +26,7 @@ namespace MaschinenStopp
 
 		public string gl_filtertext;
 		public string gl_filtertext_old;
-		public bool gl_filtertest_is_stable;
+		public bool gl_filtertext_is_stable;
 		public bool gl_text_has_changed;
 
 		public int displaycounter = 0;
@@ -118,26 +118,26 @@ namespace MaschinenStopp
 			System.Windows.Controls.ContextMenu cm = new System.Windows.Controls.ContextMenu();
 			cm.StaysOpen = true;
 			this.ListViewBenutzerSuche.ContextMenu = cm;
-			System.Windows.Controls.MenuItem item3 = new System.Windows.Controls.MenuItem();
-			item3.Header = "Informationen zum Benutzer";
-			item3.Name = "InformationenzumBenutzerIVD";
-			item3.Click += new System.Windows.RoutedEventHandler(this.BenutzerSucheContextMenuItem_Click);
-			cm.Items.Add(item3);
+			System.Windows.Controls.MenuItem item_informationen = new System.Windows.Controls.MenuItem();
+			item_informationen.Header = "Informationen zum Benutzer";
+			item_informationen.Name = "InformationenzumBenutzerIVD";
+			item_informationen.Click += new System.Windows.RoutedEventHandler(this.BenutzerSucheContextMenuItem_Click);
+			cm.Items.Add(item_informationen);
 
-			System.Windows.Controls.MenuItem item4 = new System.Windows.Controls.MenuItem();
-			item4.Header = "Benutzernamen in Zwischenablage kopieren";
-			item4.Name = "BenutzerinZwischenablageIVD";
-			item4.Click += new System.Windows.RoutedEventHandler(this.BenutzerSucheContextMenuItem_Click);
-			cm.Items.Add(item4);
+			System.Windows.Controls.MenuItem item_zwischenablage = new System.Windows.Controls.MenuItem();
+			item_zwischenablage.Header = "Benutzernamen in Zwischenablage kopieren";
+			item_zwischenablage.Name = "BenutzerinZwischenablageIVD";
+			item_zwischenablage.Click += new System.Windows.RoutedEventHandler(this.BenutzerSucheContextMenuItem_Click);
+			cm.Items.Add(item_zwischenablage);
 
 			// The user administration entry is added only when no licence check is requested.
 			if (lizenzcheck_durchfuehren == false) // nur, wenn die Programm von admins_robot.exe gestartet wird 
 			{
-				System.Windows.Controls.MenuItem item1 = new System.Windows.Controls.MenuItem();
-				item1.Header = "Benutzerverwaltung";
-				item1.Name = "BenutzerverwaltungIVD";
-				item1.Click += new System.Windows.RoutedEventHandler(this.BenutzerSucheContextMenuItem_Click);
-				cm.Items.Add(item1);
+				System.Windows.Controls.MenuItem item_benutzerverwaltung = new System.Windows.Controls.MenuItem();
+				item_benutzerverwaltung.Header = "Benutzerverwaltung";
+				item_benutzerverwaltung.Name = "BenutzerverwaltungIVD";
+				item_benutzerverwaltung.Click += new System.Windows.RoutedEventHandler(this.BenutzerSucheContextMenuItem_Click);
+				cm.Items.Add(item_benutzerverwaltung);
 			}
 
 			// The timer is stopped when the dialog closes.
@@ -743,8 +743,7 @@ namespace MaschinenStopp
 			foreach (byte b in numbers)
 			{
 				System.Console.WriteLine(b.ToString());
-				int nummer = b;
-				char zeichen = (char)nummer;
+				char zeichen = (char)b;
 				rueckgabe += zeichen.ToString();
 			}
 			return rueckgabe;
@@ -1127,7 +1126,7 @@ namespace MaschinenStopp
 		/// </summary>
 		private void RefreshLastLogon()
 		{
-			string ausggabe = string.Empty;
+			string ausgabe = string.Empty;
 			string errorContent = string.Empty;
 			ProcessStartInfo startInfo = new ProcessStartInfo("cscript.exe", "/nologo \"" + gl_ardir + "\\bin\\LastLogon.vbs\" " + QuoteArgument(this.TextBoxBenutzername.Text));
 			startInfo.RedirectStandardOutput = true;
@@ -1142,7 +1141,7 @@ namespace MaschinenStopp
 			p.WaitForExit();
 			using (StreamReader stream = p.StandardOutput)
 			{
-				ausggabe = stream.ReadToEnd(); // Here is the result of StandardOutput
+				ausgabe = stream.ReadToEnd(); // Here is the result of StandardOutput
 			}
 
 			using (StreamReader stream = p.StandardError)
@@ -1153,7 +1152,7 @@ namespace MaschinenStopp
 			p.Close();
 			this.ImageAktualisierenAnmeldung.Visibility = System.Windows.Visibility.Visible;
 			this.LabelPleaseWaitLastLogon.Visibility = System.Windows.Visibility.Hidden;
-			this.TextBoxLetzteAnmeldung.Text = ausggabe;
+			this.TextBoxLetzteAnmeldung.Text = ausgabe;
 			this.ImageAktualisierenAnmeldung.Visibility = System.Windows.Visibility.Hidden;
 			this.ImageOkSmall.Visibility = System.Windows.Visibility.Visible;
 			
