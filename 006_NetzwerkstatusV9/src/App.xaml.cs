@@ -26,17 +26,17 @@ namespace Netzwerkstatus_V9
                 }
                 else // quatsch pfad angehängt
                 {
-                    var appDataFolder = System.Environment.ExpandEnvironmentVariables("%TEMP%");
-                    Directory.CreateDirectory(appDataFolder + @"\" + "PingTool");
-                    pfad = appDataFolder + @"\" + "PingTool";
+                    var tempOrdner = System.Environment.ExpandEnvironmentVariables("%TEMP%");
+                    Directory.CreateDirectory(tempOrdner + @"\" + "PingTool");
+                    pfad = tempOrdner + @"\" + "PingTool";
                 }
             }
             else
             {
                 // CreateDirectory is a no-op if the folder exists, so every start reuses it.
-                var appDataFolder = System.Environment.ExpandEnvironmentVariables("%TEMP%");
-                Directory.CreateDirectory(appDataFolder + @"\" + "PingTool");
-                pfad = appDataFolder + @"\" + "PingTool";
+                var tempOrdner = System.Environment.ExpandEnvironmentVariables("%TEMP%");
+                Directory.CreateDirectory(tempOrdner + @"\" + "PingTool");
+                pfad = tempOrdner + @"\" + "PingTool";
             }
             
 

@@ -94,7 +94,7 @@ namespace Netzwerkstatus_V9
         ArrayList zeitListe = new ArrayList();
 
         int anzahlDaten = 0;
-        int uebergabevar = 0;
+        int anzahl_objekte = 0;
         int erreichbar = 0;
         int nichterreichbar = 0;
         int button_aktualisieren_counter;
@@ -190,9 +190,9 @@ namespace Netzwerkstatus_V9
                     {
                         // The resolved DNS name becomes the object's description. The file name
                         // stays the IP that is pinged.
-                        StreamWriter newObject2 = new StreamWriter(pfad + "\\" + FoundIpAddresses[i], false, System.Text.Encoding.Default);
-                        newObject2.WriteLine(DnsName);
-                        newObject2.Close();
+                        StreamWriter neueDatei = new StreamWriter(pfad + "\\" + FoundIpAddresses[i], false, System.Text.Encoding.Default);
+                        neueDatei.WriteLine(DnsName);
+                        neueDatei.Close();
                     }
                 }
                 catch (Exception)
@@ -258,14 +258,14 @@ namespace Netzwerkstatus_V9
             ArrayList listeteilnehm2 = new ArrayList();
 
             // Counting the files in the object folder detects objects added or removed since the
-            // last fill (uebergabevar). A mismatch forces an extra refresh.
+            // last fill (anzahl_objekte). A mismatch forces an extra refresh.
             foreach (FileInfo file in folder.GetFiles())
             {
                 listeteilnehm2.Add(list2);
             }
             anzahlDaten = listeteilnehm2.Count;
 
-            if (anzahlDaten != uebergabevar)
+            if (anzahlDaten != anzahl_objekte)
             {
                 ListeAktualisieren();
                 kontrolle = 0;
@@ -533,15 +533,15 @@ namespace Netzwerkstatus_V9
             // is why it is saved before and restored after.
             ListViewListe.ItemsSource = list;
 
-            uebergabevar = list.Count;
+            anzahl_objekte = list.Count;
 
             // The window is brought forward whenever the number of objects changes, including the
             // first fill at startup.
-            if (uebergabevar != anzahl_objekte_alt) PingTool_temporaer_in_Vordergrund();
+            if (anzahl_objekte != anzahl_objekte_alt) PingTool_temporaer_in_Vordergrund();
 
-            gesamtGeraete.Content = uebergabevar.ToString();
+            gesamtGeraete.Content = anzahl_objekte.ToString();
 
-            anzahl_objekte_alt = uebergabevar;
+            anzahl_objekte_alt = anzahl_objekte;
 
             erreichbarObjekt.Content = erreichbar.ToString();
             nichterreichbarObjekt.Content = nichterreichbar.ToString();
@@ -1230,8 +1230,8 @@ namespace Netzwerkstatus_V9
                     // two files for the same name.
                     DateiLoeschen(pfad + "\\MonitorIfNotExists\\" + MonitorListe[i]);
                     DateiLoeschen(pfad + "\\MonitorIfStatusChange\\" + MonitorListe[i]);
-                    StreamWriter newObject2 = new StreamWriter(pfad + "\\MonitorIfExists\\" + MonitorListe[i], false, System.Text.Encoding.Default);
-                    newObject2.Close();
+                    StreamWriter neueDatei = new StreamWriter(pfad + "\\MonitorIfExists\\" + MonitorListe[i], false, System.Text.Encoding.Default);
+                    neueDatei.Close();
 
                 }
                 PingMonitoreEinlesen();
@@ -1253,8 +1253,8 @@ namespace Netzwerkstatus_V9
                 {
                     DateiLoeschen(pfad + "\\MonitorIfExists\\" + MonitorListe[i]);
                     DateiLoeschen(pfad + "\\MonitorIfStatusChange\\" + MonitorListe[i]);
-                    StreamWriter newObject2 = new StreamWriter(pfad + "\\MonitorIfNotExists\\" + MonitorListe[i], false, System.Text.Encoding.Default);
-                    newObject2.Close();
+                    StreamWriter neueDatei = new StreamWriter(pfad + "\\MonitorIfNotExists\\" + MonitorListe[i], false, System.Text.Encoding.Default);
+                    neueDatei.Close();
 
                 }
                 PingMonitoreEinlesen();
@@ -1276,8 +1276,8 @@ namespace Netzwerkstatus_V9
                 {
                     DateiLoeschen(pfad + "\\MonitorIfExists\\" + MonitorListe[i]);
                     DateiLoeschen(pfad + "\\MonitorIfNotExists\\" + MonitorListe[i]);
-                    StreamWriter newObject2 = new StreamWriter(pfad + "\\MonitorIfStatusChange\\" + MonitorListe[i], false, System.Text.Encoding.Default);
-                    newObject2.Close();
+                    StreamWriter neueDatei = new StreamWriter(pfad + "\\MonitorIfStatusChange\\" + MonitorListe[i], false, System.Text.Encoding.Default);
+                    neueDatei.Close();
 
                 }
                 PingMonitoreEinlesen();
@@ -1805,8 +1805,8 @@ namespace Netzwerkstatus_V9
                         if (IsIpAddress(text1))
                         {
                             //Ping funktioniert nur mit der IP addresse
-                            StreamWriter newObject2 = new StreamWriter(pfad + @"\" + text1, true, System.Text.Encoding.Default);
-                            newObject2.Close();
+                            StreamWriter neueDatei = new StreamWriter(pfad + @"\" + text1, true, System.Text.Encoding.Default);
+                            neueDatei.Close();
 
                             FoundIpAddresses[FoundIpAddresses_counter] = text1;
                             FoundIpAddresses_counter++;
