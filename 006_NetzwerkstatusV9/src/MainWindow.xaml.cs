@@ -118,13 +118,13 @@ namespace Netzwerkstatus_V9
 
 
             //Eigenen Pfad aus der Kommandozeile ermitteln
-            var parts = Environment.GetCommandLineArgs()[0];
+            var programmPfad = Environment.GetCommandLineArgs()[0];
             // owndir is the folder of the executable taken from argument 0. Without a backslash it
             // stays empty.
-            int pos = parts.LastIndexOf("\\");
+            int pos = programmPfad.LastIndexOf("\\");
             if (pos > -1)
             {
-                owndir = parts.Substring(0, pos);
+                owndir = programmPfad.Substring(0, pos);
             }
 
             //Ordner anlegen
@@ -954,15 +954,15 @@ namespace Netzwerkstatus_V9
             }
             try
             {
-                GetHostEntryHandler hostname = new GetHostEntryHandler(Dns.GetHostEntry);
+                GetHostEntryHandler dnsAbfrage = new GetHostEntryHandler(Dns.GetHostEntry);
                 // GetHostEntry runs through the delegate's BeginInvoke, so the wait can be capped
                 // at timeout ms (1000 from listeTeilnehmer). On a timeout or a failed lookup the
                 // text "unbekannt" starts the dot cycle above.
-                IAsyncResult ia = hostname.BeginInvoke(ip, null, null);
+                IAsyncResult ia = dnsAbfrage.BeginInvoke(ip, null, null);
                 if (ia.AsyncWaitHandle.WaitOne(timeout, false))
                 {
                     // Only the first address of the entry is shown.
-                    return hostname.EndInvoke(ia).AddressList[0].ToString();
+                    return dnsAbfrage.EndInvoke(ia).AddressList[0].ToString();
                 }
                 else
                 {
@@ -1785,7 +1785,7 @@ namespace Netzwerkstatus_V9
         {
             String DnsName = "";
 
-            String text1 = "";
+            String kandidat = "";
 
             bool found = false;
 
@@ -1793,27 +1793,27 @@ namespace Netzwerkstatus_V9
 
 
 
-            for (int i1 = 0; i1 < ClipText.Length; i1++)
+            for (int position = 0; position < ClipText.Length; position++)
             {
                 found = false;
-                for (int l2 = 15; l2 > 6; l2--)
+                for (int laenge = 15; laenge > 6; laenge--)
                 {
                     try
                     {
-                        text1 = ClipText.Substring(i1, l2).Trim();
+                        kandidat = ClipText.Substring(position, laenge).Trim();
 
-                        if (IsIpAddress(text1))
+                        if (IsIpAddress(kandidat))
                         {
                             //Ping funktioniert nur mit der IP addresse
-                            StreamWriter neueDatei = new StreamWriter(pfad + @"\" + text1, true, System.Text.Encoding.Default);
+                            StreamWriter neueDatei = new StreamWriter(pfad + @"\" + kandidat, true, System.Text.Encoding.Default);
                             neueDatei.Close();
 
-                            FoundIpAddresses[FoundIpAddresses_counter] = text1;
+                            FoundIpAddresses[FoundIpAddresses_counter] = kandidat;
                             FoundIpAddresses_counter++;
 
                             found = true;
                             // Subtracting 10 ends the length loop after the first match.
-                            l2 = l2 - 10;
+                            laenge = laenge - 10;
                         }
                     }
                     catch (Exception)
@@ -1821,18 +1821,18 @@ namespace Netzwerkstatus_V9
                     }
                 }
                 if (found)
-                    i1 = i1 + 5;
+                    position = position + 5;
             }
             return DnsName;
 
 
         }
 
-        private bool IsIpAddress(String text1)
+        private bool IsIpAddress(String kandidat)
         {
             bool IsIpAddressValue = false;
             // The first three octets accept up to 254 and the last up to 255.
-            if (Regex.IsMatch(text1, @"^(?:(?:25[0-4]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.){3}(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)$"))
+            if (Regex.IsMatch(kandidat, @"^(?:(?:25[0-4]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.){3}(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)$"))
             {
                 IsIpAddressValue = true;
             }
