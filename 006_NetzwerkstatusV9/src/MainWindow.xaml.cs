@@ -516,7 +516,7 @@ namespace Netzwerkstatus_V9
                 #region Side_Effect: Listenelement wird gefuettert (Anzeigeliste/ListView)
                 list.Add(new Teilnehmer()
                 {
-                    Name = file.Name.ToString(),
+                    Name = file.Name,
                     Beschreibung = zusatzBeschreibung,
                     IP = ip,
                     Status = erreichbarText,
@@ -526,7 +526,7 @@ namespace Netzwerkstatus_V9
                 );
                 #endregion Side_Effect: Listenelement wird gefuettert (Anzeigeliste/ListView)
 
-                pruefArray.Add(file.Name.ToString());
+                pruefArray.Add(file.Name);
             }
 
             // The whole item source is replaced on every refresh. This drops the selection, which
@@ -594,8 +594,7 @@ namespace Netzwerkstatus_V9
                     }
                     else
                     {
-                        DateTime now = DateTime.Now;
-                        erreichbarText = "keine Antwort seit " + now.ToString() + " (nie)";
+                        erreichbarText = "keine Antwort seit " + DateTime.Now.ToString() + " (nie)";
                         farbe = "SALMON";
                         antwortzeit = "Zeitüberschreitung (>" + Convert.ToString(timeout) + "ms)";
                     }
@@ -625,7 +624,7 @@ namespace Netzwerkstatus_V9
 
             foreach (FileInfo file in folder.GetFiles())
             {
-                filename = file.Name.ToString();
+                filename = file.Name;
                 if (!pause)
                 {
                     try
@@ -644,8 +643,7 @@ namespace Netzwerkstatus_V9
                         // -4 forces IPv4, -n 1 sends a single echo, and -w waits at most timeout
                         // milliseconds. The name is quoted so a name with spaces stays one
                         // argument.
-                        string arg = "-4 -n 1 -w " + timeout + " \"" + filename + "\"";
-                        p.Arguments = arg;
+                        p.Arguments = "-4 -n 1 -w " + timeout + " \"" + filename + "\"";
 
                         pingprozess.Start();
                         // The output is copied on a pool thread so the two-second UI tick never
@@ -1398,12 +1396,8 @@ namespace Netzwerkstatus_V9
         #region pfad_entfernen
         private string pfad_entfernen(string datei)
         {
-            string file;
-
             int pos = datei.LastIndexOf('\\');
-            file = datei.Substring(pos + 1);
-
-            return file;
+            return datei.Substring(pos + 1);
         }
         #endregion pfad_entfernen
 
