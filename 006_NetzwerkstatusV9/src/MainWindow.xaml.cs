@@ -738,9 +738,9 @@ namespace Netzwerkstatus_V9
         {
             if (ListViewListe.SelectedItem != null)
             {
-                int ele = ListViewListe.SelectedItems.Count;
+                int anzahl = ListViewListe.SelectedItems.Count;
                 string inhalt = "Möchten Sie dieses Objekt wirklich löschen?";
-                if (ele > 1) inhalt = "Möchten Sie diese " + ele + " Objekte wirklich löschen?";
+                if (anzahl > 1) inhalt = "Möchten Sie diese " + anzahl + " Objekte wirklich löschen?";
 
                 MessageBoxResult result = System.Windows.MessageBox.Show(inhalt,
                     "Objekte löschen", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
