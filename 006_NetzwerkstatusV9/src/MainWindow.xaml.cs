@@ -94,7 +94,7 @@ namespace Netzwerkstatus_V9
         ArrayList zeitListe = new ArrayList();
 
         int anzahlDaten = 0;
-        int uebergabevar = 0;
+        int anzahl_objekte = 0;
         int erreichbar = 0;
         int nichterreichbar = 0;
         int button_aktualisieren_counter;
@@ -118,13 +118,13 @@ namespace Netzwerkstatus_V9
 
 
             //Eigenen Pfad aus der Kommandozeile ermitteln
-            var parts = Environment.GetCommandLineArgs()[0];
+            var programmPfad = Environment.GetCommandLineArgs()[0];
             // owndir is the folder of the executable taken from argument 0. Without a backslash it
             // stays empty.
-            int pos = parts.LastIndexOf("\\");
+            int pos = programmPfad.LastIndexOf("\\");
             if (pos > -1)
             {
-                owndir = parts.Substring(0, pos);
+                owndir = programmPfad.Substring(0, pos);
             }
 
             //Ordner anlegen
@@ -190,9 +190,9 @@ namespace Netzwerkstatus_V9
                     {
                         // The resolved DNS name becomes the object's description. The file name
                         // stays the IP that is pinged.
-                        StreamWriter newObject2 = new StreamWriter(pfad + "\\" + FoundIpAddresses[i], false, System.Text.Encoding.Default);
-                        newObject2.WriteLine(DnsName);
-                        newObject2.Close();
+                        StreamWriter neueDatei = new StreamWriter(pfad + "\\" + FoundIpAddresses[i], false, System.Text.Encoding.Default);
+                        neueDatei.WriteLine(DnsName);
+                        neueDatei.Close();
                     }
                 }
                 catch (Exception)
@@ -258,14 +258,14 @@ namespace Netzwerkstatus_V9
             ArrayList listeteilnehm2 = new ArrayList();
 
             // Counting the files in the object folder detects objects added or removed since the
-            // last fill (uebergabevar). A mismatch forces an extra refresh.
+            // last fill (anzahl_objekte). A mismatch forces an extra refresh.
             foreach (FileInfo file in folder.GetFiles())
             {
                 listeteilnehm2.Add(list2);
             }
             anzahlDaten = listeteilnehm2.Count;
 
-            if (anzahlDaten != uebergabevar)
+            if (anzahlDaten != anzahl_objekte)
             {
                 ListeAktualisieren();
                 kontrolle = 0;
@@ -516,7 +516,7 @@ namespace Netzwerkstatus_V9
                 #region Side_Effect: Listenelement wird gefuettert (Anzeigeliste/ListView)
                 list.Add(new Teilnehmer()
                 {
-                    Name = file.Name.ToString(),
+                    Name = file.Name,
                     Beschreibung = zusatzBeschreibung,
                     IP = ip,
                     Status = erreichbarText,
@@ -526,22 +526,22 @@ namespace Netzwerkstatus_V9
                 );
                 #endregion Side_Effect: Listenelement wird gefuettert (Anzeigeliste/ListView)
 
-                pruefArray.Add(file.Name.ToString());
+                pruefArray.Add(file.Name);
             }
 
             // The whole item source is replaced on every refresh. This drops the selection, which
             // is why it is saved before and restored after.
             ListViewListe.ItemsSource = list;
 
-            uebergabevar = list.Count;
+            anzahl_objekte = list.Count;
 
             // The window is brought forward whenever the number of objects changes, including the
             // first fill at startup.
-            if (uebergabevar != anzahl_objekte_alt) PingTool_temporaer_in_Vordergrund();
+            if (anzahl_objekte != anzahl_objekte_alt) PingTool_temporaer_in_Vordergrund();
 
-            gesamtGeraete.Content = uebergabevar.ToString();
+            gesamtGeraete.Content = anzahl_objekte.ToString();
 
-            anzahl_objekte_alt = uebergabevar;
+            anzahl_objekte_alt = anzahl_objekte;
 
             erreichbarObjekt.Content = erreichbar.ToString();
             nichterreichbarObjekt.Content = nichterreichbar.ToString();
@@ -594,8 +594,7 @@ namespace Netzwerkstatus_V9
                     }
                     else
                     {
-                        DateTime now = DateTime.Now;
-                        erreichbarText = "keine Antwort seit " + now.ToString() + " (nie)";
+                        erreichbarText = "keine Antwort seit " + DateTime.Now.ToString() + " (nie)";
                         farbe = "SALMON";
                         antwortzeit = "Zeitüberschreitung (>" + Convert.ToString(timeout) + "ms)";
                     }
@@ -625,7 +624,7 @@ namespace Netzwerkstatus_V9
 
             foreach (FileInfo file in folder.GetFiles())
             {
-                filename = file.Name.ToString();
+                filename = file.Name;
                 if (!pause)
                 {
                     try
@@ -644,8 +643,7 @@ namespace Netzwerkstatus_V9
                         // -4 forces IPv4, -n 1 sends a single echo, and -w waits at most timeout
                         // milliseconds. The name is quoted so a name with spaces stays one
                         // argument.
-                        string arg = "-4 -n 1 -w " + timeout + " \"" + filename + "\"";
-                        p.Arguments = arg;
+                        p.Arguments = "-4 -n 1 -w " + timeout + " \"" + filename + "\"";
 
                         pingprozess.Start();
                         // The output is copied on a pool thread so the two-second UI tick never
@@ -740,9 +738,9 @@ namespace Netzwerkstatus_V9
         {
             if (ListViewListe.SelectedItem != null)
             {
-                int ele = ListViewListe.SelectedItems.Count;
+                int anzahl = ListViewListe.SelectedItems.Count;
                 string inhalt = "Möchten Sie dieses Objekt wirklich löschen?";
-                if (ele > 1) inhalt = "Möchten Sie diese " + ele + " Objekte wirklich löschen?";
+                if (anzahl > 1) inhalt = "Möchten Sie diese " + anzahl + " Objekte wirklich löschen?";
 
                 MessageBoxResult result = System.Windows.MessageBox.Show(inhalt,
                     "Objekte löschen", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
@@ -954,15 +952,15 @@ namespace Netzwerkstatus_V9
             }
             try
             {
-                GetHostEntryHandler hostname = new GetHostEntryHandler(Dns.GetHostEntry);
+                GetHostEntryHandler dnsAbfrage = new GetHostEntryHandler(Dns.GetHostEntry);
                 // GetHostEntry runs through the delegate's BeginInvoke, so the wait can be capped
                 // at timeout ms (1000 from listeTeilnehmer). On a timeout or a failed lookup the
                 // text "unbekannt" starts the dot cycle above.
-                IAsyncResult ia = hostname.BeginInvoke(ip, null, null);
+                IAsyncResult ia = dnsAbfrage.BeginInvoke(ip, null, null);
                 if (ia.AsyncWaitHandle.WaitOne(timeout, false))
                 {
                     // Only the first address of the entry is shown.
-                    return hostname.EndInvoke(ia).AddressList[0].ToString();
+                    return dnsAbfrage.EndInvoke(ia).AddressList[0].ToString();
                 }
                 else
                 {
@@ -1230,8 +1228,8 @@ namespace Netzwerkstatus_V9
                     // two files for the same name.
                     DateiLoeschen(pfad + "\\MonitorIfNotExists\\" + MonitorListe[i]);
                     DateiLoeschen(pfad + "\\MonitorIfStatusChange\\" + MonitorListe[i]);
-                    StreamWriter newObject2 = new StreamWriter(pfad + "\\MonitorIfExists\\" + MonitorListe[i], false, System.Text.Encoding.Default);
-                    newObject2.Close();
+                    StreamWriter neueDatei = new StreamWriter(pfad + "\\MonitorIfExists\\" + MonitorListe[i], false, System.Text.Encoding.Default);
+                    neueDatei.Close();
 
                 }
                 PingMonitoreEinlesen();
@@ -1253,8 +1251,8 @@ namespace Netzwerkstatus_V9
                 {
                     DateiLoeschen(pfad + "\\MonitorIfExists\\" + MonitorListe[i]);
                     DateiLoeschen(pfad + "\\MonitorIfStatusChange\\" + MonitorListe[i]);
-                    StreamWriter newObject2 = new StreamWriter(pfad + "\\MonitorIfNotExists\\" + MonitorListe[i], false, System.Text.Encoding.Default);
-                    newObject2.Close();
+                    StreamWriter neueDatei = new StreamWriter(pfad + "\\MonitorIfNotExists\\" + MonitorListe[i], false, System.Text.Encoding.Default);
+                    neueDatei.Close();
 
                 }
                 PingMonitoreEinlesen();
@@ -1276,8 +1274,8 @@ namespace Netzwerkstatus_V9
                 {
                     DateiLoeschen(pfad + "\\MonitorIfExists\\" + MonitorListe[i]);
                     DateiLoeschen(pfad + "\\MonitorIfNotExists\\" + MonitorListe[i]);
-                    StreamWriter newObject2 = new StreamWriter(pfad + "\\MonitorIfStatusChange\\" + MonitorListe[i], false, System.Text.Encoding.Default);
-                    newObject2.Close();
+                    StreamWriter neueDatei = new StreamWriter(pfad + "\\MonitorIfStatusChange\\" + MonitorListe[i], false, System.Text.Encoding.Default);
+                    neueDatei.Close();
 
                 }
                 PingMonitoreEinlesen();
@@ -1398,12 +1396,8 @@ namespace Netzwerkstatus_V9
         #region pfad_entfernen
         private string pfad_entfernen(string datei)
         {
-            string file;
-
             int pos = datei.LastIndexOf('\\');
-            file = datei.Substring(pos + 1);
-
-            return file;
+            return datei.Substring(pos + 1);
         }
         #endregion pfad_entfernen
 
@@ -1785,7 +1779,7 @@ namespace Netzwerkstatus_V9
         {
             String DnsName = "";
 
-            String text1 = "";
+            String kandidat = "";
 
             bool found = false;
 
@@ -1793,27 +1787,27 @@ namespace Netzwerkstatus_V9
 
 
 
-            for (int i1 = 0; i1 < ClipText.Length; i1++)
+            for (int position = 0; position < ClipText.Length; position++)
             {
                 found = false;
-                for (int l2 = 15; l2 > 6; l2--)
+                for (int laenge = 15; laenge > 6; laenge--)
                 {
                     try
                     {
-                        text1 = ClipText.Substring(i1, l2).Trim();
+                        kandidat = ClipText.Substring(position, laenge).Trim();
 
-                        if (IsIpAddress(text1))
+                        if (IsIpAddress(kandidat))
                         {
                             //Ping funktioniert nur mit der IP addresse
-                            StreamWriter newObject2 = new StreamWriter(pfad + @"\" + text1, true, System.Text.Encoding.Default);
-                            newObject2.Close();
+                            StreamWriter neueDatei = new StreamWriter(pfad + @"\" + kandidat, true, System.Text.Encoding.Default);
+                            neueDatei.Close();
 
-                            FoundIpAddresses[FoundIpAddresses_counter] = text1;
+                            FoundIpAddresses[FoundIpAddresses_counter] = kandidat;
                             FoundIpAddresses_counter++;
 
                             found = true;
                             // Subtracting 10 ends the length loop after the first match.
-                            l2 = l2 - 10;
+                            laenge = laenge - 10;
                         }
                     }
                     catch (Exception)
@@ -1821,18 +1815,18 @@ namespace Netzwerkstatus_V9
                     }
                 }
                 if (found)
-                    i1 = i1 + 5;
+                    position = position + 5;
             }
             return DnsName;
 
 
         }
 
-        private bool IsIpAddress(String text1)
+        private bool IsIpAddress(String kandidat)
         {
             bool IsIpAddressValue = false;
             // The first three octets accept up to 254 and the last up to 255.
-            if (Regex.IsMatch(text1, @"^(?:(?:25[0-4]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.){3}(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)$"))
+            if (Regex.IsMatch(kandidat, @"^(?:(?:25[0-4]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.){3}(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)$"))
             {
                 IsIpAddressValue = true;
             }
