@@ -110,27 +110,27 @@ namespace MaschinenStopp
 
             ListViewPCDollarSuche.KeyUp += new KeyEventHandler(ListViewPCDollarSuche_KeyUp);
             //Control dynamisch verändern
-            string[] ap = spaltennamen.Split(',');
-            string[] ap_alias = spaltenaliase.Split(',');
-            int pi = 0;
+            string[] spalten_liste = spaltennamen.Split(',');
+            string[] alias_liste = spaltenaliase.Split(',');
+            int spalten_nr = 0;
             GridViewColumn gridViewColumn;
             GridViewColumnHeader header;
 
-            foreach (string spalte in ap)
+            foreach (string spalte in spalten_liste)
             {
 
                 gridViewColumn = new GridViewColumn();
                 header = new GridViewColumnHeader();
 
                 header.Click += new RoutedEventHandler(SortClickListViewPCDollarSuche);
-                header.Content = ap_alias[pi];
+                header.Content = alias_liste[spalten_nr];
                 header.FontSize = 11;
                 // The Tag holds the property name, which the sort handler uses as the sort key.
                 header.Tag = spalte;
                 gridViewColumn.Header = header;
-                gridViewColumn.DisplayMemberBinding = new Binding(ap[pi]);
+                gridViewColumn.DisplayMemberBinding = new Binding(spalten_liste[spalten_nr]);
                 GridViewControlSuche.Columns.Add(gridViewColumn);
-                pi++;
+                spalten_nr++;
             }
 
             // The list takes focus. The rows are added by the caller after construction; it
