@@ -77,7 +77,7 @@ namespace MaschinenStopp
 	private System.Windows.Threading.DispatcherTimer dispatcherTimer = new System.Windows.Threading.DispatcherTimer();
 	private System.Windows.Threading.DispatcherTimer dispatcherTimerProgress = new System.Windows.Threading.DispatcherTimer();
 
-	private ComboBoxItem ComboBoxAktionenItem1 = new ComboBoxItem();
+	private ComboBoxItem ComboBoxAktionenPlatzhalter = new ComboBoxItem();
 	
 	
 	private ObservableCollection<DiscoverData> _DiscoverCollection = new ObservableCollection<DiscoverData>();
@@ -88,11 +88,11 @@ namespace MaschinenStopp
 			this.Owner = System.Windows.Application.Current.MainWindow;
 			InitializeComponent();
 
-		   ComboBoxAktionenItem1.Content = combotext;
-		   ComboBoxAktionenItem1.IsEnabled = false;
-		   ComboBoxAktionen.Items.Add(ComboBoxAktionenItem1);
+		   ComboBoxAktionenPlatzhalter.Content = combotext;
+		   ComboBoxAktionenPlatzhalter.IsEnabled = false;
+		   ComboBoxAktionen.Items.Add(ComboBoxAktionenPlatzhalter);
 
-		   ComboBoxAktionen.SelectedItem = ComboBoxAktionenItem1;
+		   ComboBoxAktionen.SelectedItem = ComboBoxAktionenPlatzhalter;
 
 
 		
@@ -337,15 +337,15 @@ namespace MaschinenStopp
 			Pos = StartIP.LastIndexOf(".");
 			if (Pos > -1)
 			{
-				string str1 = StartIP.Substring(Pos + 1);
+				string IP_letzte_nummer = StartIP.Substring(Pos + 1);
 				
-				if (IstPositiveZahl(str1) == false)
+				if (IstPositiveZahl(IP_letzte_nummer) == false)
 				{
 					msg("Bitte gültige IPv4-Adresse eingeben.");
 					return;
 				}
 				
-				IP_nummern_letzentwert = Int32.Parse(str1);
+				IP_nummern_letzentwert = Int32.Parse(IP_letzte_nummer);
 				
 			} 
 			
@@ -520,7 +520,7 @@ namespace MaschinenStopp
 
 			  // Resets the combo to its disabled placeholder item so that the same action can be
 			  // chosen again.
-			  ComboBoxAktionen.SelectedItem = ComboBoxAktionenItem1;
+			  ComboBoxAktionen.SelectedItem = ComboBoxAktionenPlatzhalter;
 
 			  if (itemsel != "System.Windows.Controls.ComboBoxItem: " + combotext && itemsel != "Abbrechen")
 			  {
@@ -536,7 +536,7 @@ namespace MaschinenStopp
 					
 				
 					int PosIndexOf = 0; 
-					int CntPkt = 0;
+					int PosPkt = 0;
 					
 					string HostAktuell = "";
 					string HostNeu = "";
@@ -555,11 +555,11 @@ namespace MaschinenStopp
 							{
 								HostAktuell = sich_hostname[i].Substring(0,PosIndexOf);
 								
-								CntPkt = HostAktuell.LastIndexOf(".");
+								PosPkt = HostAktuell.LastIndexOf(".");
 									
-								if (CntPkt > -1)
+								if (PosPkt > -1)
 								{
-									HostNeu = HostAktuell.Substring(0,CntPkt);
+									HostNeu = HostAktuell.Substring(0,PosPkt);
 								
 									Separator = sich_hostname[i].Replace(HostNeu,"");
 
@@ -580,12 +580,12 @@ namespace MaschinenStopp
 						// neu initialisieren
 					InitializeComponent();
 						
-					InputDlg SysSetupDlg = new InputDlg("Domainsuffix entfernen" ,"Welche Domainendung soll entfernt werden?" ,Rest,"","Text");
-					SysSetupDlg.ShowDialog();
-					if (SysSetupDlg.DialogResult.HasValue)
-						if (SysSetupDlg.DialogResult.Value)
+					InputDlg EingabeDlg = new InputDlg("Domainsuffix entfernen" ,"Welche Domainendung soll entfernt werden?" ,Rest,"","Text");
+					EingabeDlg.ShowDialog();
+					if (EingabeDlg.DialogResult.HasValue)
+						if (EingabeDlg.DialogResult.Value)
 						{
-							suchwert = SysSetupDlg.TextBoxInput.Text;
+							suchwert = EingabeDlg.TextBoxInput.Text;
 							// An empty suffix removes nothing (Replace does not accept an empty search text).
 							if (suchwert == "") { return; }
 
@@ -619,12 +619,12 @@ namespace MaschinenStopp
 					// neu initialisieren
 					InitializeComponent();
 						
-					InputDlg SysSetupDlg = new InputDlg("Typ neu setzen" ,"Auf welchen Typ sollen die markierten Objekte gesetzt werden?" ,"Workstation|Server|Drucker|Netzwerk|Sonstiges","","Combo");
-					SysSetupDlg.ShowDialog();
-					if (SysSetupDlg.DialogResult.HasValue)
-						if (SysSetupDlg.DialogResult.Value)
+					InputDlg EingabeDlg = new InputDlg("Typ neu setzen" ,"Auf welchen Typ sollen die markierten Objekte gesetzt werden?" ,"Workstation|Server|Drucker|Netzwerk|Sonstiges","","Combo");
+					EingabeDlg.ShowDialog();
+					if (EingabeDlg.DialogResult.HasValue)
+						if (EingabeDlg.DialogResult.Value)
 						{
-							string Typ_neu = SysSetupDlg.ComboBoxInput.Text;
+							string Typ_neu = EingabeDlg.ComboBoxInput.Text;
 
 							ObjekteWegsichern();
 
