@@ -540,7 +540,7 @@ namespace MaschinenStopp
 					
 					string HostAktuell = "";
 					string HostNeu = "";
-					string Separator = "";
+					string Domainendung = "";
 					
 					// Guesses a suffix from the first host name with at least two dots whose part
 					// after the second-to-last label does not start with a digit. For example, for
@@ -561,11 +561,11 @@ namespace MaschinenStopp
 								{
 									HostNeu = HostAktuell.Substring(0,PosPkt);
 								
-									Separator = sich_hostname[i].Replace(HostNeu,"");
+									Domainendung = sich_hostname[i].Replace(HostNeu,"");
 
-									if (isNumeric(Separator.Substring(1,1), System.Globalization.NumberStyles.Integer) == false)
+									if (isNumeric(Domainendung.Substring(1,1), System.Globalization.NumberStyles.Integer) == false)
 									{
-										Rest = Separator;
+										Rest = Domainendung;
 									
 										break;
 									}
