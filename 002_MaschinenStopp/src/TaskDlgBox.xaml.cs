@@ -43,14 +43,14 @@ namespace MaschinenStopp
                 return _ErledigteTaskCollection;
             }
         }
-        public TaskDlgBox(string utp)
+        public TaskDlgBox(string taskpfad)
         {
             // Owner is set before InitializeComponent so that CenterOwner places the dialog over
             // the main window.
             this.Owner = Application.Current.MainWindow;
             InitializeComponent();
             TextBoxZuLoeschen.Text = "";
-            usertaskpath = utp;
+            usertaskpath = taskpfad;
             TasksAktualisieren();
             // The lists were just refilled and nothing is selected yet, so both "show file"
             // buttons start disabled.
@@ -63,8 +63,8 @@ namespace MaschinenStopp
             {
                 ButtonDateienAnzeigen.IsEnabled = false;
             }
-            int a2nzSelected = ListViewErledigteTasks.SelectedItems.Count;
-            if (a2nzSelected == 1)
+            int anzSelectedErledigt = ListViewErledigteTasks.SelectedItems.Count;
+            if (anzSelectedErledigt == 1)
             {
                 ButtonDateienAnzeigenErledigt.IsEnabled = true;
             }
@@ -89,8 +89,8 @@ namespace MaschinenStopp
             {
                 ButtonDateienAnzeigen.IsEnabled = false;
             }
-            int a2nzSelected = ListViewErledigteTasks.SelectedItems.Count;
-            if (a2nzSelected == 1)
+            int anzSelectedErledigt = ListViewErledigteTasks.SelectedItems.Count;
+            if (anzSelectedErledigt == 1)
             {
                 ButtonDateienAnzeigenErledigt.IsEnabled = true;
             }
@@ -150,12 +150,12 @@ namespace MaschinenStopp
 
         private void ButtonTasks_Click(object sender, RoutedEventArgs e)
         {
-            string userprofile = Environment.ExpandEnvironmentVariables("%APPDATA%");
+            string appdatapath = Environment.ExpandEnvironmentVariables("%APPDATA%");
             try
             {
                 // This opens a folder under %APPDATA%, not usertaskpath, so it can show a
                 // different folder from the one that was listed.
-                Process.Start("explorer.exe", userprofile + "\\AdminsRobot\\Tasks");
+                Process.Start("explorer.exe", appdatapath + "\\AdminsRobot\\Tasks");
             }
 
             catch (Exception ex)
@@ -230,10 +230,10 @@ namespace MaschinenStopp
                                               select new FileInfo(fn) into f
                                               orderby f.CreationTime
                                               select f;
-            foreach (FileInfo financeFile in taskfiles)
+            foreach (FileInfo taskdatei in taskfiles)
             {
                 // Files are read with the system ANSI code page, not UTF-8.
-                StreamReader tmp_file = new StreamReader(@financeFile.ToString(), Encoding.Default);
+                StreamReader tmp_file = new StreamReader(@taskdatei.ToString(), Encoding.Default);
                 ausfuehrtag = "";
                 while (tmp_file.Peek() != -1)
                 {
@@ -252,7 +252,7 @@ namespace MaschinenStopp
                 tmp_file.Close();
                 // The shown task name is the file name without its folder and without ".task"; the
                 // buttons that open the command file rely on this name.
-                taskname = pfad_und_endung_entfernen(financeFile.ToString(), ".task");
+                taskname = pfad_und_endung_entfernen(taskdatei.ToString(), ".task");
                 TaskCollection.Add(new TaskData { Taskname = taskname, AusfuehrDatum = ausfuehrtag });
 
                 line_counter++;
@@ -268,9 +268,9 @@ namespace MaschinenStopp
                             select new FileInfo(fn) into f
                             orderby f.CreationTime descending
                             select f;
-                foreach (FileInfo financeFile in taskfiles)
+                foreach (FileInfo taskdatei in taskfiles)
                 {
-                    StreamReader tmp_file = new StreamReader(@financeFile.ToString(), Encoding.Default);
+                    StreamReader tmp_file = new StreamReader(@taskdatei.ToString(), Encoding.Default);
                     ausfuehrtag = "";
                     while (tmp_file.Peek() != -1)
                     {
@@ -283,7 +283,7 @@ namespace MaschinenStopp
                         }
                     }
                     tmp_file.Close();
-                    taskname = pfad_und_endung_entfernen(financeFile.ToString(), ".task");
+                    taskname = pfad_und_endung_entfernen(taskdatei.ToString(), ".task");
                     ErledigteTaskCollection.Add(new TaskData { Taskname = taskname, AusfuehrDatum = ausfuehrtag });
                     line_counter++;
                 }
