@@ -233,7 +233,7 @@ namespace MaschinenStopp
             foreach (FileInfo taskdatei in taskfiles)
             {
                 // Files are read with the system ANSI code page, not UTF-8.
-                StreamReader tmp_file = new StreamReader(@taskdatei.ToString(), Encoding.Default);
+                StreamReader tmp_file = new StreamReader(taskdatei.ToString(), Encoding.Default);
                 ausfuehrtag = "";
                 while (tmp_file.Peek() != -1)
                 {
@@ -270,7 +270,7 @@ namespace MaschinenStopp
                             select f;
                 foreach (FileInfo taskdatei in taskfiles)
                 {
-                    StreamReader tmp_file = new StreamReader(@taskdatei.ToString(), Encoding.Default);
+                    StreamReader tmp_file = new StreamReader(taskdatei.ToString(), Encoding.Default);
                     ausfuehrtag = "";
                     while (tmp_file.Peek() != -1)
                     {
