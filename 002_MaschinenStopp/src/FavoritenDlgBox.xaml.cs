@@ -103,7 +103,7 @@ namespace MaschinenStopp
                     for (int aktionszaehler = 0; aktionszaehler < MAX_AKTIONENPROFAVORIT; aktionszaehler++)
                     {
                         if (myaktionsfavoriten[favzaehler].Aktionen[aktionszaehler] == null) break;
-                        ListBoxFavorit.Items.Add(myaktionsfavoriten[favzaehler].Aktionen[aktionszaehler].ToString());
+                        ListBoxFavorit.Items.Add(myaktionsfavoriten[favzaehler].Aktionen[aktionszaehler]);
                     }
                 }
             }
