@@ -227,9 +227,9 @@ namespace MaschinenStopp
 
             // "<leer>" means "start empty" and is compared below by its text.
             FavoritenHinzufuegenDlgBox1.ComboBoxVorlage.Items.Add("<leer>");
-            for (int initi = 1; initi <= favcounter; initi++)
+            for (int favzaehler = 1; favzaehler <= favcounter; favzaehler++)
             {
-                FavoritenHinzufuegenDlgBox1.ComboBoxVorlage.Items.Add(myaktionsfavoriten[initi].Name);
+                FavoritenHinzufuegenDlgBox1.ComboBoxVorlage.Items.Add(myaktionsfavoriten[favzaehler].Name);
             }
             FavoritenHinzufuegenDlgBox1.ComboBoxVorlage.SelectedItem = "<leer>";
 
