@@ -366,7 +366,7 @@ namespace MaschinenStopp
             string hilfepfad = Environment.GetEnvironmentVariable("AdminsRobotDir");
             // The help path is joined with no separator, so AdminsRobotDir must end with a
             // backslash.
-            string hilfedatei = "mk:@MSITStore:" + hilfepfad + "AdminsRobot.chm::/" + "EinenTaskPlanen" + ".htm";
+            string hilfedatei = "mk:@MSITStore:" + hilfepfad + "AdminsRobot.chm::/EinenTaskPlanen.htm";
             var helpProcess = System.Diagnostics.Process.Start("hh.exe", hilfedatei);
             if (helpProcess != null) { helpProcess.Dispose(); }
         }
