@@ -103,7 +103,7 @@ namespace MaschinenStopp
                     for (int aktionszaehler = 0; aktionszaehler < MAX_AKTIONENPROFAVORIT; aktionszaehler++)
                     {
                         if (myaktionsfavoriten[favzaehler].Aktionen[aktionszaehler] == null) break;
-                        ListBoxFavorit.Items.Add(myaktionsfavoriten[favzaehler].Aktionen[aktionszaehler].ToString());
+                        ListBoxFavorit.Items.Add(myaktionsfavoriten[favzaehler].Aktionen[aktionszaehler]);
                     }
                 }
             }
@@ -227,9 +227,9 @@ namespace MaschinenStopp
 
             // "<leer>" means "start empty" and is compared below by its text.
             FavoritenHinzufuegenDlgBox1.ComboBoxVorlage.Items.Add("<leer>");
-            for (int initi = 1; initi <= favcounter; initi++)
+            for (int favzaehler = 1; favzaehler <= favcounter; favzaehler++)
             {
-                FavoritenHinzufuegenDlgBox1.ComboBoxVorlage.Items.Add(myaktionsfavoriten[initi].Name);
+                FavoritenHinzufuegenDlgBox1.ComboBoxVorlage.Items.Add(myaktionsfavoriten[favzaehler].Name);
             }
             FavoritenHinzufuegenDlgBox1.ComboBoxVorlage.SelectedItem = "<leer>";
 
