@@ -97,23 +97,23 @@ namespace MaschinenStopp
             {
                 try
                 {
-                    StreamWriter w1 = new StreamWriter(optionsdatei, false, Encoding.Default);
+                    StreamWriter sw = new StreamWriter(optionsdatei, false, Encoding.Default);
                     for (int i = 1; i <= 12; i++)
                     {
-                        w1.WriteLine("F" + i.ToString() + ":<frei>");
+                        sw.WriteLine("F" + i.ToString() + ":<frei>");
                     }
                     for (int i = 1; i <= 12; i++)
                     {
-                        w1.WriteLine("ShiftF" + i.ToString() + ":<frei>");
+                        sw.WriteLine("ShiftF" + i.ToString() + ":<frei>");
                     }
-                    w1.WriteLine("GlobaleObjekte:" + global_objektepath);
-                    w1.WriteLine("Subnetzmaske:" + subnetmask);
-                    w1.WriteLine("LogfileBeimStartLeeren:" + clearlogfileonstartup.ToString());
-                    w1.WriteLine("ArShareSkripteAusfuehren:" + gl_runscripts_whenarshare.ToString());
-                    w1.WriteLine("ArShareLogeintrag:" + gl_logentry_whenarshare.ToString());
-                    w1.WriteLine("ArShareFensterSichtbar:" + gl_windowvisible_whenarshare.ToString());
-                    w1.WriteLine("ArShareSkriptVerzoegerung:" + gl_scriptdelay_whenarshare.ToString());
-                    w1.Close();
+                    sw.WriteLine("GlobaleObjekte:" + global_objektepath);
+                    sw.WriteLine("Subnetzmaske:" + subnetmask);
+                    sw.WriteLine("LogfileBeimStartLeeren:" + clearlogfileonstartup.ToString());
+                    sw.WriteLine("ArShareSkripteAusfuehren:" + gl_runscripts_whenarshare.ToString());
+                    sw.WriteLine("ArShareLogeintrag:" + gl_logentry_whenarshare.ToString());
+                    sw.WriteLine("ArShareFensterSichtbar:" + gl_windowvisible_whenarshare.ToString());
+                    sw.WriteLine("ArShareSkriptVerzoegerung:" + gl_scriptdelay_whenarshare.ToString());
+                    sw.Close();
                 }
                 catch (Exception)
                 {
@@ -122,10 +122,10 @@ namespace MaschinenStopp
 
             try
             {
-                StreamReader r1 = new StreamReader(optionsdatei, Encoding.Default);
-                while (r1.Peek() != -1)
+                StreamReader sr = new StreamReader(optionsdatei, Encoding.Default);
+                while (sr.Peek() != -1)
                 {
-                    string zeile = r1.ReadLine();
+                    string zeile = sr.ReadLine();
                     int pos = zeile.IndexOf(':');
                     if (pos < 1)
                     {
@@ -185,7 +185,7 @@ namespace MaschinenStopp
                             break;
                     }
                 }
-                r1.Close();
+                sr.Close();
             }
             catch (Exception)
             {

@@ -1096,10 +1096,10 @@ namespace MaschinenStopp
                 mygroup[anzahl] = new gruppe();
                 mygroup[anzahl].Name = pfad_und_endung_entfernen(file, ".txt");
                 int mitglied = 0;
-                StreamReader r1 = new StreamReader(file, Encoding.Default);
-                while (r1.Peek() != -1)
+                StreamReader sr = new StreamReader(file, Encoding.Default);
+                while (sr.Peek() != -1)
                 {
-                    zeile = r1.ReadLine().Trim();
+                    zeile = sr.ReadLine().Trim();
                     if (zeile.Length > 0 && zeile.Substring(0, 1) == ":")
                     {
                         mygroup[anzahl].Favorit = zeile.Substring(1);
@@ -1110,7 +1110,7 @@ namespace MaschinenStopp
                         mitglied++;
                     }
                 }
-                r1.Close();
+                sr.Close();
                 ComboBoxGruppen.Items.Add(mygroup[anzahl].Name);
                 anzahl++;
             }
@@ -1148,16 +1148,16 @@ namespace MaschinenStopp
             {
                 string gruppenname = dlg.ComboBoxDateiname.Text.Trim();
                 string favorit = dlg.ComboBoxFavoritZuweisen.Text;
-                StreamWriter w1 = new StreamWriter(usergrouppath + "\\" + gruppenname + ".txt", false, Encoding.Default);
+                StreamWriter sw = new StreamWriter(usergrouppath + "\\" + gruppenname + ".txt", false, Encoding.Default);
                 if (favorit != "" && favorit != "<kein Favorit zugewiesen>")
                 {
-                    w1.WriteLine(":" + favorit);
+                    sw.WriteLine(":" + favorit);
                 }
                 foreach (PcData pd in ListViewAktionen.Items)
                 {
-                    w1.WriteLine(pd.Hostname);
+                    sw.WriteLine(pd.Hostname);
                 }
-                w1.Close();
+                sw.Close();
                 logg("Gruppe '" + gruppenname + "' wurde gespeichert");
             }
             else
@@ -1229,9 +1229,9 @@ namespace MaschinenStopp
             // Favoriten "Standard" angelegt.
             if (!File.Exists(userpath + "\\ActionFavorites.cfg"))
             {
-                StreamWriter w1 = new StreamWriter(userpath + "\\ActionFavorites.cfg", false, Encoding.Default);
-                w1.WriteLine(":Standard");
-                w1.Close();
+                StreamWriter sw = new StreamWriter(userpath + "\\ActionFavorites.cfg", false, Encoding.Default);
+                sw.WriteLine(":Standard");
+                sw.Close();
             }
             FavoritenDlgBox favdlg = new FavoritenDlgBox(ComboBoxAktionenFavoriten.Text);
             // Die Liste aller Aktionen füllt nur der Aufrufer

@@ -413,14 +413,14 @@ namespace MaschinenStopp
 
         private void ActionFavoritesAktualisieren(string name_alt, string name_neu)
         {
-            StreamWriter w1 = new StreamWriter(userpath + "\\ActionFavorites.cfg", false, Encoding.Default);
+            StreamWriter sw = new StreamWriter(userpath + "\\ActionFavorites.cfg", false, Encoding.Default);
             // Starts at 1 because index 0 is the generated "Alle" favourite. That one is never
             // written and is rebuilt from the action list instead.
             for (int x = 1; x <= favcounter; x++)
             {
                 // A line starting with ":" opens a favourite. The following lines up to the next
                 // ":" line are its action names. ActionFavoritesEinlesen relies on this format.
-                w1.WriteLine(":" + myaktionsfavoriten[x].Name);
+                sw.WriteLine(":" + myaktionsfavoriten[x].Name);
                 for (int i = 0; i < MAX_AKTIONENPROFAVORIT; i++)
                 {
                     string aktion = myaktionsfavoriten[x].Aktionen[i];
@@ -434,11 +434,11 @@ namespace MaschinenStopp
                     {
                         aktion = name_neu;
                     }
-                    w1.WriteLine(aktion);
+                    sw.WriteLine(aktion);
                     myaktionsfavoriten[x].Aktionen[i] = aktion;
                 }
             }
-            w1.Close();
+            sw.Close();
             favorit_alle_fuellen();
             AktionenAnzeigen(ComboBoxAktionenFavoriten.Text);
             LabelAnzahlAlleAktionenAktualisieren();
@@ -447,16 +447,16 @@ namespace MaschinenStopp
        private void OptionenHotkeysAktualisieren(string name_alt, string name_neu)
        {
           string line;
-          StreamReader r1 = new StreamReader(useroptionspath + "\\Options.cfg",Encoding.Default);
+          StreamReader sr = new StreamReader(useroptionspath + "\\Options.cfg",Encoding.Default);
           // Output goes to a temporary file that is then moved over Options.cfg, so the original
           // is replaced only after the new content is complete.
-          StreamWriter w1 = new StreamWriter(useroptionspath + "\\Options.tmp",false,Encoding.Default);
-          while (r1.Peek() != -1)
+          StreamWriter sw = new StreamWriter(useroptionspath + "\\Options.tmp",false,Encoding.Default);
+          while (sr.Peek() != -1)
           {
-              line = r1.ReadLine();
+              line = sr.ReadLine();
               if (line.Trim() == "")
               {
-                w1.WriteLine(line);
+                sw.WriteLine(line);
               }
               else
               {
@@ -474,11 +474,11 @@ namespace MaschinenStopp
                     line=line.Replace(name_alt,name_neu);
                   }
                 }
-                w1.WriteLine(line);
+                sw.WriteLine(line);
               }
           }
-          r1.Close();
-          w1.Close();
+          sr.Close();
+          sw.Close();
           file_move_tolerant(useroptionspath + "\\Options.tmp",useroptionspath + "\\Options.cfg");
           optionen_einlesen();
        }
@@ -510,10 +510,10 @@ namespace MaschinenStopp
             holdcombo = ComboBoxAktionenFavoriten.Text;
             ComboBoxAktionenFavoriten.Items.Clear();
             ComboBoxAktionenFavoriten.Items.Add(myaktionsfavoriten[0].Name);
-            StreamReader r1 = new StreamReader(userpath + "\\ActionFavorites.cfg", Encoding.Default);
-            while (r1.Peek() != -1)
+            StreamReader sr = new StreamReader(userpath + "\\ActionFavorites.cfg", Encoding.Default);
+            while (sr.Peek() != -1)
             {
-                line = r1.ReadLine().Trim();
+                line = sr.ReadLine().Trim();
                 // Action lines that appear before the first ":" line are added to index 0, "Alle".
                 if (line.Length > 0 && line.Substring(0, 1) == ":")
                 {
@@ -532,7 +532,7 @@ namespace MaschinenStopp
                     }
                 }
             }
-            r1.Close();
+            sr.Close();
             AktionenAnzeigen(holdcombo);
         }
 
@@ -552,7 +552,7 @@ namespace MaschinenStopp
             for (int i = 0; i < myaktion_counter; i++)
             {
                 aktionsname = myaktion[i].Name;                   
-                System.IO.StreamWriter w1 = new System.IO.StreamWriter(useractionpath + "\\" + aktionsname + ".ar", false, Encoding.Default);
+                System.IO.StreamWriter sw = new System.IO.StreamWriter(useractionpath + "\\" + aktionsname + ".ar", false, Encoding.Default);
                 for (int i2 = 0; i2 < myaktion_counter; i2++)
                 {
                     // Names are compared case-insensitively, so actions that differ only in case
@@ -562,21 +562,21 @@ namespace MaschinenStopp
                         // Field order is part of the file format. The reader takes the two lines
                         // after "delay=" as command and description, so "delay" must stay the last
                         // key and be followed directly by those two lines.
-                        w1.WriteLine(myaktion[i2].Name);
-                        w1.WriteLine("filetype=" + myaktion[i2].Dateityp);
-                        w1.WriteLine("risk=" + myaktion[i2].Risiko);
-                        w1.WriteLine("mediumrisklimit=" + myaktion[i2].Mittellimit);
-                        w1.WriteLine("neverapplychecked=" + myaktion[i2].NiemalsChecked);
-                        w1.WriteLine("neverapplylimit=" + myaktion[i2].Niemalslimit);
-                        w1.WriteLine("applyonlylocal=" + myaktion[i2].Nurlokal);
-                        w1.WriteLine("neverapplytoserver=" + myaktion[i2].NiemalsServer);
-                        w1.WriteLine("input=" + myaktion[i2].Input);
-                        w1.WriteLine("delay=" + myaktion[i2].Verzoegerung);
-                        w1.WriteLine(myaktion[i2].Befehl);
-                        w1.WriteLine(myaktion[i2].Beschreibung);
+                        sw.WriteLine(myaktion[i2].Name);
+                        sw.WriteLine("filetype=" + myaktion[i2].Dateityp);
+                        sw.WriteLine("risk=" + myaktion[i2].Risiko);
+                        sw.WriteLine("mediumrisklimit=" + myaktion[i2].Mittellimit);
+                        sw.WriteLine("neverapplychecked=" + myaktion[i2].NiemalsChecked);
+                        sw.WriteLine("neverapplylimit=" + myaktion[i2].Niemalslimit);
+                        sw.WriteLine("applyonlylocal=" + myaktion[i2].Nurlokal);
+                        sw.WriteLine("neverapplytoserver=" + myaktion[i2].NiemalsServer);
+                        sw.WriteLine("input=" + myaktion[i2].Input);
+                        sw.WriteLine("delay=" + myaktion[i2].Verzoegerung);
+                        sw.WriteLine(myaktion[i2].Befehl);
+                        sw.WriteLine(myaktion[i2].Beschreibung);
                     }
                 }
-                w1.Close();
+                sw.Close();
             }
         }
 
@@ -600,11 +600,11 @@ namespace MaschinenStopp
                 // The action name comes from the file name. The first line of the file holds the
                 // name too but is ignored here.
                 myaktion[anzahlime].Name = pfad_und_endung_entfernen(file, ".ar");
-                StreamReader r1 = new StreamReader(file, Encoding.Default);
-                while (r1.Peek() != -1)
+                StreamReader sr = new StreamReader(file, Encoding.Default);
+                while (sr.Peek() != -1)
                 {
                     key = "";
-                    aktionszeile = r1.ReadLine();
+                    aktionszeile = sr.ReadLine();
                     pos = aktionszeile.IndexOf("=");
                     if (pos>-1)
                     {
@@ -651,14 +651,14 @@ namespace MaschinenStopp
                     // so an "=" inside them is not read as a key.
                     if (key == "delay")
                     {
-                        aktionszeile = r1.ReadLine();
+                        aktionszeile = sr.ReadLine();
                         myaktion[anzahlime].Befehl = aktionszeile;
-                        aktionszeile = r1.ReadLine();
+                        aktionszeile = sr.ReadLine();
                         myaktion[anzahlime].Beschreibung = aktionszeile;
                     }
                 }
                 anzahlime++;
-                r1.Close();
+                sr.Close();
             }
             myaktion_counter = anzahlime;
         }
@@ -856,12 +856,12 @@ namespace MaschinenStopp
         {
             try
             {
-                StreamWriter w1 = new StreamWriter(local_objects_file, false, Encoding.Default);
+                StreamWriter sw = new StreamWriter(local_objects_file, false, Encoding.Default);
                 for (int i = global_objects_counter; i < global_objects_counter + local_objects_counter; i++)
                 {
-                    w1.WriteLine(mypc[i].Name + "," + mypc[i].Mac[0] + "," + mypc[i].Mac[1] + "," + mypc[i].Mac[2] + "," + mypc[i].Comment1 + "," + mypc[i].Comment2 + "," + mypc[i].Comment3 + "," + mypc[i].Comment4 + "," + mypc[i].Type);
+                    sw.WriteLine(mypc[i].Name + "," + mypc[i].Mac[0] + "," + mypc[i].Mac[1] + "," + mypc[i].Mac[2] + "," + mypc[i].Comment1 + "," + mypc[i].Comment2 + "," + mypc[i].Comment3 + "," + mypc[i].Comment4 + "," + mypc[i].Type);
                 }
-                w1.Close();
+                sw.Close();
             }
             catch (Exception ex)
             {
