@@ -88,9 +88,9 @@ namespace MaschinenStopp
         /// </summary>
         public MainWindow.gruppe[] mygroup = new MainWindow.gruppe[500];
 
-        public MainWindow.spalte[] myspalte1 = new MainWindow.spalte[20];
+        public MainWindow.spalte[] myspalte_objekte = new MainWindow.spalte[20];
 
-        public MainWindow.spalte[] myspalte2 = new MainWindow.spalte[20];
+        public MainWindow.spalte[] myspalte_auswahl = new MainWindow.spalte[20];
 
         public MainWindow.spalte[] myspalte3 = new MainWindow.spalte[20];
 

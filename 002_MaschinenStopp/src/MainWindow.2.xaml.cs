@@ -90,8 +90,8 @@ namespace MaschinenStopp
             gl_logentry_whenarshare = false;
             gl_windowvisible_whenarshare = false;
             gl_scriptdelay_whenarshare = 60;
-            spalten1counter = 0;
-            spalten2counter = 0;
+            spalten_objekte_counter = 0;
+            spalten_auswahl_counter = 0;
 
             if (!File.Exists(optionsdatei))
             {
@@ -168,15 +168,15 @@ namespace MaschinenStopp
                             neuespalte.Eingeblendet = true;
                             if (teile.Length > 1) { neuespalte.Alias = teile[1].Trim(); }
                             if (teile.Length > 2 && bool.TryParse(teile[2].Trim(), out janein)) { neuespalte.Eingeblendet = janein; }
-                            if (schluessel == "spalteobjekte" && spalten1counter < myspalte1.Length)
+                            if (schluessel == "spalteobjekte" && spalten_objekte_counter < myspalte_objekte.Length)
                             {
-                                myspalte1[spalten1counter] = neuespalte;
-                                spalten1counter++;
+                                myspalte_objekte[spalten_objekte_counter] = neuespalte;
+                                spalten_objekte_counter++;
                             }
-                            if (schluessel == "spalteauswahl" && spalten2counter < myspalte2.Length)
+                            if (schluessel == "spalteauswahl" && spalten_auswahl_counter < myspalte_auswahl.Length)
                             {
-                                myspalte2[spalten2counter] = neuespalte;
-                                spalten2counter++;
+                                myspalte_auswahl[spalten_auswahl_counter] = neuespalte;
+                                spalten_auswahl_counter++;
                             }
                             break;
                         default:
@@ -193,20 +193,20 @@ namespace MaschinenStopp
 
             // Nennt die Datei keine Spalten, werden alle Eigenschaften der Objekte unter ihrem Namen gezeigt
             string[] eigenschaften = { "Hostname", "Mac1", "Mac2", "Mac3", "Comment1", "Comment2", "Comment3", "Comment4", "Type" };
-            if (spalten1counter == 0)
+            if (spalten_objekte_counter == 0)
             {
                 foreach (string eigenschaft in eigenschaften)
                 {
-                    myspalte1[spalten1counter] = new spalte { Name = eigenschaft, Alias = eigenschaft, Eingeblendet = true };
-                    spalten1counter++;
+                    myspalte_objekte[spalten_objekte_counter] = new spalte { Name = eigenschaft, Alias = eigenschaft, Eingeblendet = true };
+                    spalten_objekte_counter++;
                 }
             }
-            if (spalten2counter == 0)
+            if (spalten_auswahl_counter == 0)
             {
                 foreach (string eigenschaft in eigenschaften)
                 {
-                    myspalte2[spalten2counter] = new spalte { Name = eigenschaft, Alias = eigenschaft, Eingeblendet = true };
-                    spalten2counter++;
+                    myspalte_auswahl[spalten_auswahl_counter] = new spalte { Name = eigenschaft, Alias = eigenschaft, Eingeblendet = true };
+                    spalten_auswahl_counter++;
                 }
             }
         }
@@ -612,21 +612,21 @@ namespace MaschinenStopp
             {
                 GridViewControlAlleObjekte.Columns.RemoveAt(0);
             }
-            for (int i = 0; i < spalten1counter; i++)
+            for (int i = 0; i < spalten_objekte_counter; i++)
             {
-                if (myspalte1[i].Eingeblendet)
+                if (myspalte_objekte[i].Eingeblendet)
                 {
                     GridViewColumn gvc = new GridViewColumn();
                     GridViewColumnHeader gvch = new GridViewColumnHeader();
                     gvch.Background = (Brush)bc.ConvertFrom("#FFF9F9F9");
                     gvch.Click += new RoutedEventHandler(SortClickListViewAlleObjekte);
-                    gvch.Content = myspalte1[i].Alias;
+                    gvch.Content = myspalte_objekte[i].Alias;
                     gvch.FontSize = 11;
                     // The Tag carries the bound property name so that the sort handler knows which
                     // field to sort by, while Content shows only the alias.
-                    gvch.Tag = myspalte1[i].Name;
+                    gvch.Tag = myspalte_objekte[i].Name;
                     gvc.Header = gvch;
-                    gvc.DisplayMemberBinding = (new Binding(myspalte1[i].Name));
+                    gvc.DisplayMemberBinding = (new Binding(myspalte_objekte[i].Name));
                     GridViewControlAlleObjekte.Columns.Add(gvc);
                 }
             }
@@ -667,19 +667,19 @@ namespace MaschinenStopp
             {
                 GridViewControlSelectedObjekte.Columns.RemoveAt(0);
             }
-            for (int i = 0; i < spalten2counter; i++)
+            for (int i = 0; i < spalten_auswahl_counter; i++)
             {
-                if (myspalte2[i].Eingeblendet)
+                if (myspalte_auswahl[i].Eingeblendet)
                 {
                     GridViewColumn gvc = new GridViewColumn();
                     GridViewColumnHeader gvch = new GridViewColumnHeader();
                     gvch.Background = (Brush)bc.ConvertFrom("#FFF9F9F9");
                     gvch.Click += new RoutedEventHandler(SortClickListViewAktionen);
-                    gvch.Content = myspalte2[i].Alias;
+                    gvch.Content = myspalte_auswahl[i].Alias;
                     gvch.FontSize = 11;
-                    gvch.Tag = myspalte2[i].Name;
+                    gvch.Tag = myspalte_auswahl[i].Name;
                     gvc.Header = gvch;
-                    gvc.DisplayMemberBinding = (new Binding(myspalte2[i].Name));
+                    gvc.DisplayMemberBinding = (new Binding(myspalte_auswahl[i].Name));
                     GridViewControlSelectedObjekte.Columns.Add(gvc);
 
                 }
@@ -1276,13 +1276,13 @@ namespace MaschinenStopp
             {
                 columnsfile = new StreamWriter(usertemppath + "\\columns.txt", false, System.Text.Encoding.Default);
 
-                int anzspalten1;
+                int anzspalten_objekte;
 
-                anzspalten1 = GridViewControlAlleObjekte.Columns.Count;
+                anzspalten_objekte = GridViewControlAlleObjekte.Columns.Count;
                 spaltenbreite = "";
                 // ActualWidth is truncated to an integer. The first line holds the widths of the
                 // all-objects columns and the second line those of the selected-objects columns.
-                for (int i = 0; i < anzspalten1; i++)
+                for (int i = 0; i < anzspalten_objekte; i++)
                 {
                     int w;
                     w = (int)GridViewControlAlleObjekte.Columns[i].ActualWidth;
@@ -1290,10 +1290,10 @@ namespace MaschinenStopp
                 }
                 columnsfile.WriteLine(spaltenbreite.TrimEnd(','));
 
-                int anzspalten2;
-                anzspalten2 = GridViewControlSelectedObjekte.Columns.Count;
+                int anzspalten_auswahl;
+                anzspalten_auswahl = GridViewControlSelectedObjekte.Columns.Count;
                 spaltenbreite = "";
-                for (int k = 0; k < anzspalten2; k++)
+                for (int k = 0; k < anzspalten_auswahl; k++)
                 {
                     int j;
                     j = (int)GridViewControlSelectedObjekte.Columns[k].ActualWidth;
@@ -1375,10 +1375,10 @@ namespace MaschinenStopp
                     }
                     datenzeile = columnswidthread.ReadLine();
                     {
-                        string[] spalten2;
-                        spalten2 = datenzeile.Split(',');
+                        string[] spalten_auswahl;
+                        spalten_auswahl = datenzeile.Split(',');
                         i = 0;
-                        foreach (string t in spalten2)
+                        foreach (string t in spalten_auswahl)
                         {
                             GridViewControlSelectedObjekte.Columns[i].Width = int.Parse(t);
                             i++;

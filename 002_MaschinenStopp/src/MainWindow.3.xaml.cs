@@ -846,12 +846,12 @@ namespace MaschinenStopp
         private void Export_Click(object sender, RoutedEventArgs e)
         {
             string sHeader = "";
-            string sSpalte1 = "";
+            string sZeile = "";
             // Both arrays hold 20 slots, so the grid may have at most 20 columns.
-            string[] mySpalte1 = new string[20];
-            string[] mySpalte2 = new string[20];
-            int stop1 = GridViewControlSelectedObjekte.Columns.Count;
-            for (int i = 0; i < stop1; i++)
+            string[] mySpaltenAlias = new string[20];
+            string[] mySpaltenName = new string[20];
+            int anzspalten = GridViewControlSelectedObjekte.Columns.Count;
+            for (int i = 0; i < anzspalten; i++)
             {
                 // The alias is the header text after its last colon. A header without a colon
                 // keeps the alias of the previous column.
@@ -860,14 +860,14 @@ namespace MaschinenStopp
                 {
                     sHeader = GridViewControlSelectedObjekte.Columns[i].Header.ToString().Substring(position + 1).Trim();
                 }
-                mySpalte1[i] = sHeader;
-                for (int z = 0; z < spalten2counter; z++)
+                mySpaltenAlias[i] = sHeader;
+                for (int z = 0; z < spalten_auswahl_counter; z++)
                 {
                     // The alias is mapped back to its property name. Columns with no matching
                     // alias leave a null entry and add nothing to the line.
-                    if (myspalte2[z].Alias == sHeader)
+                    if (myspalte_auswahl[z].Alias == sHeader)
                     {
-                        mySpalte2[i] = myspalte2[z].Name;
+                        mySpaltenName[i] = myspalte_auswahl[z].Name;
                     }
                 }
             }
@@ -878,50 +878,50 @@ namespace MaschinenStopp
             StreamWriter zeile = new StreamWriter(filepath, false, Encoding.Default);
             foreach (PcData pcD in ListViewAktionen.Items)
             {
-                sSpalte1 = "";
-                for (int z = 0; z < stop1; z++)
+                sZeile = "";
+                for (int z = 0; z < anzspalten; z++)
                 {
-                    if (mySpalte2[z] == "Hostname")
+                    if (mySpaltenName[z] == "Hostname")
                     {
-                        sSpalte1 = sSpalte1 + '\t' + pcD.Hostname;
+                        sZeile = sZeile + '\t' + pcD.Hostname;
                     }
-                    if (mySpalte2[z] == "Comment1")
+                    if (mySpaltenName[z] == "Comment1")
                     {
-                        sSpalte1 = sSpalte1 + '\t' + pcD.Comment1;
+                        sZeile = sZeile + '\t' + pcD.Comment1;
                     }
-                    if (mySpalte2[z] == "Comment2")
+                    if (mySpaltenName[z] == "Comment2")
                     {
-                        sSpalte1 = sSpalte1 + '\t' + pcD.Comment2;
+                        sZeile = sZeile + '\t' + pcD.Comment2;
                     }
-                    if (mySpalte2[z] == "Comment3")
+                    if (mySpaltenName[z] == "Comment3")
                     {
-                        sSpalte1 = sSpalte1 + '\t' + pcD.Comment3;
+                        sZeile = sZeile + '\t' + pcD.Comment3;
                     }
-                    if (mySpalte2[z] == "Comment4")
+                    if (mySpaltenName[z] == "Comment4")
                     {
-                        sSpalte1 = sSpalte1 + '\t' + pcD.Comment4;
+                        sZeile = sZeile + '\t' + pcD.Comment4;
                     }
-                    if (mySpalte2[z] == "Mac1")
+                    if (mySpaltenName[z] == "Mac1")
                     {
-                        sSpalte1 = sSpalte1 + '\t' + pcD.Mac1;
+                        sZeile = sZeile + '\t' + pcD.Mac1;
                     }
-                    if (mySpalte2[z] == "Mac2")
+                    if (mySpaltenName[z] == "Mac2")
                     {
-                        sSpalte1 = sSpalte1 + '\t' + pcD.Mac2;
+                        sZeile = sZeile + '\t' + pcD.Mac2;
                     }
-                    if (mySpalte2[z] == "Mac3")
+                    if (mySpaltenName[z] == "Mac3")
                     {
-                        sSpalte1 = sSpalte1 + '\t' + pcD.Mac3;
+                        sZeile = sZeile + '\t' + pcD.Mac3;
                     }
-                    if (mySpalte2[z] == "Type")
+                    if (mySpaltenName[z] == "Type")
                     {
-                        sSpalte1 = sSpalte1 + '\t' + pcD.Type;
+                        sZeile = sZeile + '\t' + pcD.Type;
                     }
                 }
                 // Nur das Trennzeichen vor dem ersten Wert entfällt; ein leerer erster Wert behält
                 // so seine Spalte.
-                if (sSpalte1.Length > 0) { sSpalte1 = sSpalte1.Substring(1); }
-                zeile.WriteLine(sSpalte1);
+                if (sZeile.Length > 0) { sZeile = sZeile.Substring(1); }
+                zeile.WriteLine(sZeile);
 
             }
             zeile.Close();
@@ -1288,12 +1288,12 @@ namespace MaschinenStopp
             // Die sichtbaren Spalten der Objektliste, soweit PcDataSuche sie hat.
             string spaltennamen = "";
             string spaltenaliase = "";
-            for (int i = 0; i < spalten1counter; i++)
+            for (int i = 0; i < spalten_objekte_counter; i++)
             {
-                if (myspalte1[i].Eingeblendet && typeof(PcDataSuche).GetProperty(myspalte1[i].Name) != null)
+                if (myspalte_objekte[i].Eingeblendet && typeof(PcDataSuche).GetProperty(myspalte_objekte[i].Name) != null)
                 {
-                    spaltennamen = spaltennamen + "," + myspalte1[i].Name;
-                    spaltenaliase = spaltenaliase + "," + myspalte1[i].Alias;
+                    spaltennamen = spaltennamen + "," + myspalte_objekte[i].Name;
+                    spaltenaliase = spaltenaliase + "," + myspalte_objekte[i].Alias;
                 }
             }
             PCDollarSucheDlgBox dlg = new PCDollarSucheDlgBox(suchstring, spaltennamen.TrimStart(','), spaltenaliase.TrimStart(','));

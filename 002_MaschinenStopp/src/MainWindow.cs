@@ -41,8 +41,8 @@ namespace MaschinenStopp
         private int navigations_zeiger;
         private int navigations_zeiger_hoechstwert;
         public int variable_counter;
-        private int spalten1counter;
-        private int spalten2counter;
+        private int spalten_objekte_counter;
+        private int spalten_auswahl_counter;
         private int spalten3counter;
         private bool ausfuehrung_abbrechen;
         private int uptime;
