@@ -473,12 +473,12 @@ namespace MaschinenStopp
 
             Directory.CreateDirectory(this.usertemppath + @"\Discover");
 
-            string myTemp = Environment.ExpandEnvironmentVariables("%TEMP%");
+            string temppfad = Environment.ExpandEnvironmentVariables("%TEMP%");
             // The PingTool folder sits under the user's TEMP folder, not under the AdminsRobot
             // folder.
-            if (!Directory.Exists(myTemp + @"\PingTool"))
+            if (!Directory.Exists(temppfad + @"\PingTool"))
             {
-                Directory.CreateDirectory(myTemp + @"\PingTool");
+                Directory.CreateDirectory(temppfad + @"\PingTool");
             }
 
             if (this.lizenzcheck_durchfuehren)
@@ -515,11 +515,11 @@ namespace MaschinenStopp
                             process.WaitForExit();
                             process.Close();
                         }
-                        catch (Exception ex1)
+                        catch (Exception ex)
                         {
                             // A missing or failing runonce.cmd only shows a message box, and
                             // startup goes on.
-                            MessageBox.Show(ex1.Message + " (" + this.ardir + @"\runonce.cmd)");
+                            MessageBox.Show(ex.Message + " (" + this.ardir + @"\runonce.cmd)");
                         }
                     }
                 }
@@ -544,9 +544,9 @@ namespace MaschinenStopp
                         process.WaitForExit();
                         process.Close();
                     }
-                    catch (Exception ex1)
+                    catch (Exception ex)
                     {
-                        MessageBox.Show(ex1.Message + " (" + this.ardir + @"\runonce.cmd)");
+                        MessageBox.Show(ex.Message + " (" + this.ardir + @"\runonce.cmd)");
                     }
                 }
             }
@@ -569,9 +569,9 @@ namespace MaschinenStopp
                 process.WaitForExit();
                 process.Close();
             }
-            catch (Exception exception4)
+            catch (Exception ex)
             {
-                string message = exception4.Message;
+                string message = ex.Message;
             }
 
             if (muss_ersteinrichtung_durchgefuehren)

@@ -1254,8 +1254,8 @@ namespace MaschinenStopp
             }
             if (tasks > 0)
             {
-                MessageBoxResult result1 = System.Windows.MessageBox.Show("In der Taskliste befinden sich noch nicht erledigte Tasks (offen: " + tasks.ToString() + "). Dieser Rechner muss eingeschaltet bleiben, um die Tasks zum geplanten Zeitpunkt auszuführen. AdminsRobot muss dazu nicht gestartet sein.", "Offene Tasks", MessageBoxButton.OKCancel, MessageBoxImage.Asterisk);
-                if (result1 == System.Windows.MessageBoxResult.Cancel)
+                MessageBoxResult result = System.Windows.MessageBox.Show("In der Taskliste befinden sich noch nicht erledigte Tasks (offen: " + tasks.ToString() + "). Dieser Rechner muss eingeschaltet bleiben, um die Tasks zum geplanten Zeitpunkt auszuführen. AdminsRobot muss dazu nicht gestartet sein.", "Offene Tasks", MessageBoxButton.OKCancel, MessageBoxImage.Asterisk);
+                if (result == System.Windows.MessageBoxResult.Cancel)
                 {
                     e.Cancel = true;
                     return;
@@ -1614,9 +1614,9 @@ namespace MaschinenStopp
 
         private void als_neue_version_speichern(string quellpfad, string zielpfad, string datei, long sourcefilesize)
         {
-            DateTime JetztHIER = DateTime.Now;
-            string datum = JetztHIER.ToString("dd.MM.yyyy");
-            string zeit = JetztHIER.ToLongTimeString();
+            DateTime jetzt = DateTime.Now;
+            string datum = jetzt.ToString("dd.MM.yyyy");
+            string zeit = jetzt.ToLongTimeString();
             zeit = zeit.Replace(":", "");
             long destinationfilesize = 0;
             string destinationfile = zielpfad + "\\" + datei;

@@ -21,13 +21,13 @@ namespace MaschinenStopp
         {
             if (File.Exists(usertemppath + "\\filter.txt"))
             {
-                String s1 = "";
+                String gelesenes_filterwort = "";
                 try
                 {
                     // Encoding.Default is the system ANSI code page, so the file must be written
                     // in the same encoding to round-trip umlauts.
                     StreamReader reader = new StreamReader(usertemppath + "\\filter.txt", Encoding.Default);
-                    s1 = reader.ReadLine();
+                    gelesenes_filterwort = reader.ReadLine();
                     reader.Close();
                 }
                 catch (Exception ex)
@@ -37,7 +37,7 @@ namespace MaschinenStopp
                 // This runs whenever the file exists. If reading throws, the remembered word
                 // becomes an empty string. If the file is empty, ReadLine returns null, so the
                 // remembered word becomes null.
-                gemerktes_filterwort = s1;
+                gemerktes_filterwort = gelesenes_filterwort;
 
             }
         }
@@ -233,61 +233,61 @@ namespace MaschinenStopp
             if (dlg.DialogResult == true)
             {
                 int cnt = 0;
-                string s2 = "";
+                string zuletzt_hinzugefuegt = "";
                 if (dlg.DataGridDiscover.SelectedItems.Count > 0)
                 {
                     foreach (var row in dlg.DataGridDiscover.SelectedItems)
                     {
-                        DiscoverData row2 = row as MaschinenStopp.DiscoverData;
-                        if (row2 != null)
+                        DiscoverData discoverzeile = row as MaschinenStopp.DiscoverData;
+                        if (discoverzeile != null)
                         {
-                            if (row2.Hostname.Trim().Length > 0)
+                            if (discoverzeile.Hostname.Trim().Length > 0)
                             {
                                 // The duplicate check is case-insensitive, so "PC01" and "pc01"
                                 // count as the same host.
-                                if (CheckForDoublettes(row2.Hostname) == false)
+                                if (CheckForDoublettes(discoverzeile.Hostname) == false)
                                 {
                                     // mypc and mypc_counter must stay in step. The new entry is
                                     // written at index mypc_counter, and the counter is raised
                                     // only after the entry and the list row exist.
                                     mypc[mypc_counter] = new maschine();
-                                    mypc[mypc_counter].Name = row2.Hostname;
+                                    mypc[mypc_counter].Name = discoverzeile.Hostname;
                                     mypc[mypc_counter].Mac[0] = "";
                                     mypc[mypc_counter].Mac[1] = "";
                                     mypc[mypc_counter].Mac[2] = "";
                                     mypc[mypc_counter].Comment1 = "";
-                                    mypc[mypc_counter].Comment2 = row2.Benutzer;
+                                    mypc[mypc_counter].Comment2 = discoverzeile.Benutzer;
                                     // Null user and IP values become empty strings in mypc. The
-                                    // PcData row below takes row2's values as they are.
-                                    if (row2.Benutzer == null)
+                                    // PcData row below takes discoverzeile's values as they are.
+                                    if (discoverzeile.Benutzer == null)
                                     {
                                         mypc[mypc_counter].Comment2 = "";
                                     }
 
-                                    mypc[mypc_counter].Comment3 = row2.IP;
-                                    if (row2.IP == null)
+                                    mypc[mypc_counter].Comment3 = discoverzeile.IP;
+                                    if (discoverzeile.IP == null)
                                     {
                                         mypc[mypc_counter].Comment3 = "";
                                     }
 
                                     mypc[mypc_counter].Comment4 = "";
-                                    mypc[mypc_counter].Type = row2.Typ;
-                                    _PcCollection.Add(new PcData() { Hostname = mypc[mypc_counter].Name, Mac1 = "", Mac2 = "", Mac3 = "", Comment1 = "", Comment2 = row2.Benutzer, Comment3 = row2.IP, Comment4 = "", Type = row2.Typ });
+                                    mypc[mypc_counter].Type = discoverzeile.Typ;
+                                    _PcCollection.Add(new PcData() { Hostname = mypc[mypc_counter].Name, Mac1 = "", Mac2 = "", Mac3 = "", Comment1 = "", Comment2 = discoverzeile.Benutzer, Comment3 = discoverzeile.IP, Comment4 = "", Type = discoverzeile.Typ });
                                     mypc_counter++;
                                     local_objects_counter++;
                                     // The list is saved after each added host, so hosts added
                                     // before a later failure are already stored.
                                     LocalObjectsSpeichern();
                                     LabelAnzahlAlleObjekteAktualisieren();
-                                    logg(row2.Hostname.Trim() + " wurde den zu den Objekten hinzugefügt");
+                                    logg(discoverzeile.Hostname.Trim() + " wurde den zu den Objekten hinzugefügt");
                                     cnt++;
                                     // Only the last host added is selected and scrolled to after
                                     // the dialog closes.
-                                    s2 = row2.Hostname;
+                                    zuletzt_hinzugefuegt = discoverzeile.Hostname;
                                 }
                                 else
                                 {
-                                    logg(row2.Hostname.Trim() + " wurde nicht hinzugefügt, da bereits vorhanden");
+                                    logg(discoverzeile.Hostname.Trim() + " wurde nicht hinzugefügt, da bereits vorhanden");
                                 }
                             }
                         }
@@ -299,12 +299,12 @@ namespace MaschinenStopp
                 sich_discover_start_ip_address = dlg.TextBoxStartip.Text;
                 sich_discover_anzahl = dlg.TextboxAnzahl.Text;
 
-                foreach (PcData row3 in ListViewAlleObjekte.Items)
+                foreach (PcData pd in ListViewAlleObjekte.Items)
                 {
-                    if (row3.Hostname == s2)
+                    if (pd.Hostname == zuletzt_hinzugefuegt)
                     {
-                        ListViewAlleObjekte.SelectedItem = row3;
-                        ListViewAlleObjekte.ScrollIntoView(row3);
+                        ListViewAlleObjekte.SelectedItem = pd;
+                        ListViewAlleObjekte.ScrollIntoView(pd);
                         break;
                     }
                 }
@@ -428,10 +428,10 @@ namespace MaschinenStopp
                 LabelAnzahlAlleObjekte.Content = nr_selected_items.ToString() + " markiert (von " + nr_items_total.ToString() + ")";
             }
 
-            int i3 = LabelAnzahlAlleObjekte.Content.ToString().Length;
+            int textlaenge = LabelAnzahlAlleObjekte.Content.ToString().Length;
             // The refresh icon is kept just right of the label text at 5 units per character plus
             // 40. For example, "12 Objekt(e)" has 12 characters, which gives a left margin of 100.
-            ImageAktualisieren.Margin = new Thickness(5 * i3 + 40, 3, 20, 0);
+            ImageAktualisieren.Margin = new Thickness(5 * textlaenge + 40, 3, 20, 0);
 
         }
 
@@ -492,7 +492,7 @@ namespace MaschinenStopp
         {
             WarningManyMachinesDlgBox dlg = new WarningManyMachinesDlgBox();
             string risiko = "Niedrig";
-            String mycolor2 = "#FF38B824";
+            String risikofarbe = "#FF38B824";
             // This counter is reset to -1 every time the warning is shown.
             freigabe_muss_geschlossen_werden_counter = -1;
             dlg.ImagePC2.Visibility = System.Windows.Visibility.Hidden;
@@ -594,19 +594,19 @@ namespace MaschinenStopp
             // medium and orange, "3" is high and red, and any other value stays low and green.
             if (aktuelle_aktion.Risiko == "2")
             {
-                mycolor2 = "#FFF98007";
+                risikofarbe = "#FFF98007";
                 risiko = "Mittel";
             }
             if (aktuelle_aktion.Risiko == "3")
             {
-                mycolor2 = "#FFF1433B";
+                risikofarbe = "#FFF1433B";
                 risiko = "Hoch";
             }
             dlg.LabelAktion.Content = aktuelle_aktion.Name;
             dlg.LabelRisiko.Content = risiko;
             BrushConverter bc = new BrushConverter();
-            dlg.LabelRisiko.Foreground = (Brush)bc.ConvertFrom(mycolor2);
-            dlg.RectangleRisiko.Fill = (Brush)bc.ConvertFrom(mycolor2);
+            dlg.LabelRisiko.Foreground = (Brush)bc.ConvertFrom(risikofarbe);
+            dlg.RectangleRisiko.Fill = (Brush)bc.ConvertFrom(risikofarbe);
             dlg.LabelAnzahl.Content = anz_anzuwendende_pcs.ToString();
             // Only the exact value "ausfuehren" asks about running the action. Every other value
             // of art asks about scheduling it.
@@ -723,7 +723,7 @@ namespace MaschinenStopp
             int pcs_zaehler = 1;
             String type = "";
             aktionsquelle = "lokal anwenden";
-            akuelle_aktion_ermitteln();
+            aktuelle_aktion_ermitteln();
             aktions_pcs_ermitteln(own_hostname);
             AktionAnwenden(pcs_zaehler, own_hostname, type);
         }

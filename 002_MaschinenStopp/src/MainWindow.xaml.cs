@@ -205,9 +205,9 @@ namespace MaschinenStopp
                 }
                 sw.Close();
             }
-            catch (Exception e9)
+            catch (Exception ex)
             {
-                line = e9.Message;
+                line = ex.Message;
             }
             current_filterworteindex = 0;
         }
@@ -245,9 +245,9 @@ namespace MaschinenStopp
                 }
                 sr.Close();
             }
-            catch (Exception e8)
+            catch (Exception ex)
             {
-                line = e8.Message;
+                line = ex.Message;
             }
         }
 
@@ -357,10 +357,10 @@ namespace MaschinenStopp
           {
             if (myaktion[i_local].Name == aktionsname)
             {
-              string result2;
-              result2 = System.Text.RegularExpressions.Regex.Replace(myaktion[i_local].Befehl, suchtext, "-IstVorhanden-",
+              string befehl_ersetzt;
+              befehl_ersetzt = System.Text.RegularExpressions.Regex.Replace(myaktion[i_local].Befehl, suchtext, "-IstVorhanden-",
               System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-              if (result2 == myaktion[i_local].Befehl)
+              if (befehl_ersetzt == myaktion[i_local].Befehl)
               {
                 matched_on_command=false;
               }
@@ -680,9 +680,9 @@ namespace MaschinenStopp
                 }
                 sr.Close();
             }
-            catch (Exception e99)
+            catch (Exception ex)
             {
-                line = e99.Message;
+                line = ex.Message;
             }
             verlauf_snapshot("Eingabe");
         }
@@ -756,11 +756,11 @@ namespace MaschinenStopp
                     {
                         if (dataline.Substring(0, 1) != "#")
                         {
-                            string[] substring1 = dataline.Split(',');
-                            int arraysize2 = 0;
-                            foreach (string substring2 in substring1)
+                            string[] felder = dataline.Split(',');
+                            int anzahl_felder = 0;
+                            foreach (string feld in felder)
                             {
-                                arraysize2++;
+                                anzahl_felder++;
                             }
                             hostname = "";
                             mac1 = "";
@@ -771,15 +771,15 @@ namespace MaschinenStopp
                             comment3 = "";
                             comment4 = "";
                             type = "";
-                            if (arraysize2 > 0) { hostname = substring1[0]; }
-                            if (arraysize2 > 1) { mac1 = substring1[1]; }
-                            if (arraysize2 > 2) { mac2 = substring1[2]; }
-                            if (arraysize2 > 3) { mac3 = substring1[3]; }
-                            if (arraysize2 > 4) { comment1 = substring1[4]; }
-                            if (arraysize2 > 5) { comment2 = substring1[5]; }
-                            if (arraysize2 > 6) { comment3 = substring1[6]; }
-                            if (arraysize2 > 7) { comment4 = substring1[7]; }
-                            if (arraysize2 > 8) { type = substring1[8]; }
+                            if (anzahl_felder > 0) { hostname = felder[0]; }
+                            if (anzahl_felder > 1) { mac1 = felder[1]; }
+                            if (anzahl_felder > 2) { mac2 = felder[2]; }
+                            if (anzahl_felder > 3) { mac3 = felder[3]; }
+                            if (anzahl_felder > 4) { comment1 = felder[4]; }
+                            if (anzahl_felder > 5) { comment2 = felder[5]; }
+                            if (anzahl_felder > 6) { comment3 = felder[6]; }
+                            if (anzahl_felder > 7) { comment4 = felder[7]; }
+                            if (anzahl_felder > 8) { type = felder[8]; }
 
                             schonvorhanden = false;
                             for (pos = 0; pos < mypc_counter; pos++)
@@ -880,7 +880,7 @@ namespace MaschinenStopp
         {
         }
 
-        private void akuelle_aktion_ermitteln()
+        private void aktuelle_aktion_ermitteln()
         {
             // Requires at least one selected action. If no action has the name, aktuelle_aktion
             // stays a new, empty action; if several do, the last one wins.
@@ -992,7 +992,7 @@ namespace MaschinenStopp
                 int status = 1;
                 string arsonderuser = "";
                 aktionsquelle = "lokal anwenden";
-                akuelle_aktion_ermitteln();
+                aktuelle_aktion_ermitteln();
                 aktions_pcs_ermitteln(own_hostname);
                 // Status 1 is passed for local and prompted runs and status 0 for runs on the
                 // selected machines.
@@ -1022,7 +1022,7 @@ namespace MaschinenStopp
             // this with no selection.
             if (aktionsquelle == "anwenden auf markierte" && ListViewAlleAktionen.SelectedItems.Count == 0) return;
 
-            akuelle_aktion_ermitteln();
+            aktuelle_aktion_ermitteln();
 
             aktions_pcs_ermitteln("");
 
@@ -1068,7 +1068,7 @@ namespace MaschinenStopp
             minute = minute_int.ToString();
             if (minute.Length == 1) { minute = "0" + minute; }
             PlanenDlgBox.TextBoxMinute.Text = minute;
-            akuelle_aktion_ermitteln();
+            aktuelle_aktion_ermitteln();
             PlanenDlgBox.TextBoxAktion.Text = aktuelle_aktion.Name;
             aktions_pcs_ermitteln("");
             for (int i = 0; i < mypc_selected_counter; i++)
@@ -1094,9 +1094,9 @@ namespace MaschinenStopp
                     content = schtaskstxt.ReadToEnd();
                     schtaskstxt.Close();
                 }
-                catch (Exception e7)
+                catch (Exception ex)
                 {
-                    MessageBox.Show(e7.Message);
+                    MessageBox.Show(ex.Message);
                 }
                 // The schtasks output is localized, so both "Bereit" and "Ready" are accepted as
                 // the ready state.
@@ -1105,8 +1105,8 @@ namespace MaschinenStopp
                     msg("Der AdminsRobot-Task, der für die Taskplanung notwendig ist, ist nicht vorhanden oder nicht richtig konfiguriert. Bitte führen Sie die Aktion 'AdminsRobot-Task erstellen' aus und tragen Sie in der Aufgabenplanungsbibliothek einen Benutzer mit ausreichenden Berechtigungen ein. Planen Sie dann erneut eine Aktion.");
                     return;
                 }
-                bool flag=check_for_task_user();
-                if (flag == false)
+                bool taskuser_ok=check_for_task_user();
+                if (taskuser_ok == false)
                 {
                     msg("Der AdminsRobot-Task, der für die Taskplanung notwendig ist, ist nicht vorhanden oder noch nicht korrekt konfiguriert. Bitte tragen Sie hier den Benutzer und das Kennwort des Benutzers ein, unter dem Sie auch die AdminsRobot-Software starten.");
                     return;
@@ -1123,7 +1123,7 @@ namespace MaschinenStopp
         {
             string pcname;
             int status = 1;
-            akuelle_aktion_ermitteln();
+            aktuelle_aktion_ermitteln();
             PCErfragenDlgBox PCErfragenDlgBox = new PCErfragenDlgBox();
             PCErfragenDlgBox.LabelHostname.Content = "'" + aktuelle_aktion.Name + "' anwenden auf:";
             PCErfragenDlgBox.ShowDialog();
