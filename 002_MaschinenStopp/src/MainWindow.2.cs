@@ -95,15 +95,15 @@ namespace MaschinenStopp
         public MainWindow.spalte[] myspalte3 = new MainWindow.spalte[20];
 
         /// <summary>
-        /// 0x3e8 is 1000 entries, and the same size applies to myaktion and contextmenue_array.
+        /// Room for 1000 entries, and the same size applies to myaktion and contextmenue_array.
         /// </summary>
-        public MainWindow.umgebung[] myumgebung = new MainWindow.umgebung[0x3e8];
+        public MainWindow.umgebung[] myumgebung = new MainWindow.umgebung[1000];
 
         public maschine own_host = new maschine();
 
-        private aktion[] myaktion = new aktion[0x3e8];
+        private aktion[] myaktion = new aktion[1000];
 
-        public string[] contextmenue_array = new string[0x3e8];
+        public string[] contextmenue_array = new string[1000];
 
         /// <summary>
         /// Room for 100 action favourites.
