@@ -788,7 +788,6 @@ namespace MaschinenStopp
         {
             int abfrage = 0;
             string tmpstr = "";
-            string mstr = "";
             string querystring = "<unbekannt>";
             if (nr == "Input1") { querystring = "$message1:$"; }
             if (nr == "Input2") { querystring = "$message2:$"; }
@@ -809,8 +808,7 @@ namespace MaschinenStopp
                 abfrage = tmpstr.IndexOf("$");
                 if (abfrage > -1)
                 {
-                    mstr = tmpstr.Substring(0, abfrage);
-                    return mstr;
+                    return tmpstr.Substring(0, abfrage);
                 }
             }
             return "";
@@ -820,7 +818,6 @@ namespace MaschinenStopp
         {
             int abfrage = 0;
             string tmpstr = "";
-            string mstr = "";
             string querystring = "<unbekannt>";
             if (nr == "Input1") { querystring = "&INPUT1:$"; }
             if (nr == "Input2") { querystring = "&INPUT2:$"; }
@@ -835,8 +832,7 @@ namespace MaschinenStopp
                 abfrage = tmpstr.IndexOf("$");
                 if (abfrage > -1)
                 {
-                    mstr = tmpstr.Substring(0, abfrage);
-                    return mstr;
+                    return tmpstr.Substring(0, abfrage);
                 }
             }
             return "";
@@ -846,7 +842,6 @@ namespace MaschinenStopp
         {
             int abfrage = 0;
             string tmpstr = "";
-            string mstr = "";
             string querystring = "<unbekannt>";
             if (nr == "Input1") { querystring = "$default1:$"; }
             if (nr == "Input2") { querystring = "$default2:$"; }
@@ -863,8 +858,7 @@ namespace MaschinenStopp
                 abfrage = tmpstr.IndexOf("$");
                 if (abfrage > -1)
                 {
-                    mstr = tmpstr.Substring(0, abfrage);
-                    return mstr;
+                    return tmpstr.Substring(0, abfrage);
                 }
             }
             return "";
@@ -1361,11 +1355,11 @@ namespace MaschinenStopp
         {
             System.Security.Principal.WindowsIdentity identity = System.Security.Principal.WindowsIdentity.GetCurrent();
             System.Security.Principal.WindowsPrincipal principal = new System.Security.Principal.WindowsPrincipal(identity);
-            bool retrieve = false;
+            bool ist_admin = false;
             // This reflects the current process token, so an unelevated session under UAC returns
             // false even for members of the Administrators group.
-            retrieve = principal.IsInRole(System.Security.Principal.WindowsBuiltInRole.Administrator);
-            return retrieve;
+            ist_admin = principal.IsInRole(System.Security.Principal.WindowsBuiltInRole.Administrator);
+            return ist_admin;
         }
     }
 }
