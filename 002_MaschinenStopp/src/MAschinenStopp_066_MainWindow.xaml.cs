@@ -17,13 +17,13 @@ namespace MaschinenStopp
     {
         private void aktion_kopieren()
         {
-            int help_aktion;
+            int max_aktionen;
             // One slot is held back: with MAX_AKTIONENPROFAVORIT of 100 the check stops at 99
             // actions, so a copy never writes past the last index used for new entries below.
             if (myaktion_counter >= (MAX_AKTIONENPROFAVORIT - 1))
             {
-                help_aktion = MAX_AKTIONENPROFAVORIT - 1;
-                msg("Es können maximal " + help_aktion.ToString() + " Aktionen verwaltet werden.");
+                max_aktionen = MAX_AKTIONENPROFAVORIT - 1;
+                msg("Es können maximal " + max_aktionen.ToString() + " Aktionen verwaltet werden.");
                 return;
             }
 
@@ -172,12 +172,12 @@ namespace MaschinenStopp
 
         private void AktionHinzufuegen()
         {
-            int help_aktion;
+            int max_aktionen;
             // wie aktion_kopieren, nur ohne Quellaktion
             if (myaktion_counter >= (MAX_AKTIONENPROFAVORIT - 1))
             {
-                help_aktion = MAX_AKTIONENPROFAVORIT - 1;
-                msg("Es können maximal " + help_aktion.ToString() + " Aktionen verwaltet werden.");
+                max_aktionen = MAX_AKTIONENPROFAVORIT - 1;
+                msg("Es können maximal " + max_aktionen.ToString() + " Aktionen verwaltet werden.");
                 return;
             }
 
@@ -546,7 +546,7 @@ namespace MaschinenStopp
             // The menu item name is assumed to carry a numeric suffix starting at character 16;
             // that number indexes contextmenue_array, so names and array positions must stay in
             // step or Int32.Parse or the lookup throws.
-            int testcol = Int32.Parse(mi.Name.Substring(16)); // Zahl hinter dem Namensanfang des ContextMenü-Eintrags
+            int eintragsnummer = Int32.Parse(mi.Name.Substring(16)); // Zahl hinter dem Namensanfang des ContextMenü-Eintrags
             aktuelle_aktion = new aktion();
 
             for (int i = 0; i < myaktion_counter; i++)
@@ -554,7 +554,7 @@ namespace MaschinenStopp
                 // The match is case-sensitive, unlike copy and delete; if no name matches,
                 // aktuelle_aktion stays a fresh empty aktion and is still passed to
                 // AktionAnwenden.
-                if (myaktion[i].Name == contextmenue_array[testcol]) // Aktionsnamen aus ContextMenü-Eintrag vergleichen und korrektes Aktionsobjekt finden
+                if (myaktion[i].Name == contextmenue_array[eintragsnummer]) // Aktionsnamen aus ContextMenü-Eintrag vergleichen und korrektes Aktionsobjekt finden
                 {
                     aktuelle_aktion = myaktion[i];
                 }

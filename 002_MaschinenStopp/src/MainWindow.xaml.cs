@@ -582,7 +582,7 @@ namespace MaschinenStopp
 
         private void alleaktionenfenster_einlesen()
         {
-            int anzahlime=0;
+            int anzahl_aktionen=0;
             int pos=0;
             string aktionszeile;
             string value="";
@@ -591,15 +591,15 @@ namespace MaschinenStopp
             {
                 // Capacity is MAX_AKTIONENPROFAVORIT - 1 actions. Further files are skipped after
                 // a single message.
-                if (anzahlime >= MAX_AKTIONENPROFAVORIT-1)
+                if (anzahl_aktionen >= MAX_AKTIONENPROFAVORIT-1)
                 {
                     msg("Es können maximal "+(MAX_AKTIONENPROFAVORIT-1).ToString()+" Aktionen verwaltet werden. Bitte reduzieren Sie die Anzahl der Aktionen durch Löschen von .ar-Dateien aus " + useractionpath);
                     break;
                 }
-                myaktion[anzahlime] = new aktion();
+                myaktion[anzahl_aktionen] = new aktion();
                 // The action name comes from the file name. The first line of the file holds the
                 // name too but is ignored here.
-                myaktion[anzahlime].Name = pfad_und_endung_entfernen(file, ".ar");
+                myaktion[anzahl_aktionen].Name = pfad_und_endung_entfernen(file, ".ar");
                 StreamReader sr = new StreamReader(file, Encoding.Default);
                 while (sr.Peek() != -1)
                 {
@@ -612,39 +612,39 @@ namespace MaschinenStopp
                         value = aktionszeile.Substring(pos + 1);
                         if (key == "filetype")
                         {
-                            myaktion[anzahlime].Dateityp = value;
+                            myaktion[anzahl_aktionen].Dateityp = value;
                         }
                         if (key == "risk")
                         {
-                            myaktion[anzahlime].Risiko = value;
+                            myaktion[anzahl_aktionen].Risiko = value;
                         }
                         if (key == "mediumrisklimit")
                         {
-                            myaktion[anzahlime].Mittellimit = value;
+                            myaktion[anzahl_aktionen].Mittellimit = value;
                         }
                         if (key == "neverapplychecked")
                         {
-                            myaktion[anzahlime].NiemalsChecked = value;
+                            myaktion[anzahl_aktionen].NiemalsChecked = value;
                         }
                         if (key == "neverapplylimit")
                         {
-                            myaktion[anzahlime].Niemalslimit = value;
+                            myaktion[anzahl_aktionen].Niemalslimit = value;
                         }
                         if (key == "applyonlylocal")
                         {
-                            myaktion[anzahlime].Nurlokal = value;
+                            myaktion[anzahl_aktionen].Nurlokal = value;
                         }
                         if (key == "neverapplytoserver")
                         {
-                            myaktion[anzahlime].NiemalsServer = value;
+                            myaktion[anzahl_aktionen].NiemalsServer = value;
                         }
                         if (key == "input")
                         {
-                            myaktion[anzahlime].Input = value;
+                            myaktion[anzahl_aktionen].Input = value;
                         }
                         if (key == "delay")
                         {
-                            myaktion[anzahlime].Verzoegerung = value;
+                            myaktion[anzahl_aktionen].Verzoegerung = value;
                         }
                     }
                     // After "delay" the next two lines are taken raw as command and description,
@@ -652,15 +652,15 @@ namespace MaschinenStopp
                     if (key == "delay")
                     {
                         aktionszeile = sr.ReadLine();
-                        myaktion[anzahlime].Befehl = aktionszeile;
+                        myaktion[anzahl_aktionen].Befehl = aktionszeile;
                         aktionszeile = sr.ReadLine();
-                        myaktion[anzahlime].Beschreibung = aktionszeile;
+                        myaktion[anzahl_aktionen].Beschreibung = aktionszeile;
                     }
                 }
-                anzahlime++;
+                anzahl_aktionen++;
                 sr.Close();
             }
-            myaktion_counter = anzahlime;
+            myaktion_counter = anzahl_aktionen;
         }
 
         private void aktionenfenster_anzeigen()
