@@ -261,10 +261,10 @@ namespace MaschinenStopp
             // Nothing is shown until favourites have been loaded into slot 0.
             if (myaktionsfavoriten[0] == null) return;
 
-            ContextMenu cmtopc = new ContextMenu();
-            cmtopc.StaysOpen = true;
+            ContextMenu kontextmenue = new ContextMenu();
+            kontextmenue.StaysOpen = true;
 
-            ListViewAktionen.ContextMenu = cmtopc;
+            ListViewAktionen.ContextMenu = kontextmenue;
 
             // Any active filter text forces the "Alle" favourite, so a search always covers every
             // action rather than only the selected favourite.
@@ -314,15 +314,15 @@ namespace MaschinenStopp
                         if (found == true)
                         {
                           ListViewAlleAktionen.Items.Add(myaktionsfavoriten[x].Aktionen[i]);
-                          MenuItem mntoaleaktionen = new MenuItem();
-                          mntoaleaktionen.Header = myaktionsfavoriten[x].Aktionen[i];
-                          mntoaleaktionen.Name = "ContextMenuPunkt" + i.ToString();
+                          MenuItem menuepunkt = new MenuItem();
+                          menuepunkt.Header = myaktionsfavoriten[x].Aktionen[i];
+                          menuepunkt.Name = "ContextMenuPunkt" + i.ToString();
                           // Indexed by the position within the favourite, not by the position in
                           // the list. When filtering, the slots of hidden actions keep their old
                           // values.
                           contextmenue_array[i] = myaktionsfavoriten[x].Aktionen[i];
-                          mntoaleaktionen.Click += AktionenContextMenuItem_Click;
-                          cmtopc.Items.Add(mntoaleaktionen);
+                          menuepunkt.Click += AktionenContextMenuItem_Click;
+                          kontextmenue.Items.Add(menuepunkt);
                         }
 		      }
                     }
@@ -353,7 +353,7 @@ namespace MaschinenStopp
 
           // Also matches against the command of the action with this name, so a filter word found
           // only inside a script still lists the action.
-          for (int i_local = 0; i_local < myaktion_counter-0;i_local++)
+          for (int i_local = 0; i_local < myaktion_counter;i_local++)
           {
             if (myaktion[i_local].Name == aktionsname)
             {
@@ -814,9 +814,9 @@ namespace MaschinenStopp
                                     if (mypc[pos].Mac[arraycounter] == "")
                                     {
                                         doppelt = 0;
-                                        for (int co = 0; co < 3; co++)
+                                        for (int mac_nr = 0; mac_nr < 3; mac_nr++)
                                         {
-                                            if (String.Compare(mypc[pos].Mac[co], mac1, true) == 0)
+                                            if (String.Compare(mypc[pos].Mac[mac_nr], mac1, true) == 0)
                                             {
                                                 doppelt = 1;
                                             }
@@ -970,24 +970,24 @@ namespace MaschinenStopp
 
         private void AlleAktionenContextMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            MenuItem cmtpcm = e.Source as MenuItem;
+            MenuItem menuepunkt = e.Source as MenuItem;
             // Menu entries are dispatched by their Name, so these strings must match the names set
             // on the menu items.
-            if (cmtpcm.Name == "AnwendenIVD")
+            if (menuepunkt.Name == "AnwendenIVD")
             {
                 aktionsquelle = "anwenden auf markierte";
                 anwenden_auf_markierte();
             }
-            if (cmtpcm.Name == "AnwendenPlanenIVD")
+            if (menuepunkt.Name == "AnwendenPlanenIVD")
             {
                 aktionsquelle = "planen";
                 aktion_planen();
             }
-            if (cmtpcm.Name == "EigenschaftenIVD")
+            if (menuepunkt.Name == "EigenschaftenIVD")
             {
                 aktion_eigenschaften_anzeigen();
             }
-            if (cmtpcm.Name == "LokalAnwendenIVD")
+            if (menuepunkt.Name == "LokalAnwendenIVD")
             {
                 int status = 1;
                 string arsonderuser = "";
@@ -998,16 +998,16 @@ namespace MaschinenStopp
                 // selected machines.
                 AktionAnwenden(status, own_hostname, arsonderuser);
             }
-            if (cmtpcm.Name == "ZielErfragenIVD")
+            if (menuepunkt.Name == "ZielErfragenIVD")
             {
                 aktionsquelle = "erfragen";
                 auf_erfragtem_pc_anwenden();
             }
-            if (cmtpcm.Name == "LoeschenIVD")
+            if (menuepunkt.Name == "LoeschenIVD")
             {
                 aktion_loeschen();
             }
-            if (cmtpcm.Name == "KopierenIVD")
+            if (menuepunkt.Name == "KopierenIVD")
             {
                 aktion_kopieren();
             }
@@ -1044,28 +1044,23 @@ namespace MaschinenStopp
             PlanenDlgBox PlanenDlgBox = new PlanenDlgBox();
             // The default time is five minutes ahead. Each part is zero-padded to two digits, for
             // example 9:05 on 3 July gives "03", "07", "09", "05".
-            DateTime z = DateTime.Now;
-            z = z.AddMinutes(5);
+            DateTime zeitpunkt = DateTime.Now;
+            zeitpunkt = zeitpunkt.AddMinutes(5);
             string tag;
             string monat;
             string stunde;
             string minute;
-            int tag_int = z.Day;
-            tag = tag_int.ToString();
+            tag = zeitpunkt.Day.ToString();
             if (tag.Length == 1) { tag = "0" + tag; }
             PlanenDlgBox.TextBoxTag.Text = tag;
-            int monat_int = z.Month;
-            monat = monat_int.ToString();
+            monat = zeitpunkt.Month.ToString();
             if (monat.Length == 1) { monat = "0" + monat; }
             PlanenDlgBox.TextBoxMonat.Text = monat;
-            int jahr_int = z.Year;
-            PlanenDlgBox.TextBoxJahr.Text = jahr_int.ToString();
-            int stunde_int = z.Hour;
-            stunde = stunde_int.ToString();
+            PlanenDlgBox.TextBoxJahr.Text = zeitpunkt.Year.ToString();
+            stunde = zeitpunkt.Hour.ToString();
             if (stunde.Length == 1) { stunde = "0" + stunde; }
             PlanenDlgBox.TextBoxStunde.Text = stunde;
-            int minute_int = z.Minute;
-            minute = minute_int.ToString();
+            minute = zeitpunkt.Minute.ToString();
             if (minute.Length == 1) { minute = "0" + minute; }
             PlanenDlgBox.TextBoxMinute.Text = minute;
             aktuelle_aktion_ermitteln();
