@@ -226,11 +226,11 @@ namespace MaschinenStopp
 
         private string FilterWortTimeCounter_save = "";
 
-        private ComboBoxItem ComboBoxF_Tastenitem1 = new ComboBoxItem();
+        private ComboBoxItem ComboBoxF_TastenPlatzhalter = new ComboBoxItem();
 
-        private ComboBoxItem ComboBoxPingitem1 = new ComboBoxItem();
+        private ComboBoxItem ComboBoxPingPlatzhalter = new ComboBoxItem();
 
-        private MenuItem AlleAktionenContextMenuItem1 = new MenuItem();
+        private MenuItem AlleAktionenContextMenuAnwenden = new MenuItem();
 
         private RoutedCommand cmndSettingsF1 = new RoutedCommand();
 
@@ -332,10 +332,10 @@ namespace MaschinenStopp
                 this.loglevel = 2;
             }
 
-            this.ComboBoxF_Tastenitem1.Content = "Fx";
-            this.ComboBoxF_Tastenitem1.IsEnabled = false;
-            this.ComboBoxPingitem1.Content = "Ping";
-            this.ComboBoxPingitem1.IsEnabled = false;
+            this.ComboBoxF_TastenPlatzhalter.Content = "Fx";
+            this.ComboBoxF_TastenPlatzhalter.IsEnabled = false;
+            this.ComboBoxPingPlatzhalter.Content = "Ping";
+            this.ComboBoxPingPlatzhalter.IsEnabled = false;
 
             this.ButtonAusfuehrungAbbrechen.Visibility = Visibility.Hidden;
             this.TextBoxFilter.Visibility = Visibility.Hidden;

@@ -250,7 +250,7 @@ namespace MaschinenStopp
                                     shiftf1action, shiftf2action, shiftf3action, shiftf4action, shiftf5action, shiftf6action,
                                     shiftf7action, shiftf8action, shiftf9action, shiftf10action, shiftf11action, shiftf12action };
             ComboBoxF_Tasten.Items.Clear();
-            ComboBoxF_Tasten.Items.Add(ComboBoxF_Tastenitem1);
+            ComboBoxF_Tasten.Items.Add(ComboBoxF_TastenPlatzhalter);
             for (int i = 0; i < 12; i++)
             {
                 ComboBoxF_Tasten.Items.Add("F" + (i + 1).ToString() + ": " + belegungen[i]);
@@ -259,7 +259,7 @@ namespace MaschinenStopp
             {
                 ComboBoxF_Tasten.Items.Add("ShiftF" + (i + 1).ToString() + ": " + belegungen[i + 12]);
             }
-            ComboBoxF_Tasten.SelectedItem = ComboBoxF_Tastenitem1;
+            ComboBoxF_Tasten.SelectedItem = ComboBoxF_TastenPlatzhalter;
         }
 
         private void ComboBoxF_Tasten_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -274,7 +274,7 @@ namespace MaschinenStopp
                     return;
                 }
             }
-            if (ComboBoxF_Tasten.SelectedItem == null || ComboBoxF_Tasten.SelectedItem == ComboBoxF_Tastenitem1)
+            if (ComboBoxF_Tasten.SelectedItem == null || ComboBoxF_Tasten.SelectedItem == ComboBoxF_TastenPlatzhalter)
             {
                 return;
             }
@@ -292,7 +292,7 @@ namespace MaschinenStopp
                 MessageBoxResult result = System.Windows.MessageBox.Show("Es ist keine Aktion markiert. Soll die Belegung von " + taste + " entfernt werden?", "Taste freigeben", MessageBoxButton.YesNo);
                 if (result != MessageBoxResult.Yes)
                 {
-                    ComboBoxF_Tasten.SelectedItem = ComboBoxF_Tastenitem1;
+                    ComboBoxF_Tasten.SelectedItem = ComboBoxF_TastenPlatzhalter;
                     return;
                 }
             }

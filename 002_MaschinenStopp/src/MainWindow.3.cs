@@ -385,7 +385,7 @@ namespace MaschinenStopp
         private void Ping_ComboBox_fuellen()
         {
             ComboBoxPing.Items.Clear();
-            ComboBoxPing.Items.Add(ComboBoxPingitem1);
+            ComboBoxPing.Items.Add(ComboBoxPingPlatzhalter);
             // Einfache Zeichenketten, denn ComboBoxPing_SelectionChanged vergleicht SelectedValue.ToString().
             ComboBoxPing.Items.Add("Ping durchführen");
             ComboBoxPing.Items.Add("Alle roten Objekte entfernen");
@@ -393,7 +393,7 @@ namespace MaschinenStopp
             ComboBoxPing.Items.Add("PingTool starten");
             ComboBoxPing.Items.Add("PingTool auf markierte Objekte");
             ComboBoxPing.Items.Add("PingTool - alle Objekte entfernen");
-            ComboBoxPing.SelectedItem = ComboBoxPingitem1;
+            ComboBoxPing.SelectedItem = ComboBoxPingPlatzhalter;
         }
 
         private void ComboBoxPing_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -488,7 +488,7 @@ namespace MaschinenStopp
 
             // Resetting to the first item lets the same entry be chosen again and fire the event
             // once more.
-            ComboBoxPing.SelectedItem = ComboBoxPingitem1;
+            ComboBoxPing.SelectedItem = ComboBoxPingPlatzhalter;
             EnableDisableAnwendenButton();                        
         }
 
@@ -1054,7 +1054,7 @@ namespace MaschinenStopp
             {
                 ListViewAlleAktionen.ContextMenu.IsEnabled = aktionen_markiert > 0;
             }
-            AlleAktionenContextMenuItem1.IsEnabled = ImageAnwenden.IsEnabled;
+            AlleAktionenContextMenuAnwenden.IsEnabled = ImageAnwenden.IsEnabled;
         }
 
         private void EnableDisableHinzufuegenButton()

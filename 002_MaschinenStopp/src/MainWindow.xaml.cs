@@ -914,7 +914,7 @@ namespace MaschinenStopp
                 MenuItem menuItem = new MenuItem();
                 if (i == 0)
                 {
-                    menuItem = AlleAktionenContextMenuItem1;
+                    menuItem = AlleAktionenContextMenuAnwenden;
                 }
                 menuItem.Header = texte[i];
                 menuItem.Name = namen[i];
