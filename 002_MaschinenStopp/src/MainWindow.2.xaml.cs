@@ -1060,7 +1060,7 @@ namespace MaschinenStopp
         {
             // The clipboard can be held briefly by another process, so up to ten tries are made,
             // 10 ms apart. If all fail, nothing is copied and no error is shown.
-            for (int anz = 0; anz < (10); anz++)
+            for (int anz = 0; anz < 10; anz++)
             {
                 try
                 {
@@ -1088,7 +1088,7 @@ namespace MaschinenStopp
             int punkte = 0;
             foreach (char j in ip_address)
             {
-                if (j == Convert.ToChar("."))
+                if (j == '.')
                 {
                     punkte++;
                 }
@@ -1099,9 +1099,8 @@ namespace MaschinenStopp
             {
                 return "";
             }
-            string[] bytes = ip_address.Split(Convert.ToChar("."));
-            string ip_byte = bytes[byte_nr - 1];
-            return (ip_byte);
+            string[] bytes = ip_address.Split('.');
+            return bytes[byte_nr - 1];
 
         }
         private string Broadcastadresse(string ip_address, string subnet_mask)
@@ -1110,14 +1109,10 @@ namespace MaschinenStopp
             try
             {
 
-                string byte1 = GetByte(subnet_mask, 1);
-                string byte2 = GetByte(subnet_mask, 2);
-                string byte3 = GetByte(subnet_mask, 3);
-                string byte4 = GetByte(subnet_mask, 4);
-                int subnet1 = int.Parse(byte1);
-                int subnet2 = int.Parse(byte2);
-                int subnet3 = int.Parse(byte3);
-                int subnet4 = int.Parse(byte4);
+                int subnet1 = int.Parse(GetByte(subnet_mask, 1));
+                int subnet2 = int.Parse(GetByte(subnet_mask, 2));
+                int subnet3 = int.Parse(GetByte(subnet_mask, 3));
+                int subnet4 = int.Parse(GetByte(subnet_mask, 4));
                 int anteil1 = subnet1 ^ 255;
                 int anteil2 = subnet2 ^ 255;
                 int anteil3 = subnet3 ^ 255;
@@ -1131,8 +1126,7 @@ namespace MaschinenStopp
                 int broad3 = zahl | anteil3;
                 zahl = int.Parse(GetByte(ip_address, 4));
                 int broad4 = zahl | anteil4;
-                string ausgabe = broad1.ToString() + "." + broad2.ToString() + "." + broad3.ToString() + "." + broad4.ToString();
-                return (ausgabe);
+                return broad1.ToString() + "." + broad2.ToString() + "." + broad3.ToString() + "." + broad4.ToString();
             }
             catch (Exception)
             { return ("0.0.0.0"); }
@@ -1153,35 +1147,29 @@ namespace MaschinenStopp
             string jahr;
             string stunde;
             string minute;
-            int int_tag = timenowplus.Day;
-            tag = int_tag.ToString();
+            tag = timenowplus.Day.ToString();
             if (tag.Length == 1)
             {
                 tag = "0" + tag;
             }
-            int int_monat = timenowplus.Month;
-            monat = int_monat.ToString();
+            monat = timenowplus.Month.ToString();
             if (monat.Length == 1)
             {
                 monat = "0" + monat;
             }
-            int int_jahr = timenowplus.Year;
-            jahr = int_jahr.ToString();
-            int int_stunde = timenowplus.Hour;
-            stunde = int_stunde.ToString();
+            jahr = timenowplus.Year.ToString();
+            stunde = timenowplus.Hour.ToString();
             if (stunde.Length == 1)
             {
                 stunde = "0" + stunde;
             }
-            int int_minute = timenowplus.Minute;
-            minute = int_minute.ToString();
+            minute = timenowplus.Minute.ToString();
             if (minute.Length == 1)
             {
                 minute = "0" + minute;
             }
-            string dateAndTime = stunde + ":" + minute + ":" + "00";
 
-            return dateAndTime;
+            return stunde + ":" + minute + ":" + "00";
         }
         private string timeplus_ersetzen(string aktionsstring)
         {
