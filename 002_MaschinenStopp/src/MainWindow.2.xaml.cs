@@ -1316,17 +1316,17 @@ namespace MaschinenStopp
             
                 if (gl_runscripts_whenarshare)
                 {
-                    Process processchkcloseskriptsbeim = new Process();
-                    ProcessStartInfo processinfocloseskriptsbeim = new ProcessStartInfo();
-                    processchkcloseskriptsbeim.StartInfo = processinfocloseskriptsbeim;
-                    processinfocloseskriptsbeim.CreateNoWindow = true;
-                    processinfocloseskriptsbeim.UseShellExecute = false;
-                    processinfocloseskriptsbeim.FileName = "cmd.exe";
-                    processinfocloseskriptsbeim.WindowStyle = ProcessWindowStyle.Normal;
+                    Process closescript_prozess = new Process();
+                    ProcessStartInfo closescript_info = new ProcessStartInfo();
+                    closescript_prozess.StartInfo = closescript_info;
+                    closescript_info.CreateNoWindow = true;
+                    closescript_info.UseShellExecute = false;
+                    closescript_info.FileName = "cmd.exe";
+                    closescript_info.WindowStyle = ProcessWindowStyle.Normal;
                     argument = "/c \"" + userpath + "\\CloseScript.cmd\"";
-                    processinfocloseskriptsbeim.Arguments = argument;
-                    processchkcloseskriptsbeim.Start();
-                    processchkcloseskriptsbeim.Close();
+                    closescript_info.Arguments = argument;
+                    closescript_prozess.Start();
+                    closescript_prozess.Close();
 
                 }
             }
@@ -1529,11 +1529,11 @@ namespace MaschinenStopp
         {
             // die normalen Umgebungsvariablen holen
             int varcounter = 0;
-            foreach (System.Collections.DictionaryEntry var in System.Environment.GetEnvironmentVariables())
+            foreach (System.Collections.DictionaryEntry eintrag in System.Environment.GetEnvironmentVariables())
             {
                 myumgebung[varcounter] = new umgebung();
-                myumgebung[varcounter].Name = var.Key.ToString();
-                myumgebung[varcounter].Wert = var.Value.ToString();
+                myumgebung[varcounter].Name = eintrag.Key.ToString();
+                myumgebung[varcounter].Wert = eintrag.Value.ToString();
                 // The counter stops at 998, so any further variables overwrite the last slot
                 // instead of running past the array.
                 if (varcounter < 998) varcounter++;
