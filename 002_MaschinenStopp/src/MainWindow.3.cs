@@ -440,17 +440,17 @@ namespace MaschinenStopp
             if (myvalue.ToLower() == "pingtool auf markierte objekte")
             {
                 // Aktion- PingTool suchen
-                int I = 0;
+                int gefunden = 0;
                 // If several actions share the name, the last match becomes aktuelle_aktion.
                 for (int zahl = 0; zahl < myaktion_counter; zahl++)
                 {
                     if (myaktion[zahl].Name.ToLower() == "pingtool")
                     {
                         aktuelle_aktion = myaktion[zahl];
-                        I = 1;
+                        gefunden = 1;
                     }
                 }
-                if (I == 1)
+                if (gefunden == 1)
                 {
                     aktions_pcs_ermitteln("");
                     aktionsquelle = "ping combo";
@@ -465,16 +465,16 @@ namespace MaschinenStopp
             if (myvalue.ToLower() == "pingtool - alle objekte entfernen")
             {
                 // Aktion- PingTool suchen
-                int I = 0;
+                int gefunden = 0;
                 for (int zahl = 0; zahl < myaktion_counter; zahl++)
                 {
                     if (myaktion[zahl].Name.ToLower() == "pingtool - alle objekte entfernen")
                     {
                         aktuelle_aktion = myaktion[zahl];
-                        I = 1;
+                        gefunden = 1;
                     }
                 }
-                if (I == 1)
+                if (gefunden == 1)
                 {
                     aktions_pcs_ermitteln("");
                     aktionsquelle = "ping combo";
@@ -1114,7 +1114,7 @@ namespace MaschinenStopp
             }
 
             // ergebnis auwerten
-            bool taskuser_is_correct = true;
+            bool laeuft_als_system = true;
             try
             {
                 string inhalt = "";
@@ -1131,11 +1131,11 @@ namespace MaschinenStopp
                         // "system" counts as SYSTEM.
                         if (inhalt.Substring(len - 6).ToLower() == "system")
                         {
-                            taskuser_is_correct = true;
+                            laeuft_als_system = true;
                         }
                         else
                         {
-                            taskuser_is_correct = false;
+                            laeuft_als_system = false;
                         }
 
                     }
@@ -1148,7 +1148,7 @@ namespace MaschinenStopp
             }
             // The result is inverted: true means the task runs under some user other than SYSTEM.
             // If the file has no run-as line, the result is false.
-            if (taskuser_is_correct == false)
+            if (laeuft_als_system == false)
             {
                 return true;
             }
@@ -1169,16 +1169,16 @@ namespace MaschinenStopp
                 ErsterStart.LabelFortfahren.Content = "Klicken Sie auf Weiter, um mit der Ersteinrichtung für Benutzer " + Environment.UserName + " fortzufahren.";
             }
             // psexec vorhanden?
-            bool boolItem1OK = false;
-            bool boolItem2OK = false;
+            bool boolPsexecOK = false;
+            bool boolPslistOK = false;
             // Die Checkliste hat nur die Punkte PsExec und PsList, ein dritter Punkt fehlt nie
             bool boolItem3OK = true;
 
             if (psexec_vorhanden())
             {
-                boolItem1OK = true;
+                boolPsexecOK = true;
             }
-            if (boolItem1OK == false)
+            if (boolPsexecOK == false)
             {
                 ErsterStart.Imagebox1ok.Visibility = Visibility.Hidden;
                 ErsterStart.LabelPsexec.IsEnabled = true;
@@ -1188,9 +1188,9 @@ namespace MaschinenStopp
             // pslist vorhanden?
             if (File.Exists(ardir + "\\pslist.exe"))
             {
-                boolItem2OK = true;
+                boolPslistOK = true;
             }
-            if (boolItem2OK == false)
+            if (boolPslistOK == false)
             {
                 ErsterStart.Imagebox2ok.Visibility = Visibility.Hidden;
                 ErsterStart.LabelPslist.IsEnabled = true;
@@ -1205,7 +1205,7 @@ namespace MaschinenStopp
             {
                 ErsterStart.CheckBoxDialog.IsChecked = true;
             }
-            if (grund == "FirstStart" || boolItem1OK == false || boolItem2OK == false || boolItem3OK == false)
+            if (grund == "FirstStart" || boolPsexecOK == false || boolPslistOK == false || boolItem3OK == false)
             {
                 if (grund == "ToDo" || grund == "Help")
                 {
