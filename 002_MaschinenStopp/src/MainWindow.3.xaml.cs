@@ -719,13 +719,13 @@ namespace MaschinenStopp
         private void ImageLokalAnwenden_MouseUp(object sender, MouseButtonEventArgs e)
         {
             // Local apply always targets exactly one machine, this computer's own hostname, with
-            // an empty type.
-            int pcs_zaehler = 1;
-            String type = "";
+            // an empty arsonderuser.
+            int status = 1;
+            String arsonderuser = "";
             aktionsquelle = "lokal anwenden";
             aktuelle_aktion_ermitteln();
             aktions_pcs_ermitteln(own_hostname);
-            AktionAnwenden(pcs_zaehler, own_hostname, type);
+            AktionAnwenden(status, own_hostname, arsonderuser);
         }
 
         private void ObjekteHinzufuegen_Click(object sender, MouseButtonEventArgs e)
