@@ -1489,7 +1489,7 @@ namespace MaschinenStopp
         private void MenuItemUeber_Click(object sender, RoutedEventArgs e)
         {
             AboutDlgBox aboutbox = new AboutDlgBox();
-            aboutbox.LabelAdminsRobot.Content = "AdminsRobot " + version.ToString();
+            aboutbox.LabelAdminsRobot.Content = "AdminsRobot " + version;
             if (Player_Version)
             {
                 aboutbox.LabelAdminsRobot.Content = "AdminsRobot Player " + version;
