@@ -344,12 +344,12 @@ namespace MaschinenStopp
                         // Antwort von <Adresse>: Bytes=32 Zeit=1ms TTL=62
                         // Eine noch leere Datei liefert nichts, das Ergebnis des vorigen Hosts gilt nicht
                         resultstring = "";
-                        StreamReader FILE = new StreamReader(usertemppath + "\\ping\\" + hostname + ".ping", Encoding.Default);
-                        while (FILE.Peek() != -1)
+                        StreamReader sr = new StreamReader(usertemppath + "\\ping\\" + hostname + ".ping", Encoding.Default);
+                        while (sr.Peek() != -1)
                         {
-                            resultstring = FILE.ReadToEnd();
+                            resultstring = sr.ReadToEnd();
                         }
-                        FILE.Close();
+                        sr.Close();
                         // Matching "ytes=" rather than "Bytes=" catches both "Bytes=" and "bytes="
                         // in the reply line. A reply without it, such as a timeout, counts as
                         // unreachable.
@@ -1221,9 +1221,9 @@ namespace MaschinenStopp
                 if (ErsterStart.CheckBoxDialog.IsChecked == true)
                 {
                     // Datei flach, damit das Fenster nicht mehr erscheint. wird nur gelöscht, wenn über MenuItemErsteinrichtung aufgerufen
-                    StreamWriter FILE = new StreamWriter(usertemppath + "\\DontShowStartupDialog.flag", false, Encoding.Default);
-                    FILE.WriteLine(" ");
-                    FILE.Close();
+                    StreamWriter sw = new StreamWriter(usertemppath + "\\DontShowStartupDialog.flag", false, Encoding.Default);
+                    sw.WriteLine(" ");
+                    sw.Close();
                 }
             }
             else if (grund == "Help")
