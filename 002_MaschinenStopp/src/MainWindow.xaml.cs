@@ -205,9 +205,9 @@ namespace MaschinenStopp
                 }
                 sw.Close();
             }
-            catch (Exception e9)
+            catch (Exception ex)
             {
-                line = e9.Message;
+                line = ex.Message;
             }
             current_filterworteindex = 0;
         }
@@ -245,9 +245,9 @@ namespace MaschinenStopp
                 }
                 sr.Close();
             }
-            catch (Exception e8)
+            catch (Exception ex)
             {
-                line = e8.Message;
+                line = ex.Message;
             }
         }
 
@@ -261,10 +261,10 @@ namespace MaschinenStopp
             // Nothing is shown until favourites have been loaded into slot 0.
             if (myaktionsfavoriten[0] == null) return;
 
-            ContextMenu cmtopc = new ContextMenu();
-            cmtopc.StaysOpen = true;
+            ContextMenu kontextmenue = new ContextMenu();
+            kontextmenue.StaysOpen = true;
 
-            ListViewAktionen.ContextMenu = cmtopc;
+            ListViewAktionen.ContextMenu = kontextmenue;
 
             // Any active filter text forces the "Alle" favourite, so a search always covers every
             // action rather than only the selected favourite.
@@ -314,15 +314,15 @@ namespace MaschinenStopp
                         if (found == true)
                         {
                           ListViewAlleAktionen.Items.Add(myaktionsfavoriten[x].Aktionen[i]);
-                          MenuItem mntoaleaktionen = new MenuItem();
-                          mntoaleaktionen.Header = myaktionsfavoriten[x].Aktionen[i];
-                          mntoaleaktionen.Name = "ContextMenuPunkt" + i.ToString();
+                          MenuItem menuepunkt = new MenuItem();
+                          menuepunkt.Header = myaktionsfavoriten[x].Aktionen[i];
+                          menuepunkt.Name = "ContextMenuPunkt" + i.ToString();
                           // Indexed by the position within the favourite, not by the position in
                           // the list. When filtering, the slots of hidden actions keep their old
                           // values.
                           contextmenue_array[i] = myaktionsfavoriten[x].Aktionen[i];
-                          mntoaleaktionen.Click += AktionenContextMenuItem_Click;
-                          cmtopc.Items.Add(mntoaleaktionen);
+                          menuepunkt.Click += AktionenContextMenuItem_Click;
+                          kontextmenue.Items.Add(menuepunkt);
                         }
 		      }
                     }
@@ -353,14 +353,14 @@ namespace MaschinenStopp
 
           // Also matches against the command of the action with this name, so a filter word found
           // only inside a script still lists the action.
-          for (int i_local = 0; i_local < myaktion_counter-0;i_local++)
+          for (int i_local = 0; i_local < myaktion_counter;i_local++)
           {
             if (myaktion[i_local].Name == aktionsname)
             {
-              string result2;
-              result2 = System.Text.RegularExpressions.Regex.Replace(myaktion[i_local].Befehl, suchtext, "-IstVorhanden-",
+              string befehl_ersetzt;
+              befehl_ersetzt = System.Text.RegularExpressions.Regex.Replace(myaktion[i_local].Befehl, suchtext, "-IstVorhanden-",
               System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-              if (result2 == myaktion[i_local].Befehl)
+              if (befehl_ersetzt == myaktion[i_local].Befehl)
               {
                 matched_on_command=false;
               }
@@ -413,14 +413,14 @@ namespace MaschinenStopp
 
         private void ActionFavoritesAktualisieren(string name_alt, string name_neu)
         {
-            StreamWriter w1 = new StreamWriter(userpath + "\\ActionFavorites.cfg", false, Encoding.Default);
+            StreamWriter sw = new StreamWriter(userpath + "\\ActionFavorites.cfg", false, Encoding.Default);
             // Starts at 1 because index 0 is the generated "Alle" favourite. That one is never
             // written and is rebuilt from the action list instead.
             for (int x = 1; x <= favcounter; x++)
             {
                 // A line starting with ":" opens a favourite. The following lines up to the next
                 // ":" line are its action names. ActionFavoritesEinlesen relies on this format.
-                w1.WriteLine(":" + myaktionsfavoriten[x].Name);
+                sw.WriteLine(":" + myaktionsfavoriten[x].Name);
                 for (int i = 0; i < MAX_AKTIONENPROFAVORIT; i++)
                 {
                     string aktion = myaktionsfavoriten[x].Aktionen[i];
@@ -434,11 +434,11 @@ namespace MaschinenStopp
                     {
                         aktion = name_neu;
                     }
-                    w1.WriteLine(aktion);
+                    sw.WriteLine(aktion);
                     myaktionsfavoriten[x].Aktionen[i] = aktion;
                 }
             }
-            w1.Close();
+            sw.Close();
             favorit_alle_fuellen();
             AktionenAnzeigen(ComboBoxAktionenFavoriten.Text);
             LabelAnzahlAlleAktionenAktualisieren();
@@ -447,16 +447,16 @@ namespace MaschinenStopp
        private void OptionenHotkeysAktualisieren(string name_alt, string name_neu)
        {
           string line;
-          StreamReader r1 = new StreamReader(useroptionspath + "\\Options.cfg",Encoding.Default);
+          StreamReader sr = new StreamReader(useroptionspath + "\\Options.cfg",Encoding.Default);
           // Output goes to a temporary file that is then moved over Options.cfg, so the original
           // is replaced only after the new content is complete.
-          StreamWriter w1 = new StreamWriter(useroptionspath + "\\Options.tmp",false,Encoding.Default);
-          while (r1.Peek() != -1)
+          StreamWriter sw = new StreamWriter(useroptionspath + "\\Options.tmp",false,Encoding.Default);
+          while (sr.Peek() != -1)
           {
-              line = r1.ReadLine();
+              line = sr.ReadLine();
               if (line.Trim() == "")
               {
-                w1.WriteLine(line);
+                sw.WriteLine(line);
               }
               else
               {
@@ -474,11 +474,11 @@ namespace MaschinenStopp
                     line=line.Replace(name_alt,name_neu);
                   }
                 }
-                w1.WriteLine(line);
+                sw.WriteLine(line);
               }
           }
-          r1.Close();
-          w1.Close();
+          sr.Close();
+          sw.Close();
           file_move_tolerant(useroptionspath + "\\Options.tmp",useroptionspath + "\\Options.cfg");
           optionen_einlesen();
        }
@@ -510,10 +510,10 @@ namespace MaschinenStopp
             holdcombo = ComboBoxAktionenFavoriten.Text;
             ComboBoxAktionenFavoriten.Items.Clear();
             ComboBoxAktionenFavoriten.Items.Add(myaktionsfavoriten[0].Name);
-            StreamReader r1 = new StreamReader(userpath + "\\ActionFavorites.cfg", Encoding.Default);
-            while (r1.Peek() != -1)
+            StreamReader sr = new StreamReader(userpath + "\\ActionFavorites.cfg", Encoding.Default);
+            while (sr.Peek() != -1)
             {
-                line = r1.ReadLine().Trim();
+                line = sr.ReadLine().Trim();
                 // Action lines that appear before the first ":" line are added to index 0, "Alle".
                 if (line.Length > 0 && line.Substring(0, 1) == ":")
                 {
@@ -532,7 +532,7 @@ namespace MaschinenStopp
                     }
                 }
             }
-            r1.Close();
+            sr.Close();
             AktionenAnzeigen(holdcombo);
         }
 
@@ -552,7 +552,7 @@ namespace MaschinenStopp
             for (int i = 0; i < myaktion_counter; i++)
             {
                 aktionsname = myaktion[i].Name;                   
-                System.IO.StreamWriter w1 = new System.IO.StreamWriter(useractionpath + "\\" + aktionsname + ".ar", false, Encoding.Default);
+                System.IO.StreamWriter sw = new System.IO.StreamWriter(useractionpath + "\\" + aktionsname + ".ar", false, Encoding.Default);
                 for (int i2 = 0; i2 < myaktion_counter; i2++)
                 {
                     // Names are compared case-insensitively, so actions that differ only in case
@@ -562,27 +562,27 @@ namespace MaschinenStopp
                         // Field order is part of the file format. The reader takes the two lines
                         // after "delay=" as command and description, so "delay" must stay the last
                         // key and be followed directly by those two lines.
-                        w1.WriteLine(myaktion[i2].Name);
-                        w1.WriteLine("filetype=" + myaktion[i2].Dateityp);
-                        w1.WriteLine("risk=" + myaktion[i2].Risiko);
-                        w1.WriteLine("mediumrisklimit=" + myaktion[i2].Mittellimit);
-                        w1.WriteLine("neverapplychecked=" + myaktion[i2].NiemalsChecked);
-                        w1.WriteLine("neverapplylimit=" + myaktion[i2].Niemalslimit);
-                        w1.WriteLine("applyonlylocal=" + myaktion[i2].Nurlokal);
-                        w1.WriteLine("neverapplytoserver=" + myaktion[i2].NiemalsServer);
-                        w1.WriteLine("input=" + myaktion[i2].Input);
-                        w1.WriteLine("delay=" + myaktion[i2].Verzoegerung);
-                        w1.WriteLine(myaktion[i2].Befehl);
-                        w1.WriteLine(myaktion[i2].Beschreibung);
+                        sw.WriteLine(myaktion[i2].Name);
+                        sw.WriteLine("filetype=" + myaktion[i2].Dateityp);
+                        sw.WriteLine("risk=" + myaktion[i2].Risiko);
+                        sw.WriteLine("mediumrisklimit=" + myaktion[i2].Mittellimit);
+                        sw.WriteLine("neverapplychecked=" + myaktion[i2].NiemalsChecked);
+                        sw.WriteLine("neverapplylimit=" + myaktion[i2].Niemalslimit);
+                        sw.WriteLine("applyonlylocal=" + myaktion[i2].Nurlokal);
+                        sw.WriteLine("neverapplytoserver=" + myaktion[i2].NiemalsServer);
+                        sw.WriteLine("input=" + myaktion[i2].Input);
+                        sw.WriteLine("delay=" + myaktion[i2].Verzoegerung);
+                        sw.WriteLine(myaktion[i2].Befehl);
+                        sw.WriteLine(myaktion[i2].Beschreibung);
                     }
                 }
-                w1.Close();
+                sw.Close();
             }
         }
 
         private void alleaktionenfenster_einlesen()
         {
-            int anzahlime=0;
+            int anzahl_aktionen=0;
             int pos=0;
             string aktionszeile;
             string value="";
@@ -591,20 +591,20 @@ namespace MaschinenStopp
             {
                 // Capacity is MAX_AKTIONENPROFAVORIT - 1 actions. Further files are skipped after
                 // a single message.
-                if (anzahlime >= MAX_AKTIONENPROFAVORIT-1)
+                if (anzahl_aktionen >= MAX_AKTIONENPROFAVORIT-1)
                 {
                     msg("Es können maximal "+(MAX_AKTIONENPROFAVORIT-1).ToString()+" Aktionen verwaltet werden. Bitte reduzieren Sie die Anzahl der Aktionen durch Löschen von .ar-Dateien aus " + useractionpath);
                     break;
                 }
-                myaktion[anzahlime] = new aktion();
+                myaktion[anzahl_aktionen] = new aktion();
                 // The action name comes from the file name. The first line of the file holds the
                 // name too but is ignored here.
-                myaktion[anzahlime].Name = pfad_und_endung_entfernen(file, ".ar");
-                StreamReader r1 = new StreamReader(file, Encoding.Default);
-                while (r1.Peek() != -1)
+                myaktion[anzahl_aktionen].Name = pfad_und_endung_entfernen(file, ".ar");
+                StreamReader sr = new StreamReader(file, Encoding.Default);
+                while (sr.Peek() != -1)
                 {
                     key = "";
-                    aktionszeile = r1.ReadLine();
+                    aktionszeile = sr.ReadLine();
                     pos = aktionszeile.IndexOf("=");
                     if (pos>-1)
                     {
@@ -612,55 +612,55 @@ namespace MaschinenStopp
                         value = aktionszeile.Substring(pos + 1);
                         if (key == "filetype")
                         {
-                            myaktion[anzahlime].Dateityp = value;
+                            myaktion[anzahl_aktionen].Dateityp = value;
                         }
                         if (key == "risk")
                         {
-                            myaktion[anzahlime].Risiko = value;
+                            myaktion[anzahl_aktionen].Risiko = value;
                         }
                         if (key == "mediumrisklimit")
                         {
-                            myaktion[anzahlime].Mittellimit = value;
+                            myaktion[anzahl_aktionen].Mittellimit = value;
                         }
                         if (key == "neverapplychecked")
                         {
-                            myaktion[anzahlime].NiemalsChecked = value;
+                            myaktion[anzahl_aktionen].NiemalsChecked = value;
                         }
                         if (key == "neverapplylimit")
                         {
-                            myaktion[anzahlime].Niemalslimit = value;
+                            myaktion[anzahl_aktionen].Niemalslimit = value;
                         }
                         if (key == "applyonlylocal")
                         {
-                            myaktion[anzahlime].Nurlokal = value;
+                            myaktion[anzahl_aktionen].Nurlokal = value;
                         }
                         if (key == "neverapplytoserver")
                         {
-                            myaktion[anzahlime].NiemalsServer = value;
+                            myaktion[anzahl_aktionen].NiemalsServer = value;
                         }
                         if (key == "input")
                         {
-                            myaktion[anzahlime].Input = value;
+                            myaktion[anzahl_aktionen].Input = value;
                         }
                         if (key == "delay")
                         {
-                            myaktion[anzahlime].Verzoegerung = value;
+                            myaktion[anzahl_aktionen].Verzoegerung = value;
                         }
                     }
                     // After "delay" the next two lines are taken raw as command and description,
                     // so an "=" inside them is not read as a key.
                     if (key == "delay")
                     {
-                        aktionszeile = r1.ReadLine();
-                        myaktion[anzahlime].Befehl = aktionszeile;
-                        aktionszeile = r1.ReadLine();
-                        myaktion[anzahlime].Beschreibung = aktionszeile;
+                        aktionszeile = sr.ReadLine();
+                        myaktion[anzahl_aktionen].Befehl = aktionszeile;
+                        aktionszeile = sr.ReadLine();
+                        myaktion[anzahl_aktionen].Beschreibung = aktionszeile;
                     }
                 }
-                anzahlime++;
-                r1.Close();
+                anzahl_aktionen++;
+                sr.Close();
             }
-            myaktion_counter = anzahlime;
+            myaktion_counter = anzahl_aktionen;
         }
 
         private void aktionenfenster_anzeigen()
@@ -680,9 +680,9 @@ namespace MaschinenStopp
                 }
                 sr.Close();
             }
-            catch (Exception e99)
+            catch (Exception ex)
             {
-                line = e99.Message;
+                line = ex.Message;
             }
             verlauf_snapshot("Eingabe");
         }
@@ -756,11 +756,11 @@ namespace MaschinenStopp
                     {
                         if (dataline.Substring(0, 1) != "#")
                         {
-                            string[] substring1 = dataline.Split(',');
-                            int arraysize2 = 0;
-                            foreach (string substring2 in substring1)
+                            string[] felder = dataline.Split(',');
+                            int anzahl_felder = 0;
+                            foreach (string feld in felder)
                             {
-                                arraysize2++;
+                                anzahl_felder++;
                             }
                             hostname = "";
                             mac1 = "";
@@ -771,15 +771,15 @@ namespace MaschinenStopp
                             comment3 = "";
                             comment4 = "";
                             type = "";
-                            if (arraysize2 > 0) { hostname = substring1[0]; }
-                            if (arraysize2 > 1) { mac1 = substring1[1]; }
-                            if (arraysize2 > 2) { mac2 = substring1[2]; }
-                            if (arraysize2 > 3) { mac3 = substring1[3]; }
-                            if (arraysize2 > 4) { comment1 = substring1[4]; }
-                            if (arraysize2 > 5) { comment2 = substring1[5]; }
-                            if (arraysize2 > 6) { comment3 = substring1[6]; }
-                            if (arraysize2 > 7) { comment4 = substring1[7]; }
-                            if (arraysize2 > 8) { type = substring1[8]; }
+                            if (anzahl_felder > 0) { hostname = felder[0]; }
+                            if (anzahl_felder > 1) { mac1 = felder[1]; }
+                            if (anzahl_felder > 2) { mac2 = felder[2]; }
+                            if (anzahl_felder > 3) { mac3 = felder[3]; }
+                            if (anzahl_felder > 4) { comment1 = felder[4]; }
+                            if (anzahl_felder > 5) { comment2 = felder[5]; }
+                            if (anzahl_felder > 6) { comment3 = felder[6]; }
+                            if (anzahl_felder > 7) { comment4 = felder[7]; }
+                            if (anzahl_felder > 8) { type = felder[8]; }
 
                             schonvorhanden = false;
                             for (pos = 0; pos < mypc_counter; pos++)
@@ -814,9 +814,9 @@ namespace MaschinenStopp
                                     if (mypc[pos].Mac[arraycounter] == "")
                                     {
                                         doppelt = 0;
-                                        for (int co = 0; co < 3; co++)
+                                        for (int mac_nr = 0; mac_nr < 3; mac_nr++)
                                         {
-                                            if (String.Compare(mypc[pos].Mac[co], mac1, true) == 0)
+                                            if (String.Compare(mypc[pos].Mac[mac_nr], mac1, true) == 0)
                                             {
                                                 doppelt = 1;
                                             }
@@ -856,12 +856,12 @@ namespace MaschinenStopp
         {
             try
             {
-                StreamWriter w1 = new StreamWriter(local_objects_file, false, Encoding.Default);
+                StreamWriter sw = new StreamWriter(local_objects_file, false, Encoding.Default);
                 for (int i = global_objects_counter; i < global_objects_counter + local_objects_counter; i++)
                 {
-                    w1.WriteLine(mypc[i].Name + "," + mypc[i].Mac[0] + "," + mypc[i].Mac[1] + "," + mypc[i].Mac[2] + "," + mypc[i].Comment1 + "," + mypc[i].Comment2 + "," + mypc[i].Comment3 + "," + mypc[i].Comment4 + "," + mypc[i].Type);
+                    sw.WriteLine(mypc[i].Name + "," + mypc[i].Mac[0] + "," + mypc[i].Mac[1] + "," + mypc[i].Mac[2] + "," + mypc[i].Comment1 + "," + mypc[i].Comment2 + "," + mypc[i].Comment3 + "," + mypc[i].Comment4 + "," + mypc[i].Type);
                 }
-                w1.Close();
+                sw.Close();
             }
             catch (Exception ex)
             {
@@ -880,7 +880,7 @@ namespace MaschinenStopp
         {
         }
 
-        private void akuelle_aktion_ermitteln()
+        private void aktuelle_aktion_ermitteln()
         {
             // Requires at least one selected action. If no action has the name, aktuelle_aktion
             // stays a new, empty action; if several do, the last one wins.
@@ -914,7 +914,7 @@ namespace MaschinenStopp
                 MenuItem menuItem = new MenuItem();
                 if (i == 0)
                 {
-                    menuItem = AlleAktionenContextMenuItem1;
+                    menuItem = AlleAktionenContextMenuAnwenden;
                 }
                 menuItem.Header = texte[i];
                 menuItem.Name = namen[i];
@@ -970,44 +970,44 @@ namespace MaschinenStopp
 
         private void AlleAktionenContextMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            MenuItem cmtpcm = e.Source as MenuItem;
+            MenuItem menuepunkt = e.Source as MenuItem;
             // Menu entries are dispatched by their Name, so these strings must match the names set
             // on the menu items.
-            if (cmtpcm.Name == "AnwendenIVD")
+            if (menuepunkt.Name == "AnwendenIVD")
             {
                 aktionsquelle = "anwenden auf markierte";
                 anwenden_auf_markierte();
             }
-            if (cmtpcm.Name == "AnwendenPlanenIVD")
+            if (menuepunkt.Name == "AnwendenPlanenIVD")
             {
                 aktionsquelle = "planen";
                 aktion_planen();
             }
-            if (cmtpcm.Name == "EigenschaftenIVD")
+            if (menuepunkt.Name == "EigenschaftenIVD")
             {
                 aktion_eigenschaften_anzeigen();
             }
-            if (cmtpcm.Name == "LokalAnwendenIVD")
+            if (menuepunkt.Name == "LokalAnwendenIVD")
             {
                 int status = 1;
                 string arsonderuser = "";
                 aktionsquelle = "lokal anwenden";
-                akuelle_aktion_ermitteln();
+                aktuelle_aktion_ermitteln();
                 aktions_pcs_ermitteln(own_hostname);
                 // Status 1 is passed for local and prompted runs and status 0 for runs on the
                 // selected machines.
                 AktionAnwenden(status, own_hostname, arsonderuser);
             }
-            if (cmtpcm.Name == "ZielErfragenIVD")
+            if (menuepunkt.Name == "ZielErfragenIVD")
             {
                 aktionsquelle = "erfragen";
                 auf_erfragtem_pc_anwenden();
             }
-            if (cmtpcm.Name == "LoeschenIVD")
+            if (menuepunkt.Name == "LoeschenIVD")
             {
                 aktion_loeschen();
             }
-            if (cmtpcm.Name == "KopierenIVD")
+            if (menuepunkt.Name == "KopierenIVD")
             {
                 aktion_kopieren();
             }
@@ -1022,7 +1022,7 @@ namespace MaschinenStopp
             // this with no selection.
             if (aktionsquelle == "anwenden auf markierte" && ListViewAlleAktionen.SelectedItems.Count == 0) return;
 
-            akuelle_aktion_ermitteln();
+            aktuelle_aktion_ermitteln();
 
             aktions_pcs_ermitteln("");
 
@@ -1044,31 +1044,26 @@ namespace MaschinenStopp
             PlanenDlgBox PlanenDlgBox = new PlanenDlgBox();
             // The default time is five minutes ahead. Each part is zero-padded to two digits, for
             // example 9:05 on 3 July gives "03", "07", "09", "05".
-            DateTime z = DateTime.Now;
-            z = z.AddMinutes(5);
+            DateTime zeitpunkt = DateTime.Now;
+            zeitpunkt = zeitpunkt.AddMinutes(5);
             string tag;
             string monat;
             string stunde;
             string minute;
-            int tag_int = z.Day;
-            tag = tag_int.ToString();
+            tag = zeitpunkt.Day.ToString();
             if (tag.Length == 1) { tag = "0" + tag; }
             PlanenDlgBox.TextBoxTag.Text = tag;
-            int monat_int = z.Month;
-            monat = monat_int.ToString();
+            monat = zeitpunkt.Month.ToString();
             if (monat.Length == 1) { monat = "0" + monat; }
             PlanenDlgBox.TextBoxMonat.Text = monat;
-            int jahr_int = z.Year;
-            PlanenDlgBox.TextBoxJahr.Text = jahr_int.ToString();
-            int stunde_int = z.Hour;
-            stunde = stunde_int.ToString();
+            PlanenDlgBox.TextBoxJahr.Text = zeitpunkt.Year.ToString();
+            stunde = zeitpunkt.Hour.ToString();
             if (stunde.Length == 1) { stunde = "0" + stunde; }
             PlanenDlgBox.TextBoxStunde.Text = stunde;
-            int minute_int = z.Minute;
-            minute = minute_int.ToString();
+            minute = zeitpunkt.Minute.ToString();
             if (minute.Length == 1) { minute = "0" + minute; }
             PlanenDlgBox.TextBoxMinute.Text = minute;
-            akuelle_aktion_ermitteln();
+            aktuelle_aktion_ermitteln();
             PlanenDlgBox.TextBoxAktion.Text = aktuelle_aktion.Name;
             aktions_pcs_ermitteln("");
             for (int i = 0; i < mypc_selected_counter; i++)
@@ -1094,9 +1089,9 @@ namespace MaschinenStopp
                     content = schtaskstxt.ReadToEnd();
                     schtaskstxt.Close();
                 }
-                catch (Exception e7)
+                catch (Exception ex)
                 {
-                    MessageBox.Show(e7.Message);
+                    MessageBox.Show(ex.Message);
                 }
                 // The schtasks output is localized, so both "Bereit" and "Ready" are accepted as
                 // the ready state.
@@ -1105,8 +1100,8 @@ namespace MaschinenStopp
                     msg("Der AdminsRobot-Task, der für die Taskplanung notwendig ist, ist nicht vorhanden oder nicht richtig konfiguriert. Bitte führen Sie die Aktion 'AdminsRobot-Task erstellen' aus und tragen Sie in der Aufgabenplanungsbibliothek einen Benutzer mit ausreichenden Berechtigungen ein. Planen Sie dann erneut eine Aktion.");
                     return;
                 }
-                bool flag=check_for_task_user();
-                if (flag == false)
+                bool taskuser_ok=check_for_task_user();
+                if (taskuser_ok == false)
                 {
                     msg("Der AdminsRobot-Task, der für die Taskplanung notwendig ist, ist nicht vorhanden oder noch nicht korrekt konfiguriert. Bitte tragen Sie hier den Benutzer und das Kennwort des Benutzers ein, unter dem Sie auch die AdminsRobot-Software starten.");
                     return;
@@ -1123,7 +1118,7 @@ namespace MaschinenStopp
         {
             string pcname;
             int status = 1;
-            akuelle_aktion_ermitteln();
+            aktuelle_aktion_ermitteln();
             PCErfragenDlgBox PCErfragenDlgBox = new PCErfragenDlgBox();
             PCErfragenDlgBox.LabelHostname.Content = "'" + aktuelle_aktion.Name + "' anwenden auf:";
             PCErfragenDlgBox.ShowDialog();

@@ -88,22 +88,22 @@ namespace MaschinenStopp
         /// </summary>
         public MainWindow.gruppe[] mygroup = new MainWindow.gruppe[500];
 
-        public MainWindow.spalte[] myspalte1 = new MainWindow.spalte[20];
+        public MainWindow.spalte[] myspalte_objekte = new MainWindow.spalte[20];
 
-        public MainWindow.spalte[] myspalte2 = new MainWindow.spalte[20];
+        public MainWindow.spalte[] myspalte_auswahl = new MainWindow.spalte[20];
 
         public MainWindow.spalte[] myspalte3 = new MainWindow.spalte[20];
 
         /// <summary>
-        /// 0x3e8 is 1000 entries, and the same size applies to myaktion and contextmenue_array.
+        /// Room for 1000 entries, and the same size applies to myaktion and contextmenue_array.
         /// </summary>
-        public MainWindow.umgebung[] myumgebung = new MainWindow.umgebung[0x3e8];
+        public MainWindow.umgebung[] myumgebung = new MainWindow.umgebung[1000];
 
         public maschine own_host = new maschine();
 
-        private aktion[] myaktion = new aktion[0x3e8];
+        private aktion[] myaktion = new aktion[1000];
 
-        public string[] contextmenue_array = new string[0x3e8];
+        public string[] contextmenue_array = new string[1000];
 
         /// <summary>
         /// Room for 100 action favourites.
@@ -226,11 +226,11 @@ namespace MaschinenStopp
 
         private string FilterWortTimeCounter_save = "";
 
-        private ComboBoxItem ComboBoxF_Tastenitem1 = new ComboBoxItem();
+        private ComboBoxItem ComboBoxF_TastenPlatzhalter = new ComboBoxItem();
 
-        private ComboBoxItem ComboBoxPingitem1 = new ComboBoxItem();
+        private ComboBoxItem ComboBoxPingPlatzhalter = new ComboBoxItem();
 
-        private MenuItem AlleAktionenContextMenuItem1 = new MenuItem();
+        private MenuItem AlleAktionenContextMenuAnwenden = new MenuItem();
 
         private RoutedCommand cmndSettingsF1 = new RoutedCommand();
 
@@ -332,10 +332,10 @@ namespace MaschinenStopp
                 this.loglevel = 2;
             }
 
-            this.ComboBoxF_Tastenitem1.Content = "Fx";
-            this.ComboBoxF_Tastenitem1.IsEnabled = false;
-            this.ComboBoxPingitem1.Content = "Ping";
-            this.ComboBoxPingitem1.IsEnabled = false;
+            this.ComboBoxF_TastenPlatzhalter.Content = "Fx";
+            this.ComboBoxF_TastenPlatzhalter.IsEnabled = false;
+            this.ComboBoxPingPlatzhalter.Content = "Ping";
+            this.ComboBoxPingPlatzhalter.IsEnabled = false;
 
             this.ButtonAusfuehrungAbbrechen.Visibility = Visibility.Hidden;
             this.TextBoxFilter.Visibility = Visibility.Hidden;
@@ -473,12 +473,12 @@ namespace MaschinenStopp
 
             Directory.CreateDirectory(this.usertemppath + @"\Discover");
 
-            string myTemp = Environment.ExpandEnvironmentVariables("%TEMP%");
+            string temppfad = Environment.ExpandEnvironmentVariables("%TEMP%");
             // The PingTool folder sits under the user's TEMP folder, not under the AdminsRobot
             // folder.
-            if (!Directory.Exists(myTemp + @"\PingTool"))
+            if (!Directory.Exists(temppfad + @"\PingTool"))
             {
-                Directory.CreateDirectory(myTemp + @"\PingTool");
+                Directory.CreateDirectory(temppfad + @"\PingTool");
             }
 
             if (this.lizenzcheck_durchfuehren)
@@ -515,11 +515,11 @@ namespace MaschinenStopp
                             process.WaitForExit();
                             process.Close();
                         }
-                        catch (Exception ex1)
+                        catch (Exception ex)
                         {
                             // A missing or failing runonce.cmd only shows a message box, and
                             // startup goes on.
-                            MessageBox.Show(ex1.Message + " (" + this.ardir + @"\runonce.cmd)");
+                            MessageBox.Show(ex.Message + " (" + this.ardir + @"\runonce.cmd)");
                         }
                     }
                 }
@@ -544,9 +544,9 @@ namespace MaschinenStopp
                         process.WaitForExit();
                         process.Close();
                     }
-                    catch (Exception ex1)
+                    catch (Exception ex)
                     {
-                        MessageBox.Show(ex1.Message + " (" + this.ardir + @"\runonce.cmd)");
+                        MessageBox.Show(ex.Message + " (" + this.ardir + @"\runonce.cmd)");
                     }
                 }
             }
@@ -569,9 +569,9 @@ namespace MaschinenStopp
                 process.WaitForExit();
                 process.Close();
             }
-            catch (Exception exception4)
+            catch (Exception ex)
             {
-                string message = exception4.Message;
+                string message = ex.Message;
             }
 
             if (muss_ersteinrichtung_durchgefuehren)

@@ -90,30 +90,30 @@ namespace MaschinenStopp
             gl_logentry_whenarshare = false;
             gl_windowvisible_whenarshare = false;
             gl_scriptdelay_whenarshare = 60;
-            spalten1counter = 0;
-            spalten2counter = 0;
+            spalten_objekte_counter = 0;
+            spalten_auswahl_counter = 0;
 
             if (!File.Exists(optionsdatei))
             {
                 try
                 {
-                    StreamWriter w1 = new StreamWriter(optionsdatei, false, Encoding.Default);
+                    StreamWriter sw = new StreamWriter(optionsdatei, false, Encoding.Default);
                     for (int i = 1; i <= 12; i++)
                     {
-                        w1.WriteLine("F" + i.ToString() + ":<frei>");
+                        sw.WriteLine("F" + i.ToString() + ":<frei>");
                     }
                     for (int i = 1; i <= 12; i++)
                     {
-                        w1.WriteLine("ShiftF" + i.ToString() + ":<frei>");
+                        sw.WriteLine("ShiftF" + i.ToString() + ":<frei>");
                     }
-                    w1.WriteLine("GlobaleObjekte:" + global_objektepath);
-                    w1.WriteLine("Subnetzmaske:" + subnetmask);
-                    w1.WriteLine("LogfileBeimStartLeeren:" + clearlogfileonstartup.ToString());
-                    w1.WriteLine("ArShareSkripteAusfuehren:" + gl_runscripts_whenarshare.ToString());
-                    w1.WriteLine("ArShareLogeintrag:" + gl_logentry_whenarshare.ToString());
-                    w1.WriteLine("ArShareFensterSichtbar:" + gl_windowvisible_whenarshare.ToString());
-                    w1.WriteLine("ArShareSkriptVerzoegerung:" + gl_scriptdelay_whenarshare.ToString());
-                    w1.Close();
+                    sw.WriteLine("GlobaleObjekte:" + global_objektepath);
+                    sw.WriteLine("Subnetzmaske:" + subnetmask);
+                    sw.WriteLine("LogfileBeimStartLeeren:" + clearlogfileonstartup.ToString());
+                    sw.WriteLine("ArShareSkripteAusfuehren:" + gl_runscripts_whenarshare.ToString());
+                    sw.WriteLine("ArShareLogeintrag:" + gl_logentry_whenarshare.ToString());
+                    sw.WriteLine("ArShareFensterSichtbar:" + gl_windowvisible_whenarshare.ToString());
+                    sw.WriteLine("ArShareSkriptVerzoegerung:" + gl_scriptdelay_whenarshare.ToString());
+                    sw.Close();
                 }
                 catch (Exception)
                 {
@@ -122,10 +122,10 @@ namespace MaschinenStopp
 
             try
             {
-                StreamReader r1 = new StreamReader(optionsdatei, Encoding.Default);
-                while (r1.Peek() != -1)
+                StreamReader sr = new StreamReader(optionsdatei, Encoding.Default);
+                while (sr.Peek() != -1)
                 {
-                    string zeile = r1.ReadLine();
+                    string zeile = sr.ReadLine();
                     int pos = zeile.IndexOf(':');
                     if (pos < 1)
                     {
@@ -168,15 +168,15 @@ namespace MaschinenStopp
                             neuespalte.Eingeblendet = true;
                             if (teile.Length > 1) { neuespalte.Alias = teile[1].Trim(); }
                             if (teile.Length > 2 && bool.TryParse(teile[2].Trim(), out janein)) { neuespalte.Eingeblendet = janein; }
-                            if (schluessel == "spalteobjekte" && spalten1counter < myspalte1.Length)
+                            if (schluessel == "spalteobjekte" && spalten_objekte_counter < myspalte_objekte.Length)
                             {
-                                myspalte1[spalten1counter] = neuespalte;
-                                spalten1counter++;
+                                myspalte_objekte[spalten_objekte_counter] = neuespalte;
+                                spalten_objekte_counter++;
                             }
-                            if (schluessel == "spalteauswahl" && spalten2counter < myspalte2.Length)
+                            if (schluessel == "spalteauswahl" && spalten_auswahl_counter < myspalte_auswahl.Length)
                             {
-                                myspalte2[spalten2counter] = neuespalte;
-                                spalten2counter++;
+                                myspalte_auswahl[spalten_auswahl_counter] = neuespalte;
+                                spalten_auswahl_counter++;
                             }
                             break;
                         default:
@@ -185,7 +185,7 @@ namespace MaschinenStopp
                             break;
                     }
                 }
-                r1.Close();
+                sr.Close();
             }
             catch (Exception)
             {
@@ -193,20 +193,20 @@ namespace MaschinenStopp
 
             // Nennt die Datei keine Spalten, werden alle Eigenschaften der Objekte unter ihrem Namen gezeigt
             string[] eigenschaften = { "Hostname", "Mac1", "Mac2", "Mac3", "Comment1", "Comment2", "Comment3", "Comment4", "Type" };
-            if (spalten1counter == 0)
+            if (spalten_objekte_counter == 0)
             {
                 foreach (string eigenschaft in eigenschaften)
                 {
-                    myspalte1[spalten1counter] = new spalte { Name = eigenschaft, Alias = eigenschaft, Eingeblendet = true };
-                    spalten1counter++;
+                    myspalte_objekte[spalten_objekte_counter] = new spalte { Name = eigenschaft, Alias = eigenschaft, Eingeblendet = true };
+                    spalten_objekte_counter++;
                 }
             }
-            if (spalten2counter == 0)
+            if (spalten_auswahl_counter == 0)
             {
                 foreach (string eigenschaft in eigenschaften)
                 {
-                    myspalte2[spalten2counter] = new spalte { Name = eigenschaft, Alias = eigenschaft, Eingeblendet = true };
-                    spalten2counter++;
+                    myspalte_auswahl[spalten_auswahl_counter] = new spalte { Name = eigenschaft, Alias = eigenschaft, Eingeblendet = true };
+                    spalten_auswahl_counter++;
                 }
             }
         }
@@ -250,7 +250,7 @@ namespace MaschinenStopp
                                     shiftf1action, shiftf2action, shiftf3action, shiftf4action, shiftf5action, shiftf6action,
                                     shiftf7action, shiftf8action, shiftf9action, shiftf10action, shiftf11action, shiftf12action };
             ComboBoxF_Tasten.Items.Clear();
-            ComboBoxF_Tasten.Items.Add(ComboBoxF_Tastenitem1);
+            ComboBoxF_Tasten.Items.Add(ComboBoxF_TastenPlatzhalter);
             for (int i = 0; i < 12; i++)
             {
                 ComboBoxF_Tasten.Items.Add("F" + (i + 1).ToString() + ": " + belegungen[i]);
@@ -259,7 +259,7 @@ namespace MaschinenStopp
             {
                 ComboBoxF_Tasten.Items.Add("ShiftF" + (i + 1).ToString() + ": " + belegungen[i + 12]);
             }
-            ComboBoxF_Tasten.SelectedItem = ComboBoxF_Tastenitem1;
+            ComboBoxF_Tasten.SelectedItem = ComboBoxF_TastenPlatzhalter;
         }
 
         private void ComboBoxF_Tasten_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -274,7 +274,7 @@ namespace MaschinenStopp
                     return;
                 }
             }
-            if (ComboBoxF_Tasten.SelectedItem == null || ComboBoxF_Tasten.SelectedItem == ComboBoxF_Tastenitem1)
+            if (ComboBoxF_Tasten.SelectedItem == null || ComboBoxF_Tasten.SelectedItem == ComboBoxF_TastenPlatzhalter)
             {
                 return;
             }
@@ -292,7 +292,7 @@ namespace MaschinenStopp
                 MessageBoxResult result = System.Windows.MessageBox.Show("Es ist keine Aktion markiert. Soll die Belegung von " + taste + " entfernt werden?", "Taste freigeben", MessageBoxButton.YesNo);
                 if (result != MessageBoxResult.Yes)
                 {
-                    ComboBoxF_Tasten.SelectedItem = ComboBoxF_Tastenitem1;
+                    ComboBoxF_Tasten.SelectedItem = ComboBoxF_TastenPlatzhalter;
                     return;
                 }
             }
@@ -612,21 +612,21 @@ namespace MaschinenStopp
             {
                 GridViewControlAlleObjekte.Columns.RemoveAt(0);
             }
-            for (int i = 0; i < spalten1counter; i++)
+            for (int i = 0; i < spalten_objekte_counter; i++)
             {
-                if (myspalte1[i].Eingeblendet)
+                if (myspalte_objekte[i].Eingeblendet)
                 {
                     GridViewColumn gvc = new GridViewColumn();
                     GridViewColumnHeader gvch = new GridViewColumnHeader();
                     gvch.Background = (Brush)bc.ConvertFrom("#FFF9F9F9");
                     gvch.Click += new RoutedEventHandler(SortClickListViewAlleObjekte);
-                    gvch.Content = myspalte1[i].Alias;
+                    gvch.Content = myspalte_objekte[i].Alias;
                     gvch.FontSize = 11;
                     // The Tag carries the bound property name so that the sort handler knows which
                     // field to sort by, while Content shows only the alias.
-                    gvch.Tag = myspalte1[i].Name;
+                    gvch.Tag = myspalte_objekte[i].Name;
                     gvc.Header = gvch;
-                    gvc.DisplayMemberBinding = (new Binding(myspalte1[i].Name));
+                    gvc.DisplayMemberBinding = (new Binding(myspalte_objekte[i].Name));
                     GridViewControlAlleObjekte.Columns.Add(gvc);
                 }
             }
@@ -667,19 +667,19 @@ namespace MaschinenStopp
             {
                 GridViewControlSelectedObjekte.Columns.RemoveAt(0);
             }
-            for (int i = 0; i < spalten2counter; i++)
+            for (int i = 0; i < spalten_auswahl_counter; i++)
             {
-                if (myspalte2[i].Eingeblendet)
+                if (myspalte_auswahl[i].Eingeblendet)
                 {
                     GridViewColumn gvc = new GridViewColumn();
                     GridViewColumnHeader gvch = new GridViewColumnHeader();
                     gvch.Background = (Brush)bc.ConvertFrom("#FFF9F9F9");
                     gvch.Click += new RoutedEventHandler(SortClickListViewAktionen);
-                    gvch.Content = myspalte2[i].Alias;
+                    gvch.Content = myspalte_auswahl[i].Alias;
                     gvch.FontSize = 11;
-                    gvch.Tag = myspalte2[i].Name;
+                    gvch.Tag = myspalte_auswahl[i].Name;
                     gvc.Header = gvch;
-                    gvc.DisplayMemberBinding = (new Binding(myspalte2[i].Name));
+                    gvc.DisplayMemberBinding = (new Binding(myspalte_auswahl[i].Name));
                     GridViewControlSelectedObjekte.Columns.Add(gvc);
 
                 }
@@ -1060,7 +1060,7 @@ namespace MaschinenStopp
         {
             // The clipboard can be held briefly by another process, so up to ten tries are made,
             // 10 ms apart. If all fail, nothing is copied and no error is shown.
-            for (int anz = 0; anz < (10); anz++)
+            for (int anz = 0; anz < 10; anz++)
             {
                 try
                 {
@@ -1088,7 +1088,7 @@ namespace MaschinenStopp
             int punkte = 0;
             foreach (char j in ip_address)
             {
-                if (j == Convert.ToChar("."))
+                if (j == '.')
                 {
                     punkte++;
                 }
@@ -1099,9 +1099,8 @@ namespace MaschinenStopp
             {
                 return "";
             }
-            string[] bytes = ip_address.Split(Convert.ToChar("."));
-            string ip_byte = bytes[byte_nr - 1];
-            return (ip_byte);
+            string[] bytes = ip_address.Split('.');
+            return bytes[byte_nr - 1];
 
         }
         private string Broadcastadresse(string ip_address, string subnet_mask)
@@ -1110,14 +1109,10 @@ namespace MaschinenStopp
             try
             {
 
-                string byte1 = GetByte(subnet_mask, 1);
-                string byte2 = GetByte(subnet_mask, 2);
-                string byte3 = GetByte(subnet_mask, 3);
-                string byte4 = GetByte(subnet_mask, 4);
-                int subnet1 = int.Parse(byte1);
-                int subnet2 = int.Parse(byte2);
-                int subnet3 = int.Parse(byte3);
-                int subnet4 = int.Parse(byte4);
+                int subnet1 = int.Parse(GetByte(subnet_mask, 1));
+                int subnet2 = int.Parse(GetByte(subnet_mask, 2));
+                int subnet3 = int.Parse(GetByte(subnet_mask, 3));
+                int subnet4 = int.Parse(GetByte(subnet_mask, 4));
                 int anteil1 = subnet1 ^ 255;
                 int anteil2 = subnet2 ^ 255;
                 int anteil3 = subnet3 ^ 255;
@@ -1131,8 +1126,7 @@ namespace MaschinenStopp
                 int broad3 = zahl | anteil3;
                 zahl = int.Parse(GetByte(ip_address, 4));
                 int broad4 = zahl | anteil4;
-                string ausgabe = broad1.ToString() + "." + broad2.ToString() + "." + broad3.ToString() + "." + broad4.ToString();
-                return (ausgabe);
+                return broad1.ToString() + "." + broad2.ToString() + "." + broad3.ToString() + "." + broad4.ToString();
             }
             catch (Exception)
             { return ("0.0.0.0"); }
@@ -1153,35 +1147,29 @@ namespace MaschinenStopp
             string jahr;
             string stunde;
             string minute;
-            int int_tag = timenowplus.Day;
-            tag = int_tag.ToString();
+            tag = timenowplus.Day.ToString();
             if (tag.Length == 1)
             {
                 tag = "0" + tag;
             }
-            int int_monat = timenowplus.Month;
-            monat = int_monat.ToString();
+            monat = timenowplus.Month.ToString();
             if (monat.Length == 1)
             {
                 monat = "0" + monat;
             }
-            int int_jahr = timenowplus.Year;
-            jahr = int_jahr.ToString();
-            int int_stunde = timenowplus.Hour;
-            stunde = int_stunde.ToString();
+            jahr = timenowplus.Year.ToString();
+            stunde = timenowplus.Hour.ToString();
             if (stunde.Length == 1)
             {
                 stunde = "0" + stunde;
             }
-            int int_minute = timenowplus.Minute;
-            minute = int_minute.ToString();
+            minute = timenowplus.Minute.ToString();
             if (minute.Length == 1)
             {
                 minute = "0" + minute;
             }
-            string dateAndTime = stunde + ":" + minute + ":" + "00";
 
-            return dateAndTime;
+            return stunde + ":" + minute + ":" + "00";
         }
         private string timeplus_ersetzen(string aktionsstring)
         {
@@ -1254,8 +1242,8 @@ namespace MaschinenStopp
             }
             if (tasks > 0)
             {
-                MessageBoxResult result1 = System.Windows.MessageBox.Show("In der Taskliste befinden sich noch nicht erledigte Tasks (offen: " + tasks.ToString() + "). Dieser Rechner muss eingeschaltet bleiben, um die Tasks zum geplanten Zeitpunkt auszuführen. AdminsRobot muss dazu nicht gestartet sein.", "Offene Tasks", MessageBoxButton.OKCancel, MessageBoxImage.Asterisk);
-                if (result1 == System.Windows.MessageBoxResult.Cancel)
+                MessageBoxResult result = System.Windows.MessageBox.Show("In der Taskliste befinden sich noch nicht erledigte Tasks (offen: " + tasks.ToString() + "). Dieser Rechner muss eingeschaltet bleiben, um die Tasks zum geplanten Zeitpunkt auszuführen. AdminsRobot muss dazu nicht gestartet sein.", "Offene Tasks", MessageBoxButton.OKCancel, MessageBoxImage.Asterisk);
+                if (result == System.Windows.MessageBoxResult.Cancel)
                 {
                     e.Cancel = true;
                     return;
@@ -1276,13 +1264,13 @@ namespace MaschinenStopp
             {
                 columnsfile = new StreamWriter(usertemppath + "\\columns.txt", false, System.Text.Encoding.Default);
 
-                int anzspalten1;
+                int anzspalten_objekte;
 
-                anzspalten1 = GridViewControlAlleObjekte.Columns.Count;
+                anzspalten_objekte = GridViewControlAlleObjekte.Columns.Count;
                 spaltenbreite = "";
                 // ActualWidth is truncated to an integer. The first line holds the widths of the
                 // all-objects columns and the second line those of the selected-objects columns.
-                for (int i = 0; i < anzspalten1; i++)
+                for (int i = 0; i < anzspalten_objekte; i++)
                 {
                     int w;
                     w = (int)GridViewControlAlleObjekte.Columns[i].ActualWidth;
@@ -1290,10 +1278,10 @@ namespace MaschinenStopp
                 }
                 columnsfile.WriteLine(spaltenbreite.TrimEnd(','));
 
-                int anzspalten2;
-                anzspalten2 = GridViewControlSelectedObjekte.Columns.Count;
+                int anzspalten_auswahl;
+                anzspalten_auswahl = GridViewControlSelectedObjekte.Columns.Count;
                 spaltenbreite = "";
-                for (int k = 0; k < anzspalten2; k++)
+                for (int k = 0; k < anzspalten_auswahl; k++)
                 {
                     int j;
                     j = (int)GridViewControlSelectedObjekte.Columns[k].ActualWidth;
@@ -1328,17 +1316,17 @@ namespace MaschinenStopp
             
                 if (gl_runscripts_whenarshare)
                 {
-                    Process processchkcloseskriptsbeim = new Process();
-                    ProcessStartInfo processinfocloseskriptsbeim = new ProcessStartInfo();
-                    processchkcloseskriptsbeim.StartInfo = processinfocloseskriptsbeim;
-                    processinfocloseskriptsbeim.CreateNoWindow = true;
-                    processinfocloseskriptsbeim.UseShellExecute = false;
-                    processinfocloseskriptsbeim.FileName = "cmd.exe";
-                    processinfocloseskriptsbeim.WindowStyle = ProcessWindowStyle.Normal;
+                    Process closescript_prozess = new Process();
+                    ProcessStartInfo closescript_info = new ProcessStartInfo();
+                    closescript_prozess.StartInfo = closescript_info;
+                    closescript_info.CreateNoWindow = true;
+                    closescript_info.UseShellExecute = false;
+                    closescript_info.FileName = "cmd.exe";
+                    closescript_info.WindowStyle = ProcessWindowStyle.Normal;
                     argument = "/c \"" + userpath + "\\CloseScript.cmd\"";
-                    processinfocloseskriptsbeim.Arguments = argument;
-                    processchkcloseskriptsbeim.Start();
-                    processchkcloseskriptsbeim.Close();
+                    closescript_info.Arguments = argument;
+                    closescript_prozess.Start();
+                    closescript_prozess.Close();
 
                 }
             }
@@ -1375,10 +1363,10 @@ namespace MaschinenStopp
                     }
                     datenzeile = columnswidthread.ReadLine();
                     {
-                        string[] spalten2;
-                        spalten2 = datenzeile.Split(',');
+                        string[] spalten_auswahl;
+                        spalten_auswahl = datenzeile.Split(',');
                         i = 0;
-                        foreach (string t in spalten2)
+                        foreach (string t in spalten_auswahl)
                         {
                             GridViewControlSelectedObjekte.Columns[i].Width = int.Parse(t);
                             i++;
@@ -1501,7 +1489,7 @@ namespace MaschinenStopp
         private void MenuItemUeber_Click(object sender, RoutedEventArgs e)
         {
             AboutDlgBox aboutbox = new AboutDlgBox();
-            aboutbox.LabelAdminsRobot.Content = "AdminsRobot " + version.ToString();
+            aboutbox.LabelAdminsRobot.Content = "AdminsRobot " + version;
             if (Player_Version)
             {
                 aboutbox.LabelAdminsRobot.Content = "AdminsRobot Player " + version;
@@ -1541,11 +1529,11 @@ namespace MaschinenStopp
         {
             // die normalen Umgebungsvariablen holen
             int varcounter = 0;
-            foreach (System.Collections.DictionaryEntry var in System.Environment.GetEnvironmentVariables())
+            foreach (System.Collections.DictionaryEntry eintrag in System.Environment.GetEnvironmentVariables())
             {
                 myumgebung[varcounter] = new umgebung();
-                myumgebung[varcounter].Name = var.Key.ToString();
-                myumgebung[varcounter].Wert = var.Value.ToString();
+                myumgebung[varcounter].Name = eintrag.Key.ToString();
+                myumgebung[varcounter].Wert = eintrag.Value.ToString();
                 // The counter stops at 998, so any further variables overwrite the last slot
                 // instead of running past the array.
                 if (varcounter < 998) varcounter++;
@@ -1614,9 +1602,9 @@ namespace MaschinenStopp
 
         private void als_neue_version_speichern(string quellpfad, string zielpfad, string datei, long sourcefilesize)
         {
-            DateTime JetztHIER = DateTime.Now;
-            string datum = JetztHIER.ToString("dd.MM.yyyy");
-            string zeit = JetztHIER.ToLongTimeString();
+            DateTime jetzt = DateTime.Now;
+            string datum = jetzt.ToString("dd.MM.yyyy");
+            string zeit = jetzt.ToLongTimeString();
             zeit = zeit.Replace(":", "");
             long destinationfilesize = 0;
             string destinationfile = zielpfad + "\\" + datei;

@@ -344,12 +344,12 @@ namespace MaschinenStopp
                         // Antwort von <Adresse>: Bytes=32 Zeit=1ms TTL=62
                         // Eine noch leere Datei liefert nichts, das Ergebnis des vorigen Hosts gilt nicht
                         resultstring = "";
-                        StreamReader FILE = new StreamReader(usertemppath + "\\ping\\" + hostname + ".ping", Encoding.Default);
-                        while (FILE.Peek() != -1)
+                        StreamReader sr = new StreamReader(usertemppath + "\\ping\\" + hostname + ".ping", Encoding.Default);
+                        while (sr.Peek() != -1)
                         {
-                            resultstring = FILE.ReadToEnd();
+                            resultstring = sr.ReadToEnd();
                         }
-                        FILE.Close();
+                        sr.Close();
                         // Matching "ytes=" rather than "Bytes=" catches both "Bytes=" and "bytes="
                         // in the reply line. A reply without it, such as a timeout, counts as
                         // unreachable.
@@ -385,7 +385,7 @@ namespace MaschinenStopp
         private void Ping_ComboBox_fuellen()
         {
             ComboBoxPing.Items.Clear();
-            ComboBoxPing.Items.Add(ComboBoxPingitem1);
+            ComboBoxPing.Items.Add(ComboBoxPingPlatzhalter);
             // Einfache Zeichenketten, denn ComboBoxPing_SelectionChanged vergleicht SelectedValue.ToString().
             ComboBoxPing.Items.Add("Ping durchführen");
             ComboBoxPing.Items.Add("Alle roten Objekte entfernen");
@@ -393,7 +393,7 @@ namespace MaschinenStopp
             ComboBoxPing.Items.Add("PingTool starten");
             ComboBoxPing.Items.Add("PingTool auf markierte Objekte");
             ComboBoxPing.Items.Add("PingTool - alle Objekte entfernen");
-            ComboBoxPing.SelectedItem = ComboBoxPingitem1;
+            ComboBoxPing.SelectedItem = ComboBoxPingPlatzhalter;
         }
 
         private void ComboBoxPing_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -440,17 +440,17 @@ namespace MaschinenStopp
             if (myvalue.ToLower() == "pingtool auf markierte objekte")
             {
                 // Aktion- PingTool suchen
-                int I = 0;
+                int gefunden = 0;
                 // If several actions share the name, the last match becomes aktuelle_aktion.
                 for (int zahl = 0; zahl < myaktion_counter; zahl++)
                 {
                     if (myaktion[zahl].Name.ToLower() == "pingtool")
                     {
                         aktuelle_aktion = myaktion[zahl];
-                        I = 1;
+                        gefunden = 1;
                     }
                 }
-                if (I == 1)
+                if (gefunden == 1)
                 {
                     aktions_pcs_ermitteln("");
                     aktionsquelle = "ping combo";
@@ -465,16 +465,16 @@ namespace MaschinenStopp
             if (myvalue.ToLower() == "pingtool - alle objekte entfernen")
             {
                 // Aktion- PingTool suchen
-                int I = 0;
+                int gefunden = 0;
                 for (int zahl = 0; zahl < myaktion_counter; zahl++)
                 {
                     if (myaktion[zahl].Name.ToLower() == "pingtool - alle objekte entfernen")
                     {
                         aktuelle_aktion = myaktion[zahl];
-                        I = 1;
+                        gefunden = 1;
                     }
                 }
-                if (I == 1)
+                if (gefunden == 1)
                 {
                     aktions_pcs_ermitteln("");
                     aktionsquelle = "ping combo";
@@ -488,7 +488,7 @@ namespace MaschinenStopp
 
             // Resetting to the first item lets the same entry be chosen again and fire the event
             // once more.
-            ComboBoxPing.SelectedItem = ComboBoxPingitem1;
+            ComboBoxPing.SelectedItem = ComboBoxPingPlatzhalter;
             EnableDisableAnwendenButton();                        
         }
 
@@ -788,7 +788,6 @@ namespace MaschinenStopp
         {
             int abfrage = 0;
             string tmpstr = "";
-            string mstr = "";
             string querystring = "<unbekannt>";
             if (nr == "Input1") { querystring = "$message1:$"; }
             if (nr == "Input2") { querystring = "$message2:$"; }
@@ -809,8 +808,7 @@ namespace MaschinenStopp
                 abfrage = tmpstr.IndexOf("$");
                 if (abfrage > -1)
                 {
-                    mstr = tmpstr.Substring(0, abfrage);
-                    return mstr;
+                    return tmpstr.Substring(0, abfrage);
                 }
             }
             return "";
@@ -820,7 +818,6 @@ namespace MaschinenStopp
         {
             int abfrage = 0;
             string tmpstr = "";
-            string mstr = "";
             string querystring = "<unbekannt>";
             if (nr == "Input1") { querystring = "&INPUT1:$"; }
             if (nr == "Input2") { querystring = "&INPUT2:$"; }
@@ -835,8 +832,7 @@ namespace MaschinenStopp
                 abfrage = tmpstr.IndexOf("$");
                 if (abfrage > -1)
                 {
-                    mstr = tmpstr.Substring(0, abfrage);
-                    return mstr;
+                    return tmpstr.Substring(0, abfrage);
                 }
             }
             return "";
@@ -846,7 +842,6 @@ namespace MaschinenStopp
         {
             int abfrage = 0;
             string tmpstr = "";
-            string mstr = "";
             string querystring = "<unbekannt>";
             if (nr == "Input1") { querystring = "$default1:$"; }
             if (nr == "Input2") { querystring = "$default2:$"; }
@@ -863,8 +858,7 @@ namespace MaschinenStopp
                 abfrage = tmpstr.IndexOf("$");
                 if (abfrage > -1)
                 {
-                    mstr = tmpstr.Substring(0, abfrage);
-                    return mstr;
+                    return tmpstr.Substring(0, abfrage);
                 }
             }
             return "";
@@ -1060,7 +1054,7 @@ namespace MaschinenStopp
             {
                 ListViewAlleAktionen.ContextMenu.IsEnabled = aktionen_markiert > 0;
             }
-            AlleAktionenContextMenuItem1.IsEnabled = ImageAnwenden.IsEnabled;
+            AlleAktionenContextMenuAnwenden.IsEnabled = ImageAnwenden.IsEnabled;
         }
 
         private void EnableDisableHinzufuegenButton()
@@ -1120,7 +1114,7 @@ namespace MaschinenStopp
             }
 
             // ergebnis auwerten
-            bool taskuser_is_correct = true;
+            bool laeuft_als_system = true;
             try
             {
                 string inhalt = "";
@@ -1137,11 +1131,11 @@ namespace MaschinenStopp
                         // "system" counts as SYSTEM.
                         if (inhalt.Substring(len - 6).ToLower() == "system")
                         {
-                            taskuser_is_correct = true;
+                            laeuft_als_system = true;
                         }
                         else
                         {
-                            taskuser_is_correct = false;
+                            laeuft_als_system = false;
                         }
 
                     }
@@ -1154,7 +1148,7 @@ namespace MaschinenStopp
             }
             // The result is inverted: true means the task runs under some user other than SYSTEM.
             // If the file has no run-as line, the result is false.
-            if (taskuser_is_correct == false)
+            if (laeuft_als_system == false)
             {
                 return true;
             }
@@ -1175,16 +1169,16 @@ namespace MaschinenStopp
                 ErsterStart.LabelFortfahren.Content = "Klicken Sie auf Weiter, um mit der Ersteinrichtung für Benutzer " + Environment.UserName + " fortzufahren.";
             }
             // psexec vorhanden?
-            bool boolItem1OK = false;
-            bool boolItem2OK = false;
+            bool boolPsexecOK = false;
+            bool boolPslistOK = false;
             // Die Checkliste hat nur die Punkte PsExec und PsList, ein dritter Punkt fehlt nie
             bool boolItem3OK = true;
 
             if (psexec_vorhanden())
             {
-                boolItem1OK = true;
+                boolPsexecOK = true;
             }
-            if (boolItem1OK == false)
+            if (boolPsexecOK == false)
             {
                 ErsterStart.Imagebox1ok.Visibility = Visibility.Hidden;
                 ErsterStart.LabelPsexec.IsEnabled = true;
@@ -1194,9 +1188,9 @@ namespace MaschinenStopp
             // pslist vorhanden?
             if (File.Exists(ardir + "\\pslist.exe"))
             {
-                boolItem2OK = true;
+                boolPslistOK = true;
             }
-            if (boolItem2OK == false)
+            if (boolPslistOK == false)
             {
                 ErsterStart.Imagebox2ok.Visibility = Visibility.Hidden;
                 ErsterStart.LabelPslist.IsEnabled = true;
@@ -1211,7 +1205,7 @@ namespace MaschinenStopp
             {
                 ErsterStart.CheckBoxDialog.IsChecked = true;
             }
-            if (grund == "FirstStart" || boolItem1OK == false || boolItem2OK == false || boolItem3OK == false)
+            if (grund == "FirstStart" || boolPsexecOK == false || boolPslistOK == false || boolItem3OK == false)
             {
                 if (grund == "ToDo" || grund == "Help")
                 {
@@ -1227,9 +1221,9 @@ namespace MaschinenStopp
                 if (ErsterStart.CheckBoxDialog.IsChecked == true)
                 {
                     // Datei flach, damit das Fenster nicht mehr erscheint. wird nur gelöscht, wenn über MenuItemErsteinrichtung aufgerufen
-                    StreamWriter FILE = new StreamWriter(usertemppath + "\\DontShowStartupDialog.flag", false, Encoding.Default);
-                    FILE.WriteLine(" ");
-                    FILE.Close();
+                    StreamWriter sw = new StreamWriter(usertemppath + "\\DontShowStartupDialog.flag", false, Encoding.Default);
+                    sw.WriteLine(" ");
+                    sw.Close();
                 }
             }
             else if (grund == "Help")
@@ -1361,11 +1355,11 @@ namespace MaschinenStopp
         {
             System.Security.Principal.WindowsIdentity identity = System.Security.Principal.WindowsIdentity.GetCurrent();
             System.Security.Principal.WindowsPrincipal principal = new System.Security.Principal.WindowsPrincipal(identity);
-            bool retrieve = false;
+            bool ist_admin = false;
             // This reflects the current process token, so an unelevated session under UAC returns
             // false even for members of the Administrators group.
-            retrieve = principal.IsInRole(System.Security.Principal.WindowsBuiltInRole.Administrator);
-            return retrieve;
+            ist_admin = principal.IsInRole(System.Security.Principal.WindowsBuiltInRole.Administrator);
+            return ist_admin;
         }
     }
 }
