@@ -776,37 +776,37 @@ namespace MaschinenStopp
 		/// abc" gives "max" and "it abc". A quote elsewhere needs a space before it, otherwise both
 		/// words get a marker text that no line is expected to contain.
 		/// </summary>
-		private string[] GetSearchWords(string text1)
+		private string[] GetSearchWords(string suchtext)
 		{
 			string[] SuchWoerter = new string[] { string.Empty, string.Empty };
 
 			// Leading spaces are dropped first, so the indexes below fit the text they are applied to.
-			text1 = text1.TrimStart();
-			int muster = text1.Trim().IndexOf('\"');
+			suchtext = suchtext.TrimStart();
+			int muster = suchtext.Trim().IndexOf('\"');
 			if (muster > -1)
 			{
 				if (muster == 0)
 				{
-					text1 = text1.Substring(1);
-					muster = text1.IndexOf('\"');
+					suchtext = suchtext.Substring(1);
+					muster = suchtext.IndexOf('\"');
 					if (muster > -1)
 					{
-						SuchWoerter[0] = text1.Substring(0, muster);
-						SuchWoerter[1] = text1.Substring(muster + 1).Trim();
+						SuchWoerter[0] = suchtext.Substring(0, muster);
+						SuchWoerter[1] = suchtext.Substring(muster + 1).Trim();
 					}
 					else
 					{
-						SuchWoerter[0] = text1;
+						SuchWoerter[0] = suchtext;
 						SuchWoerter[1] = "";
 					}
 				}
 				else
 				{
-					muster = text1.Trim().IndexOf(" \"");
+					muster = suchtext.Trim().IndexOf(" \"");
 					if (muster > -1)
 					{
-						SuchWoerter[0] = text1.Substring(0, muster).Trim();
-						SuchWoerter[1] = text1.Substring(muster + 2);
+						SuchWoerter[0] = suchtext.Substring(0, muster).Trim();
+						SuchWoerter[1] = suchtext.Substring(muster + 2);
 					}
 					else
 					{
@@ -817,15 +817,15 @@ namespace MaschinenStopp
 			}
 			else
 			{
-				muster = text1.Trim().IndexOf(" ");
+				muster = suchtext.Trim().IndexOf(" ");
 				if (muster > -1)
 				{
-					SuchWoerter[0] = text1.Trim().Substring(0, muster).Trim();
-					SuchWoerter[1] = text1.Trim().Substring(muster + 1).Trim();
+					SuchWoerter[0] = suchtext.Trim().Substring(0, muster).Trim();
+					SuchWoerter[1] = suchtext.Trim().Substring(muster + 1).Trim();
 				}
 				else
 				{
-					SuchWoerter[0] = text1.Trim();
+					SuchWoerter[0] = suchtext.Trim();
 					SuchWoerter[1] = "";
 				}
 			}
