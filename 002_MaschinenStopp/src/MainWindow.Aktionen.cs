@@ -18,7 +18,7 @@ namespace MaschinenStopp
         private void aktion_kopieren()
         {
             int max_aktionen;
-            // One slot is held back: with MAX_AKTIONENPROFAVORIT of 100 the check stops at 99
+            // One slot is held back: with MAX_AKTIONENPROFAVORIT of 1000 the check stops at 999
             // actions, so a copy never writes past the last index used for new entries below.
             if (myaktion_counter >= (MAX_AKTIONENPROFAVORIT - 1))
             {
